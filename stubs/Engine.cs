@@ -1,0 +1,408 @@
+// The host's side of the Unity engine stand-in: scenes registered by name, the frame loop
+// (Awake, Start, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame Destroy and scene loads),
+// input for the next frame, NGUI taps, pause and quit. The example and the tests drive the game
+// through it, as Unity and the phone would.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+namespace StandIn
+{
+	public static class Engine
+	{
+		public const float FrameLength = 1f / 60f;
+		const float FixedStep = 0.02f;
+
+		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		static readonly List<GameObject> objects = new List<GameObject>();
+		static readonly List<Object> destroyQueue = new List<Object>();
+		static readonly List<Component> builtComponents = new List<Component>();
+		static readonly List<CoroutineRun> coroutines = new List<CoroutineRun>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static string pendingLevel;
+		static bool building;
+		static bool inFrame;
+		static float fixedTime;
+
+		sealed class CoroutineRun
+		{
+			public MonoBehaviour owner;
+			public IEnumerator routine;
+			public object waitFor;
+			public float waitUntil;
+			public Coroutine handle;
+		}
+
+		// ---- what the host calls ----
+
+		/// <summary>The builder creates the scene's objects; it runs each time the scene loads.</summary>
+		public static void RegisterScene(string name, Action builder)
+		{
+			scenes[name] = builder;
+		}
+
+		/// <summary>What Resources.Load answers for that path.</summary>
+		public static void RegisterResource(string path, Object resource)
+		{
+			Resources.registered[path] = resource;
+		}
+
+		/// <summary>Seeds UnityEngine.Random.</summary>
+		public static void Seed(int seed)
+		{
+			Random.generator = new System.Random(seed);
+		}
+
+		/// <summary>Destroys every object and forgets scenes, resources, input and time scale: a fresh
+		/// engine for the next test.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in objects.ToArray()) Remove(go);
+			objects.Clear();
+			destroyQueue.Clear();
+			coroutines.Clear();
+			scenes.Clear();
+			Resources.registered.Clear();
+			pendingLevel = null;
+			Application.loadedLevelName = string.Empty;
+			Time.timeScale = 1f;
+			Handheld.activityIndicator = false;
+			SetTouches();
+			ClearButtons();
+		}
+
+		/// <summary>Loads the scene now (the start, or a jump by the host).</summary>
+		public static void Load(string scene)
+		{
+			pendingLevel = scene;
+			LoadPending();
+		}
+
+		public static string Scene
+		{
+			get { return Application.loadedLevelName; }
+		}
+
+		/// <summary>Runs frames of the given length (1/60 s by default).</summary>
+		public static void Run(int frames, float frameLength = FrameLength)
+		{
+			for (int i = 0; i < frames; i++) Step(frameLength);
+		}
+
+		/// <summary>Runs frames until the condition holds or the frames run out; true if it held.</summary>
+		public static bool RunUntil(Func<bool> condition, int maxFrames, float frameLength = FrameLength)
+		{
+			for (int i = 0; i < maxFrames; i++)
+			{
+				if (condition()) return true;
+				Step(frameLength);
+			}
+			return condition();
+		}
+
+		/// <summary>The mouse for the next frame: where it is, and whether button 0 goes down or up.</summary>
+		public static void SetMouse(Vector3 position, bool down, bool up)
+		{
+			Input.mousePosition = position;
+			Input.buttonDown[0] = down;
+			Input.buttonUp[0] = up;
+		}
+
+		/// <summary>The touches for the next frame.</summary>
+		public static void SetTouches(params Touch[] touches)
+		{
+			Input.touches = touches;
+		}
+
+		/// <summary>An NGUI tap on an object: OnPress(true), OnPress(false), OnClick. Only an active
+		/// object with an enabled BoxCollider takes it; false when it does not.</summary>
+		public static bool Tap(GameObject target)
+		{
+			if (!Press(target, true)) return false;
+			Press(target, false);
+			target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+			return true;
+		}
+
+		/// <summary>An NGUI press (true) or release (false) on an object with an enabled BoxCollider.</summary>
+		public static bool Press(GameObject target, bool pressed)
+		{
+			BoxCollider collider = target == null ? null : target.GetComponent<BoxCollider>();
+			if (collider == null || !collider.enabled || !target.activeInHierarchy) return false;
+			target.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+			return true;
+		}
+
+		/// <summary>Whether the device's activity indicator is showing.</summary>
+		public static bool ActivityIndicator
+		{
+			get { return Handheld.activityIndicator; }
+		}
+
+		public static void Pause(bool paused)
+		{
+			Broadcast("OnApplicationPause", paused);
+		}
+
+		public static void Quit()
+		{
+			Broadcast("OnApplicationQuit", null);
+		}
+
+		// ---- the frame ----
+
+		static void Step(float frameLength)
+		{
+			inFrame = true;
+			Time.frameStep = frameLength;
+			Time.scaledTime += Time.deltaTime;
+			fixedTime += Time.deltaTime;
+			while (fixedTime >= FixedStep)
+			{
+				fixedTime -= FixedStep;
+				Broadcast("FixedUpdate", null);
+			}
+			foreach (Behaviour b in Running())
+			{
+				if (b.started || !Live(b)) continue;
+				b.started = true;
+				Call(b, "Start", null, false);
+			}
+			foreach (Behaviour b in Running())
+				if (b.started && Live(b)) Call(b, "Update", null, false);
+			StepCoroutines();
+			foreach (Behaviour b in Running())
+				if (b.started && Live(b)) Call(b, "LateUpdate", null, false);
+			inFrame = false;
+			EndOfFrame();
+		}
+
+		static void EndOfFrame()
+		{
+			while (destroyQueue.Count > 0)
+			{
+				Object o = destroyQueue[0];
+				destroyQueue.RemoveAt(0);
+				if (o is GameObject go) Remove(go);
+				else if (o is Component c && !c.destroyed)
+				{
+					c.destroyed = true;
+					c.gameObject.components.Remove(c);
+				}
+				else o.destroyed = true;
+			}
+			LoadPending();
+			SetTouches();
+			ClearButtons();
+		}
+
+		static void ClearButtons()
+		{
+			Array.Clear(Input.buttonDown, 0, 3);
+			Array.Clear(Input.buttonUp, 0, 3);
+		}
+
+		/// <summary>Enabled behaviours of active objects, in creation order.</summary>
+		static List<Behaviour> Running()
+		{
+			List<Behaviour> running = new List<Behaviour>();
+			foreach (GameObject go in objects.ToArray())
+			{
+				if (go.destroyed || !go.activeInHierarchy) continue;
+				foreach (Component c in go.components)
+					if (c is MonoBehaviour b && b.enabled && !b.destroyed) running.Add(b);
+			}
+			return running;
+		}
+
+		static bool Live(Behaviour b)
+		{
+			return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
+		}
+
+		static void Broadcast(string message, object value)
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed) go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+		}
+
+		// ---- objects ----
+
+		internal static void Register(GameObject go)
+		{
+			objects.Add(go);
+		}
+
+		internal static IEnumerable<Object> FindAll(Type type, bool includeInactive)
+		{
+			foreach (GameObject go in objects.ToArray())
+			{
+				if (go.destroyed || (!includeInactive && !go.activeInHierarchy)) continue;
+				if (type.IsInstanceOfType(go)) yield return go;
+				foreach (Component c in go.components.ToArray())
+					if (type.IsInstanceOfType(c) && !c.destroyed) yield return c;
+			}
+		}
+
+		internal static void Destroy(Object obj)
+		{
+			if (obj != null && !destroyQueue.Contains(obj)) destroyQueue.Add(obj);
+		}
+
+		static void Remove(GameObject go)
+		{
+			if (go.destroyed) return;
+			foreach (Transform child in go.transform.children.ToArray()) Remove(child.gameObject);
+			go.destroyed = true;
+			foreach (Component c in go.components) c.destroyed = true;
+			go.transform.parent = null;
+			objects.Remove(go);
+		}
+
+		/// <summary>A new component: awake now when its object is active, unless a scene is being
+		/// built (then after the builder returns).</summary>
+		internal static void Added(Component c)
+		{
+			if (building) builtComponents.Add(c);
+			else if (c.gameObject.activeInHierarchy) Awake(c);
+		}
+
+		/// <summary>An object became active: its components that never woke wake now.</summary>
+		internal static void AwakeSubtree(GameObject go)
+		{
+			if (building || !go.activeInHierarchy) return;
+			foreach (Component c in go.components.ToArray()) Awake(c);
+			foreach (Transform child in go.transform.children.ToArray())
+				if (child.gameObject.activeSelf) AwakeSubtree(child.gameObject);
+		}
+
+		static void Awake(Component c)
+		{
+			if (c.awoken || c.destroyed) return;
+			c.awoken = true;
+			if (c is MonoBehaviour) Call(c, "Awake", null, false);
+		}
+
+		// ---- scenes ----
+
+		internal static void RequestLevel(string name)
+		{
+			if (!scenes.ContainsKey(name))
+			{
+				Debug.Log("Level '" + name + "' couldn't be loaded: no scene of that name is registered");
+				return;
+			}
+			pendingLevel = name;
+			if (!inFrame && !building) LoadPending();
+		}
+
+		/// <summary>Destroys what DontDestroyOnLoad did not keep, runs the scene's builder, gives the
+		/// new objects their blank placeholders, then wakes them.</summary>
+		static void LoadPending()
+		{
+			if (pendingLevel == null) return;
+			string name = pendingLevel;
+			pendingLevel = null;
+			foreach (GameObject go in objects.ToArray())
+				if (go.transform.parent == null && !go.keep) Remove(go);
+			coroutines.RemoveAll(run => run.owner.destroyed);
+			Application.loadedLevelName = name;
+			building = true;
+			try
+			{
+				scenes[name]();
+				for (int i = 0; i < builtComponents.Count; i++) Serializer.FillPlaceholders(builtComponents[i]);
+			}
+			finally
+			{
+				building = false;
+			}
+			Component[] built = builtComponents.ToArray();
+			builtComponents.Clear();
+			foreach (Component c in built)
+				if (!c.destroyed && c.gameObject.activeInHierarchy) Awake(c);
+		}
+
+		// ---- messages ----
+
+		/// <summary>Calls the named method, looked up from the most derived class up at any access
+		/// level, with the value when it takes one parameter; false when there is none.</summary>
+		internal static bool Call(Component target, string name, object value, bool passValue)
+		{
+			MethodInfo method = Find(target.GetType(), name);
+			if (method == null) return false;
+			object[] args = method.GetParameters().Length == 0 ? null : new object[] { passValue ? value : null };
+			try
+			{
+				method.Invoke(target, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			}
+			return true;
+		}
+
+		static MethodInfo Find(Type type, string name)
+		{
+			MethodInfo found;
+			if (methods.TryGetValue((type, name), out found)) return found;
+			for (Type t = type; t != null && found == null; t = t.BaseType)
+			{
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (m.Name == name && m.GetParameters().Length <= 1)
+					{
+						found = m;
+						break;
+					}
+				}
+			}
+			methods[(type, name)] = found;
+			return found;
+		}
+
+		// ---- coroutines ----
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			CoroutineRun run = new CoroutineRun { owner = owner, routine = routine, handle = new Coroutine() };
+			coroutines.Add(run);
+			Advance(run);
+			return run.handle;
+		}
+
+		static void Advance(CoroutineRun run)
+		{
+			if (!run.routine.MoveNext())
+			{
+				run.handle.done = true;
+				coroutines.Remove(run);
+				return;
+			}
+			run.waitFor = run.routine.Current;
+			if (run.waitFor is WaitForSeconds wait) run.waitUntil = Time.scaledTime + wait.seconds;
+		}
+
+		static void StepCoroutines()
+		{
+			foreach (CoroutineRun run in coroutines.ToArray())
+			{
+				if (run.owner.destroyed || !run.owner.gameObject.activeInHierarchy)
+				{
+					coroutines.Remove(run);
+					continue;
+				}
+				bool ready = run.waitFor is WaitForSeconds ? Time.scaledTime >= run.waitUntil
+					: run.waitFor is WWW www ? www.isDone
+					: run.waitFor is Coroutine inner ? inner.done
+					: true;
+				if (ready) Advance(run);
+			}
+		}
+	}
+}
