@@ -1,5 +1,4 @@
 using UnityEngine;
-using FacebookForUnity;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JsonFx.Json;
 
 /// <summary>
 /// Settings screen: toggles sound, notifications, name display and the two language choices, and

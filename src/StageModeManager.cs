@@ -1853,7 +1853,7 @@ public class StageModeManager : GameManager
 			"http://203.0.113.10:8080/magicclashweb/rest/history/insertUserItems",
 			new string[] {
 			"device_id", Global.deviceId,
-			"item_category", ((int)BuyDiamondWindow.ItemCategory.Hammer).ToString(),
+			"item_category", ((int)BuyDiamondWindow.Category.Hammer).ToString(),
 			"item_id", "1",
 			"coin_type", WorldManager.GetStageNumberAsServer().ToString(),
 			"coin_usage", "0",
@@ -2032,7 +2032,7 @@ public class StageModeManager : GameManager
 				"http://203.0.113.10:8080/magicclashweb/rest/history/insertUserItems",
 				new string[] {
 			"device_id", Global.deviceId,
-			"item_category", ((int)BuyDiamondWindow.ItemCategory.Rainbow).ToString(),
+			"item_category", ((int)BuyDiamondWindow.Category.Rainbow).ToString(),
 			"item_id", "1",
 			"coin_type", WorldManager.GetStageNumberAsServer().ToString(),
 			"coin_usage", "0",
@@ -2122,7 +2122,7 @@ public class StageModeManager : GameManager
 				"http://203.0.113.10:8080/magicclashweb/rest/history/insertUserItems",
 				new string[] {
 			"device_id", Global.deviceId,
-			"item_category", ((int)BuyDiamondWindow.ItemCategory.RestTouch).ToString(),
+			"item_category", ((int)BuyDiamondWindow.Category.ContinueTicket).ToString(),
 			"item_id", "1",
 			"coin_type", WorldManager.GetStageNumberAsServer().ToString(),
 			"coin_usage", "0",
@@ -2219,8 +2219,8 @@ public class StageModeManager : GameManager
 
 		//加算、減算状態を記録する。
 		BuyDiamondWindow.SendUserItemsData(
-			(int)BuyDiamondWindow.ItemCategory.Diamond,
-			(int)BuyDiamondWindow.ItemId.DiamondSlot,
+			(int)BuyDiamondWindow.Category.Diamond,
+			(int)BuyDiamondWindow.ItemId.Get,
 			WorldManager.GetStageNumberAsServer(),
 			1,
 			SaveData.instance.data.diamondPoint - 1,

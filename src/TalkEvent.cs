@@ -87,7 +87,7 @@ public class TalkEvent : MonoBehaviour
 		indexOriginal.gameObject.SetActive( false );
 		stageModeManager.blockManager.enabled = false;
 		bool found = false;
-		if( WorldManager.worldMode == global::WorldManager.WorldMode.InGame )
+		if( WorldManager.worldMode == WorldManager.Mode.Normal )
 		{
 			for( int i = 0; i < eventDatas.Count; i++ )
 			{

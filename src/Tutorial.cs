@@ -51,7 +51,7 @@ public class Tutorial : MonoBehaviour {
 		messageWindow.openFlag = false;
 
 		//通常プレイのチュートリアル雛形
-		if (WorldManager.worldMode != WorldMode.NORMAL || StageData.EndlessEventFlag) {
+		if (WorldManager.worldMode != WorldManager.Mode.Normal || StageData.EndlessEventFlag) {
 			return;
 		}
 		// The hammer stays hidden below stage 8, whose script introduces it.
