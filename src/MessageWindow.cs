@@ -35,4 +35,10 @@ public class MessageWindow : MonoBehaviour
 	{
 		openFlag = true;
 	}
+
+	/// <summary>What the window's own close button calls.</summary>
+	public void Close()
+	{
+		openFlag = false;
+	}
 }
