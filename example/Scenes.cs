@@ -22,7 +22,7 @@ namespace Example
 
 		/// <summary>The persistent Main object every scene holds; the copy in later scenes removes
 		/// itself.</summary>
-		static void MainObject()
+		public static void MainObject()
 		{
 			GameObject main = Obj("Main", null);
 			MainManager mainManager = main.AddComponent<MainManager>();

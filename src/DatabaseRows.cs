@@ -12,8 +12,11 @@ public class Tbl_Data_Str
 	public string Data;
 }
 
+/// <summary>A score kept by SaveData.ScoreSave.</summary>
 public class Tbl_Score
 {
+	public int Id;
+	public int Score;
 }
 
 public class Tbl_User_Item

@@ -393,6 +393,8 @@ public class SaveData : MonoBehaviour
 		// stays stable across runs.
 		if ( instance.data.deviceId != null && instance.data.deviceId.Length > 0 ) {
 			Global.deviceId = instance.data.deviceId;
+		} else {
+			instance.data.deviceId = Global.deviceId;
 		}
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Example;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -17,12 +18,43 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
-		Engine.Reset();
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "test-device");
 		Environment.SetEnvironmentVariable("GAME_COUNTRY", "US");
-		// SaveData loads once per run of the app.
-		typeof(SaveData).GetField("initFlag", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		Reset();
+	}
+
+	/// <summary>As if the app were started anew: no objects, the scenes registered again, and
+	/// SaveData, which loads once per run of the app, loading again.</summary>
+	protected static void Reset()
+	{
+		Engine.Reset();
+		Scenes.Register();
+		SetStatic(typeof(SaveData), "initFlag", true);
+		WorldManager.worldMode = WorldManager.Mode.Normal;
+		StageData.stageNumber = 0;
+		StageData.EndlessEventFlag = false;
+		BlockManager.startCreateBlocks.Clear();
+	}
+
+	static void SetStatic(Type type, string field, object value)
+	{
+		type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+	}
+
+	/// <summary>Starts the game in a scene of the example.</summary>
+	protected static void Start(string scene = "ModeSelect")
+	{
+		Engine.Load(scene);
+		Engine.Run(1);
+	}
+
+	/// <summary>Quits the game (it saves) and starts it again over the same data folder.</summary>
+	protected static void Restart(string scene = "ModeSelect")
+	{
+		Engine.Quit();
+		Reset();
+		Start(scene);
 	}
 
 	public void Dispose()
@@ -35,16 +67,6 @@ public abstract class GameTest : IDisposable
 	protected static void Wire(object target, string field, object value)
 	{
 		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-	}
-
-	/// <summary>The persistent Main object every scene holds.</summary>
-	protected static GameObject MainObject()
-	{
-		GameObject main = new GameObject("Main");
-		MainManager mainManager = main.AddComponent<MainManager>();
-		Wire(main.AddComponent<SaveData>(), "mainManager", mainManager);
-		main.AddComponent<SceneManager2>();
-		return main;
 	}
 
 	protected static GameObject Child(string name, GameObject parent)

@@ -1,3 +1,4 @@
+using Example;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -10,7 +11,7 @@ public class StarManagerTests : GameTest
 	{
 		LoadScene(() =>
 		{
-			MainObject();
+			Scenes.MainObject();
 			GameObject root = new GameObject("Result");
 			manager = root.AddComponent<StarManager>();
 			manager.starBase = Star("StarBase", root);

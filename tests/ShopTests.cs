@@ -1,3 +1,4 @@
+using Example;
 using System.Collections.Generic;
 using StandIn;
 using UnityEngine;
@@ -12,7 +13,7 @@ public class ShopWindowTests : GameTest
 		PossessionItem ownedTemplate = null;
 		LoadScene(() =>
 		{
-			MainObject();
+			Scenes.MainObject();
 			ShopWindow shop = new GameObject("Shop").AddComponent<ShopWindow>();
 			shop.itemTypeList = new List<BuyDiamondButton.ItemType> { BuyDiamondButton.ItemType.Hammer, BuyDiamondButton.ItemType.Rainbow, BuyDiamondButton.ItemType.Bomb };
 			GameObject row = Child("Row", shop.gameObject);
