@@ -131,8 +131,8 @@ namespace Example
 			GameObject slot = Button(name, parent, root, "UseItem:" + type).gameObject;
 			Add<UILabel>("Title", slot);
 			Add<UISprite>("Sprite", slot);
-			Add<UISprite>("Lock", slot);
-			Add<UISprite>("Check", slot, false);
+			Add<UISprite>("Lock", slot).spriteName = "lock";
+			Add<UISprite>("Check", slot, false).spriteName = "check";
 			ExchangeButton(slot, item, exchange, false);
 		}
 
@@ -249,6 +249,9 @@ namespace Example
 			Place(setting, setting.window, "settingLogo", "notificationLabel", "soundLabel", "languageLabel", "buttonLanguageLabel", "nameInputLabel",
 				"nameInputButtonLabel", "helpLabel", "catNameLabel", "deviceChangeCodeTitleLabel", "deviceChangeCodeDesLabel", "SoundCheckSprite",
 				"NotificationCheckSprite", "nameDispCheckSprite", "LanguageJpCheckSprite", "LanguageEnCheckSprite", "ButtonLanguageJpCheckSprite", "ButtonLanguageEnCheckSprite");
+			foreach (UISprite check in new[] { setting.SoundCheckSprite, setting.NotificationCheckSprite, setting.nameDispCheckSprite, setting.LanguageJpCheckSprite,
+				setting.LanguageEnCheckSprite, setting.ButtonLanguageJpCheckSprite, setting.ButtonLanguageEnCheckSprite })
+				check.spriteName = "check";
 		}
 
 		// ---- Stage and EventGame ----

@@ -15,8 +15,10 @@ public class SceneManager2 : MonoBehaviour
 		}
 	}
 
+	/// <summary>The endless event is the stage scene played as "EventGame".</summary>
 	public void Load(string sceneName)
 	{
+		StageData.EndlessEventFlag = sceneName == "EventGame";
 		Application.LoadLevel(sceneName);
 	}
 }

@@ -16,5 +16,9 @@ public static class StageData
 		Star1,
 		Star2,
 		ToColor01,
+		ToColor02,
+		ToColor03,
+		ToColor04,
+		ToColor05,
 	}
 }

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Microsoft.Data.Sqlite;
 
 /// <summary>
@@ -22,6 +25,34 @@ public static class WorldManager
 
 	public static Mode worldMode;
 
+	/// <summary>Each mode's world, -1 until its map is first shown.</summary>
+	static readonly int[] worldNumbers = { -1, -1, -1, -1, -1, -1, -1, -1, -1, -1 };
+	static readonly Dictionary<Mode, string[][]> tables = new Dictionary<Mode, string[][]>();
+
+	/// <summary>The mode's stage table, Resources/Stages/(mode).csv: a line a stage after the line
+	/// that names the columns (StageData.DataOffset).</summary>
+	static string[][] Table(Mode mode)
+	{
+		string[][] table;
+		if(!tables.TryGetValue(mode, out table))
+		{
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Stages", mode + ".csv");
+			List<string[]> rows = new List<string[]>();
+			if(File.Exists(file))
+			{
+				foreach(string line in File.ReadAllLines(file).Skip(1))
+				{
+					if(line.Trim().Length > 0)
+					{
+						rows.Add(line.Split(','));
+					}
+				}
+			}
+			tables[mode] = table = rows.ToArray();
+		}
+		return table;
+	}
+
 	public static int GetStageNumber()
 	{
 		return StageData.stageNumber;
@@ -34,51 +65,62 @@ public static class WorldManager
 
 	public static int GetWorldNumber()
 	{
-		return 0;
+		return worldNumbers[(int)worldMode];
 	}
 
 	public static void SetWorldNumber(int worldNumber)
 	{
+		worldNumbers[(int)worldMode] = worldNumber;
 	}
 
+	/// <summary>The current mode's number of stages.</summary>
 	public static int GetStageTotal()
 	{
-		return StageData.stageTotal;
+		return StageData.stageTotal = Table(worldMode).Length;
 	}
 
 	public static List<int> GetStageStars()
 	{
-		return SaveData.instance.data.stageStars;
+		return StarList(worldMode);
 	}
 
+	/// <summary>How many stages of the current mode have stars.</summary>
 	public static int GetStageStarsCount()
 	{
 		return GetStageStars().Count;
 	}
 
+	/// <summary>The current mode's stars added up.</summary>
 	public static int getStageStarsNum()
 	{
-		return 0;
+		return GetStageStars().Sum();
 	}
 
 	public static string GetStageName()
 	{
-		return string.Empty;
+		return worldMode + " " + GetStageNumber();
 	}
 
+	/// <summary>A cell of the current mode's table; row 0 is stage 1.</summary>
 	public static string GetStageData(int row, StageData.DataOffset column)
 	{
-		return "0";
+		return Table(worldMode)[row][(int)column];
 	}
 
+	/// <summary>The stage number with the mode in the thousands: Difficult 3 is 1003.</summary>
 	public static int GetStageNumberAsServer()
 	{
-		return GetStageNumber();
+		return (int)worldMode * 1000 + GetStageNumber();
 	}
 
 	public static string GetBackgroundSpriteName()
 	{
-		return string.Empty;
+		return "bg_" + worldMode.ToString().ToLower() + "_" + (GetWorldNumber() + 1);
+	}
+
+	/// <summary>Developers' test devices get nothing here: there are none on a player's phone.</summary>
+	public static void InitDebugDevice()
+	{
 	}
 
 	/// <summary>The star list of a mode: SaveData's stageStars in Normal, the matching
@@ -134,9 +176,5 @@ public static class WorldManager
 				stars[stage - 1] = reader.GetInt32(2);
 			}
 		}
-	}
-
-	public static void InitDebugDevice()
-	{
 	}
 }

@@ -32,6 +32,9 @@ public abstract class GameTest : IDisposable
 		Scenes.Register();
 		SetStatic(typeof(SaveData), "initFlag", true);
 		WorldManager.worldMode = WorldManager.Mode.Normal;
+		Array.Fill((int[])typeof(WorldManager).GetField("worldNumbers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), -1);
+		StageSelectManager.firstFlag = true;
+		SetStatic(typeof(StageModeManager), "firstClearFlag", false);
 		StageData.stageNumber = 0;
 		StageData.EndlessEventFlag = false;
 		BlockManager.startCreateBlocks.Clear();
