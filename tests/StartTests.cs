@@ -1,0 +1,24 @@
+using System.IO;
+using Example;
+using StandIn;
+using Xunit;
+
+public class StartTests : GameTest
+{
+	[Fact]
+	public void TapsGoFromTheTitleToTheMapAndIntoAStage()
+	{
+		StringWriter screen = new StringWriter();
+		Host host = new Host(screen);
+		Engine.Load("ModeSelect");
+		foreach (string line in File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "../../../../example/start.txt")))
+			if (!host.Run(line)) break;
+
+		string shown = screen.ToString();
+		Assert.Contains("ModeSelect/TitleWindow/Start [button]", shown);
+		Assert.Contains("StageSelect/ReadyWindow/Play [button]", shown);
+		Assert.Contains("== Stage ==", shown);
+		Assert.Contains("\"Still sleepy ... wait a little..\"", shown);
+		Assert.DoesNotContain("cannot tap", shown);
+	}
+}
