@@ -137,7 +137,7 @@ namespace Example
 			output.WriteLine("== " + Engine.Scene + " ==");
 			foreach (GameObject go in Resources.FindObjectsOfTypeAll(typeof(GameObject)))
 			{
-				if (!go.activeInHierarchy) continue;
+				if (!go.activeInHierarchy || OnBoard(go.transform)) continue;
 				StringBuilder shown = new StringBuilder();
 				if (go.GetComponent<MessageWindow>() != null) shown.Append(" [window]");
 				BoxCollider collider = go.GetComponent<BoxCollider>();
@@ -158,6 +158,12 @@ namespace Example
 					output.WriteLine(row);
 				}
 			}
+		}
+
+		/// <summary>A block or one of its parts: the board rows show them.</summary>
+		static bool OnBoard(Transform transform)
+		{
+			return transform != null && (transform.GetComponent<Block>() != null || OnBoard(transform.parent));
 		}
 
 		static string PathOf(Transform transform)

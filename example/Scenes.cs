@@ -337,6 +337,7 @@ namespace Example
 			board.plateSpriteNames = new List<string> { "plate_1", "plate_2" };
 			foreach (string effect in new[] { "rainbowBlockEffect", "damageEffect", "lineXReleaseEffect", "lineYReleaseEffect", "nineReleaseEffect", "timeBombBlockEffect" })
 				typeof(BlockManager).GetField(effect).SetValue(board, Add<BlockEffect>(effect, board));
+			Wire(board, "score", manager.score);
 			board.swapSuccessCallMethodList.Add(Call(manager, "RestTouchDecrement"));
 			board.comboFinishCallMethodList.Add(Call(manager, "CheckGameOver"));
 

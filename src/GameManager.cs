@@ -14,8 +14,10 @@ public class GameManager : MonoBehaviour
 	public Score score;
 	public MessageWindow menuWindow;
 
+	/// <summary>Lays out the stage's board.</summary>
 	public void Init()
 	{
+		blockManager.CreateBlocks();
 	}
 
 	protected void Update()

@@ -1,0 +1,162 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class BoardTests : GameTest
+{
+	BlockManager board;
+	StageModeManager stage;
+
+	/// <summary>Stage 13 (no talk, no tutorial) on a seeded board painted so that no run stands and no
+	/// swap matches: colour (x + 2y) mod 5.</summary>
+	void Board()
+	{
+		Start();
+		Engine.Seed(13);
+		WorldManager.SetStageNumber(13);
+		Engine.Load("Stage");
+		Engine.Run(2);
+		board = (BlockManager)Object.FindObjectOfType(typeof(BlockManager));
+		stage = (StageModeManager)Object.FindObjectOfType(typeof(StageModeManager));
+		for (int y = 0; y < 9; y++)
+			for (int x = 0; x < 9; x++)
+				board.blocks[y, x].ChangeBlockColor((x + 2 * y) % 5);
+	}
+
+	Block Cell(int row, int column)
+	{
+		return board.blocks[row, column];
+	}
+
+	void Swap(int row, int column, int row2, int column2)
+	{
+		Vector3 from = board.eyeCamera.WorldToScreenPoint(Cell(row, column).transform.position);
+		Vector3 to = board.eyeCamera.WorldToScreenPoint(Cell(row2, column2).transform.position);
+		for (int i = 0; i <= 8; i++)
+		{
+			Engine.SetMouse(from + (to - from) * (i / 8f), i == 0, i == 8);
+			Engine.Run(1);
+		}
+	}
+
+	bool Still()
+	{
+		return board.fallTotal == 0 && board.swapTotal == 0 && board.releaseFinish == 0 && board.resetBlockCount == 0 && !board.judgeFlag;
+	}
+
+	void Settle()
+	{
+		Engine.Run(2);
+		Assert.True(Engine.RunUntil(Still, 600));
+		Engine.Run(2);
+	}
+
+	[Fact]
+	public void AMatchingSwapClearsThreeRefillsAndSpendsAMove()
+	{
+		Board();
+		Cell(4, 4).ChangeBlockColor(1);
+		Block above = Cell(3, 3);
+		int moves = stage.restTouch;
+
+		Swap(3, 5, 4, 5);
+		Settle();
+
+		Assert.True(board.colorReleaseCounts[1] >= 3);
+		Assert.Equal(moves - 1, stage.restTouch);
+		Assert.True(stage.score.currentValue > 0);
+		Assert.Same(above, Cell(4, 3));
+		Assert.True(board.blocks.Cast<Block>().All(block => block.status == Block.Status.Wait && !block.releaseFlag));
+	}
+
+	[Fact]
+	public void ASwapThatMatchesNothingBouncesAndCostsNothing()
+	{
+		Board();
+		Block left = Cell(0, 0);
+		int moves = stage.restTouch;
+
+		Swap(0, 0, 0, 1);
+		Settle();
+
+		Assert.Same(left, Cell(0, 0));
+		Assert.Equal(moves, stage.restTouch);
+		Assert.Equal(0, board.releaseTotal);
+	}
+
+	[Fact]
+	public void FourInARowMakesALineBlockAndFiveARainbow()
+	{
+		Board();
+		Cell(4, 2).ChangeBlockColor(1);
+		Cell(4, 4).ChangeBlockColor(1);
+		Block moved = Cell(3, 5);
+		Swap(3, 5, 4, 5);
+		Settle();
+		Assert.Equal((int)BlockManager.Type.LineX, moved.type);
+
+		Board();
+		foreach (int column in new[] { 1, 2, 4 }) Cell(4, column).ChangeBlockColor(1);
+		Cell(4, 0).ChangeBlockColor(3);
+		moved = Cell(3, 5);
+		Swap(3, 5, 4, 5);
+		Settle();
+		Assert.Equal((int)BlockManager.Type.SameColorRelease, moved.type);
+	}
+
+	[Fact]
+	public void ALineBlockClearsItsRow()
+	{
+		Board();
+		Cell(4, 4).ChangeBlockColor(1);
+		Cell(4, 3).SetType((int)BlockManager.Type.LineX);
+		Block[] row = Enumerable.Range(0, 9).Select(column => column == 5 ? Cell(3, 5) : Cell(4, column)).ToArray();
+
+		Swap(3, 5, 4, 5);
+		Engine.RunUntil(() => board.releaseFinish > 0, 60);
+		Assert.All(row, block => Assert.True(block.releaseFlag));
+		Settle();
+		Assert.True(board.releaseTotal >= 9);
+	}
+
+	[Fact]
+	public void APlateUnderAClearedBlockLosesALifeAndStaysInItsCell()
+	{
+		Board();
+		Cell(4, 4).ChangeBlockColor(1);
+		Cell(4, 3).SetPlateLife(2);
+
+		Swap(3, 5, 4, 5);
+		Settle();
+
+		Assert.Equal(1, Cell(4, 3).plateLife);
+		Assert.Equal(0, Cell(3, 3).plateLife);
+	}
+
+	[Fact]
+	public void ABoardWithNoMoveLeftIsReset()
+	{
+		Board();
+		board.judgeFlag = true;
+		Engine.Run(2);
+		Assert.Equal(81, board.resetBlockCount);
+
+		Settle();
+		Assert.Equal(0, board.resetBlockCount);
+		Assert.Contains(board.blocks.Cast<Block>(), block => block.blockColor != (block.indexX + 2 * block.indexY) % 5);
+	}
+
+	[Fact]
+	public void TheHintMarksTheOneMove()
+	{
+		Board();
+		Cell(4, 4).ChangeBlockColor(1);
+		Engine.Run((int)(board.hintTime * 60) - 10);
+		Assert.False(board.hintMark.gameObject.activeSelf);
+
+		Engine.Run(20);
+		Assert.True(board.hintMark.gameObject.activeSelf);
+		Assert.Equal(new[] { Cell(3, 5), Cell(4, 5) }.OrderBy(b => b.indexY), new[] { board.hintBlockA, board.hintBlockB }.OrderBy(b => b.indexY));
+	}
+}
