@@ -299,6 +299,9 @@ namespace Example
 			Place(manager, manager.continueWindow, "restContinueLabel", "continueYesLabel", "continueNoLabel", "diamondLabel");
 			Place(manager, manager.newRecordWindow, "newRecordLabel");
 			manager.continueTicketBuyButton = MoneyBuyButton("BuyMovePlus", manager.continueWindow.gameObject, buyWindow, "continueticket", "BuySccessContinueTicket", "ムーブプラス", "MovePlus");
+			// Closing a purchase resumes play that the shop paused.
+			exchange.window.transform.FindChild("No").GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject { sendObject = root, methodName = "StopFinishWindowClose" });
+			exchange.buyCloseMethodList.Add(Call(manager, "StopFinishWindowClose"));
 			manager.lifeBuyButton = ExchangeButton(Obj("Life", root), BuyDiamondButton.ItemType.LifeUp, exchange, true);
 			manager.lifeBuyButton.gameObject.AddComponent<BoxCollider>();
 
@@ -324,7 +327,7 @@ namespace Example
 		}
 
 		/// <summary>The board, 9 x 9 cells of the block template; a successful swap spends a move and a
-		/// settled board checks for game over.</summary>
+		/// settled board checks for a clear, then for game over.</summary>
 		static BlockManager Board(GameObject root, StageModeManager manager)
 		{
 			BlockManager board = Add<BlockManager>("Board", root);
@@ -339,6 +342,7 @@ namespace Example
 				typeof(BlockManager).GetField(effect).SetValue(board, Add<BlockEffect>(effect, board));
 			Wire(board, "score", manager.score);
 			board.swapSuccessCallMethodList.Add(Call(manager, "RestTouchDecrement"));
+			board.comboFinishCallMethodList.Add(Call(manager, "CheckClear"));
 			board.comboFinishCallMethodList.Add(Call(manager, "CheckGameOver"));
 
 			Block block = Add<Block>("Block", board, false);

@@ -299,6 +299,11 @@ public class BlockManager : MonoBehaviour
 		}
 		UpdateSlow();
 		fallTotal = Blocks().Count(block => block.status == Block.Status.Fall);
+		// A clear by an item (the hammer, the rainbow) ends in a combo too.
+		if(releaseFinish > 0)
+		{
+			comboActive = true;
+		}
 		bool still = fallTotal == 0 && swapTotal == 0 && releaseFinish == 0 && resetBlockCount == 0;
 		UpdateInput(still);
 		if(still && judgeFlag)

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The base of a stage's manager: the board, the counters and the result.
+/// The base of a stage's manager: the board, the counters, the result, and the pause that the menu
+/// and the shops put play in.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -14,21 +15,39 @@ public class GameManager : MonoBehaviour
 	public Score score;
 	public MessageWindow menuWindow;
 
-	/// <summary>Lays out the stage's board.</summary>
+	bool stopped;
+
+	/// <summary>The stage's board, a score of nothing and no result yet.</summary>
 	public void Init()
 	{
+		resultFlag = false;
+		score.currentValue = 0;
 		blockManager.CreateBlocks();
 	}
 
+	/// <summary>While play is paused the board takes no swaps, whatever else turned it on.</summary>
 	protected void Update()
 	{
+		if(stopped)
+		{
+			blockManager.stopFlag = true;
+		}
 	}
 
+	/// <summary>Pauses play: game time stands still and the board takes no swaps.</summary>
 	public void Stop()
 	{
+		stopped = true;
+		Time.timeScale = 0f;
+		blockManager.stopFlag = true;
 	}
 
+	/// <summary>Resumes play and closes the menu.</summary>
 	public void StopFinish()
 	{
+		stopped = false;
+		Time.timeScale = 1f;
+		blockManager.stopFlag = false;
+		menuWindow.openFlag = false;
 	}
 }

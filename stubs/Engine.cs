@@ -22,6 +22,7 @@ namespace StandIn
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<Component> builtComponents = new List<Component>();
 		static readonly List<CoroutineRun> coroutines = new List<CoroutineRun>();
+		static readonly List<Action> taps = new List<Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static string pendingLevel;
 		static bool building;
@@ -65,6 +66,7 @@ namespace StandIn
 			objects.Clear();
 			destroyQueue.Clear();
 			coroutines.Clear();
+			taps.Clear();
 			scenes.Clear();
 			Resources.registered.Clear();
 			pendingLevel = null;
@@ -118,23 +120,34 @@ namespace StandIn
 			Input.touches = touches;
 		}
 
-		/// <summary>An NGUI tap on an object: OnPress(true), OnPress(false), OnClick. Only an active
-		/// object with an enabled BoxCollider takes it; false when it does not.</summary>
+		/// <summary>An NGUI tap on an object in the next frame: OnPress(true), OnPress(false),
+		/// OnClick. Only an active object with an enabled BoxCollider takes it; false when it does
+		/// not.</summary>
 		public static bool Tap(GameObject target)
 		{
-			if (!Press(target, true)) return false;
-			Press(target, false);
-			target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+			if (!Touchable(target)) return false;
+			taps.Add(() =>
+			{
+				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+			});
 			return true;
 		}
 
-		/// <summary>An NGUI press (true) or release (false) on an object with an enabled BoxCollider.</summary>
+		/// <summary>An NGUI press (true) or release (false) in the next frame, on an object with an
+		/// enabled BoxCollider.</summary>
 		public static bool Press(GameObject target, bool pressed)
 		{
-			BoxCollider collider = target == null ? null : target.GetComponent<BoxCollider>();
-			if (collider == null || !collider.enabled || !target.activeInHierarchy) return false;
-			target.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+			if (!Touchable(target)) return false;
+			taps.Add(() => target.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver));
 			return true;
+		}
+
+		static bool Touchable(GameObject target)
+		{
+			BoxCollider collider = target == null ? null : target.GetComponent<BoxCollider>();
+			return collider != null && collider.enabled && target.activeInHierarchy;
 		}
 
 		/// <summary>Whether the device's activity indicator is showing.</summary>
@@ -166,6 +179,8 @@ namespace StandIn
 				fixedTime -= FixedStep;
 				Broadcast("FixedUpdate", null);
 			}
+			foreach (Action tap in taps.ToArray()) tap();
+			taps.Clear();
 			foreach (Behaviour b in Running())
 			{
 				if (b.started || !Live(b)) continue;

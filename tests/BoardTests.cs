@@ -3,55 +3,8 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-public class BoardTests : GameTest
+public class BoardTests : StageTest
 {
-	BlockManager board;
-	StageModeManager stage;
-
-	/// <summary>Stage 13 (no talk, no tutorial) on a seeded board painted so that no run stands and no
-	/// swap matches: colour (x + 2y) mod 5.</summary>
-	void Board()
-	{
-		Start();
-		Engine.Seed(13);
-		WorldManager.SetStageNumber(13);
-		Engine.Load("Stage");
-		Engine.Run(2);
-		board = (BlockManager)Object.FindObjectOfType(typeof(BlockManager));
-		stage = (StageModeManager)Object.FindObjectOfType(typeof(StageModeManager));
-		for (int y = 0; y < 9; y++)
-			for (int x = 0; x < 9; x++)
-				board.blocks[y, x].ChangeBlockColor((x + 2 * y) % 5);
-	}
-
-	Block Cell(int row, int column)
-	{
-		return board.blocks[row, column];
-	}
-
-	void Swap(int row, int column, int row2, int column2)
-	{
-		Vector3 from = board.eyeCamera.WorldToScreenPoint(Cell(row, column).transform.position);
-		Vector3 to = board.eyeCamera.WorldToScreenPoint(Cell(row2, column2).transform.position);
-		for (int i = 0; i <= 8; i++)
-		{
-			Engine.SetMouse(from + (to - from) * (i / 8f), i == 0, i == 8);
-			Engine.Run(1);
-		}
-	}
-
-	bool Still()
-	{
-		return board.fallTotal == 0 && board.swapTotal == 0 && board.releaseFinish == 0 && board.resetBlockCount == 0 && !board.judgeFlag;
-	}
-
-	void Settle()
-	{
-		Engine.Run(2);
-		Assert.True(Engine.RunUntil(Still, 600));
-		Engine.Run(2);
-	}
-
 	[Fact]
 	public void AMatchingSwapClearsThreeRefillsAndSpendsAMove()
 	{
