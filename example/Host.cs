@@ -67,16 +67,21 @@ namespace Example
 			Engine.Run(1);
 		}
 
-		/// <summary>An active object by name, or by a path of names from one ("ReadyWindow/Play").</summary>
+		/// <summary>An active object by name, or by a path of names that ends in it ("ReadyWindow/Play").</summary>
 		public static GameObject Find(string path)
 		{
-			string[] names = path.Split(new[] { '/' }, 2);
+			string[] names = path.Split('/');
 			foreach (GameObject go in Resources.FindObjectsOfTypeAll(typeof(GameObject)))
 			{
-				if (go.name != names[0] || !go.activeInHierarchy) continue;
-				if (names.Length == 1) return go;
-				Transform child = go.transform.FindChild(names[1]);
-				if (child != null && child.gameObject.activeInHierarchy) return child.gameObject;
+				if (!go.activeInHierarchy) continue;
+				Transform at = go.transform;
+				int i = names.Length - 1;
+				while (i >= 0 && at != null && at.name == names[i])
+				{
+					at = at.parent;
+					i--;
+				}
+				if (i < 0) return go;
 			}
 			return null;
 		}

@@ -106,6 +106,9 @@ public class BlockManager : MonoBehaviour
 
 	int colourTotal;
 	bool comboActive;
+	/// <summary>New blocks whose colour is chosen where they end up, once the cells of a clear have all
+	/// been refilled.</summary>
+	readonly List<Block> fresh = new List<Block>();
 	Block catchBlock;
 	Vector3 catchPoint;
 	float idleTime;
@@ -277,13 +280,24 @@ public class BlockManager : MonoBehaviour
 		if(attribute.bossFlag) bossFlag = true;
 	}
 
-	/// <summary>A colour in play that makes no run with the two blocks left of or above the cell.</summary>
+	/// <summary>A colour in play that makes no run with the blocks around the cell.</summary>
 	int NewColour(int x, int y)
 	{
-		List<int> colours = Enumerable.Range(0, colourTotal).Where(colour => !Same(x - 1, y, colour) || !Same(x - 2, y, colour)).Where(colour => !Same(x, y - 1, colour) || !Same(x, y - 2, colour)).ToList();
+		List<int> colours = Enumerable.Range(0, colourTotal).Where(colour => !WouldRun(x, y, colour)).ToList();
 		return colours.Count > 0 ? colours[UnityEngine.Random.Range(0, colours.Count)] : UnityEngine.Random.Range(0, colourTotal);
 	}
 
+	bool WouldRun(int x, int y, int colour)
+	{
+		int across = 1, down = 1;
+		for(int i = x - 1; Same(i, y, colour); i--) across++;
+		for(int i = x + 1; Same(i, y, colour); i++) across++;
+		for(int i = y - 1; Same(x, i, colour); i--) down++;
+		for(int i = y + 1; Same(x, i, colour); i++) down++;
+		return across >= 3 || down >= 3;
+	}
+
+	/// <summary>Whether the cell holds a matching block of that colour (not a cell being laid out).</summary>
 	bool Same(int x, int y, int colour)
 	{
 		return x >= 0 && y >= 0 && x < blockTotalX && y < blockTotalY && blocks[y, x] != null
@@ -298,6 +312,11 @@ public class BlockManager : MonoBehaviour
 			return;
 		}
 		UpdateSlow();
+		foreach(Block block in fresh.OrderByDescending(block => block.indexY))
+		{
+			block.ChangeBlockColor(NewColour(block.indexX, block.indexY));
+		}
+		fresh.Clear();
 		fallTotal = Blocks().Count(block => block.status == Block.Status.Fall);
 		// A clear by an item (the hammer, the rainbow) ends in a combo too.
 		if(releaseFinish > 0)
@@ -440,14 +459,7 @@ public class BlockManager : MonoBehaviour
 	bool RunAt(int x, int y)
 	{
 		Block block = blocks[y, x];
-		if(!Attribute(block).sameCheckFlag) return false;
-		int colour = block.blockColor;
-		int across = 1, down = 1;
-		for(int i = x - 1; Same(i, y, colour); i--) across++;
-		for(int i = x + 1; Same(i, y, colour); i++) across++;
-		for(int i = y - 1; Same(x, i, colour); i--) down++;
-		for(int i = y + 1; Same(x, i, colour); i++) down++;
-		return across >= 3 || down >= 3;
+		return Attribute(block).sameCheckFlag && WouldRun(x, y, block.blockColor);
 	}
 
 	/// <summary>A pair of neighbours whose swap would make a run or a special pair; null when the
@@ -654,7 +666,7 @@ public class BlockManager : MonoBehaviour
 	}
 
 	/// <summary>A new block for the top: a clear block while some are still to come, else a random
-	/// type in a colour in play.</summary>
+	/// type in a colour in play that makes no run where it lands.</summary>
 	void Renew(Block block)
 	{
 		block.releaseFlag = false;
@@ -675,15 +687,19 @@ public class BlockManager : MonoBehaviour
 		{
 			block.TypeRandom();
 			block.ChangeBlockColor(UnityEngine.Random.Range(0, colourTotal));
+			if(Attribute(block).sameCheckFlag)
+			{
+				fresh.Add(block);
+			}
 		}
 		block.sprite.transform.localScale = Attribute(block).spriteScale;
 		Count(block);
 	}
 
-	/// <summary>Cleared blocks score 10 each, times the combo.</summary>
+	/// <summary>Cleared blocks score 10 each.</summary>
 	public void AddReleaseScore(Block block)
 	{
-		score.currentValue += 10 * Math.Max(1, comboCount);
+		score.currentValue += 10;
 	}
 	#endregion
 

@@ -17,7 +17,7 @@ public class PlayTests : StageTest
 		int lives = SaveData.instance.data.chancePoint;
 		stage.score.currentValue = 2000;
 		PlantedSwap();
-		Engine.Run(120);
+		Engine.Run(240);
 
 		Assert.True(stage.resultFlag);
 		Assert.Equal(13, SaveData.instance.data.stageStars.Count);

@@ -19,6 +19,9 @@ public class StartTests : GameTest
 		Assert.Contains("StageSelect/ReadyWindow/Play [button]", shown);
 		Assert.Contains("== Stage ==", shown);
 		Assert.Contains("\"Still sleepy ... wait a little..\"", shown);
+		Assert.Contains("\"Line up 3 marks.\"", shown);
+		Assert.Contains("\"Let's increase the score.\"", shown);
+		Assert.Contains("Stage/restTouchLabel \"7\"", shown);
 		Assert.DoesNotContain("cannot tap", shown);
 	}
 }
