@@ -18,7 +18,7 @@ public class StartTests : GameTest
 		Assert.Contains("ModeSelect/TitleWindow/Start [button]", shown);
 		Assert.Contains("StageSelect/ReadyWindow/Play [button]", shown);
 		Assert.Contains("== Stage ==", shown);
-		Assert.Contains("\"Still sleepy ... wait a little..\"", shown);
+		Assert.Contains("Brett, Wake up!", shown);
 		Assert.Contains("\"Line up 3 marks.\"", shown);
 		Assert.Contains("\"Let's increase the score.\"", shown);
 		Assert.Contains("Stage/restTouchLabel \"7\"", shown);
