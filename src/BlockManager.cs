@@ -462,6 +462,13 @@ public class BlockManager : MonoBehaviour
 		return Attribute(block).sameCheckFlag && WouldRun(x, y, block.blockColor);
 	}
 
+	/// <summary>Whether two blocks are neighbours whose swap makes a run or pairs a special pair.</summary>
+	bool Move(Block a, Block b)
+	{
+		return a != null && b != null && Math.Abs(a.indexX - b.indexX) + Math.Abs(a.indexY - b.indexY) == 1
+			&& Attribute(a).swapPossible && Attribute(b).swapPossible && Block.Lock2SwapSuccessCheck(a, b) && (SpecialPair(a, b) || MakesRun(a, b));
+	}
+
 	/// <summary>A pair of neighbours whose swap would make a run or a special pair; null when the
 	/// board has no move.</summary>
 	Block[] FindMove()
@@ -470,7 +477,7 @@ public class BlockManager : MonoBehaviour
 		{
 			foreach(Block b in new[] { a.indexX + 1 < blockTotalX ? blocks[a.indexY, a.indexX + 1] : null, a.indexY + 1 < blockTotalY ? blocks[a.indexY + 1, a.indexX] : null })
 			{
-				if(b != null && Attribute(a).swapPossible && Attribute(b).swapPossible && Block.Lock2SwapSuccessCheck(a, b) && (SpecialPair(a, b) || MakesRun(a, b)))
+				if(Move(a, b))
 				{
 					return new[] { a, b };
 				}
@@ -696,10 +703,10 @@ public class BlockManager : MonoBehaviour
 		Count(block);
 	}
 
-	/// <summary>Cleared blocks score 10 each.</summary>
+	/// <summary>Cleared blocks score 20 each.</summary>
 	public void AddReleaseScore(Block block)
 	{
-		score.currentValue += 10;
+		score.currentValue += 20;
 	}
 	#endregion
 
@@ -710,7 +717,7 @@ public class BlockManager : MonoBehaviour
 	{
 		idleTime = still && catchBlock == null && !stopFlag && !swapEndFlag ? idleTime + Time.deltaTime : 0;
 		bool show = idleTime >= hintTime;
-		if(show && (hintBlockA == null || hintBlockB == null || !(SpecialPair(hintBlockA, hintBlockB) || MakesRun(hintBlockA, hintBlockB))))
+		if(show && !Move(hintBlockA, hintBlockB))
 		{
 			Block[] move = FindMove();
 			show = move != null;
