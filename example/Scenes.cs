@@ -78,6 +78,8 @@ namespace Example
 
 			manager.lifePointBuyButton = ExchangeButton(Button("Life", root, root, "OpenLifePointBuyWindow").gameObject, BuyDiamondButton.ItemType.LifeUp, exchange, false);
 			manager.shopWindow = Shop(root, exchange);
+			foreach (string count in new[] { "shopLifeText", "shopHammerText", "shopContinueText", "shopRainbowText", "shopLifeLimitPlusText", "shopSlowText", "shopBombText", "shopCrossText" })
+				((List<UILabel>)typeof(StageSelectManager).GetField(count).GetValue(manager)).Add(Add<UILabel>(count, manager.shopWindow));
 			Button("Shop", root, root, "OpenShopWindow", "UpdateShop");
 
 			manager.readyWindow = ReadyWindow(root, manager, exchange);
@@ -94,8 +96,7 @@ namespace Example
 		/// first entry at LoadStage.</summary>
 		static StageIcon StageIconTemplate(int index, GameObject parent, StageSelectManager manager)
 		{
-			TouchMessage touch = Button("Icon" + index, parent, manager.gameObject, "CheckUnlock");
-			touch.sendObjects.Insert(0, new TouchMessage.SendObject());
+			TouchMessage touch = Button("Icon" + index, parent, manager.gameObject);
 			touch.transform.localPosition = new Vector3(index % 2 == 0 ? -90 : 90, index * 60 - 270, 0);
 			StageIcon icon = touch.gameObject.AddComponent<StageIcon>();
 			icon.lockIcon = Add<UISprite>("Lock", icon).gameObject;
@@ -120,7 +121,8 @@ namespace Example
 			// The lock is its own window, open while shown; eggs lift it.
 			manager.playLockWindow = Add<MessageWindow>("PlayLock", ready, false);
 			manager.playLock = manager.playLockWindow.gameObject;
-			ExchangeButton(Button("Unlock", manager.playLockWindow, manager.playLock).gameObject, BuyDiamondButton.ItemType.StagePlayUnlock, exchange, true);
+			ExchangeButton(Button("Unlock", manager.playLockWindow, manager.playLock).gameObject, BuyDiamondButton.ItemType.StagePlayUnlock, exchange, true)
+				.buySccessMethodList.Add(Call(manager, "OpenReadyWindow"));
 			return ready;
 		}
 

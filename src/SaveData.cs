@@ -217,7 +217,30 @@ public class SaveData : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
+		PassTime( Time.deltaTime );
+	}
 
+	/// <summary>
+	/// Lives refill one every addChanceTime seconds up to 5 plus addChance, and an armed play lock
+	/// timer counts down to lift the lock.
+	/// </summary>
+	void PassTime( float seconds )
+	{
+		if ( data.chancePoint >= 5 + data.addChance ) {
+			data.addChanceTimer = addChanceTime;
+		} else {
+			data.addChanceTimer -= seconds;
+			while ( data.addChanceTimer <= 0 && data.chancePoint < 5 + data.addChance ) {
+				data.chancePoint++;
+				data.addChanceTimer += addChanceTime;
+			}
+		}
+		if ( data.playLockTimer > 0 ) {
+			data.playLockTimer -= seconds;
+			if ( data.playLockTimer <= 0 ) {
+				AddPlayLockStage( PlayUnlockType.Time );
+			}
+		}
 	}
 
 	/// <summary>
@@ -305,6 +328,10 @@ public class SaveData : MonoBehaviour
 	void InitData()
 	{
 		Load();
+		// The time the game was closed counts too.
+		if ( data.logoutTime > 0 ) {
+			PassTime( (float)TimeSpan.FromTicks( DateTime.Now.Ticks - data.logoutTime ).TotalSeconds );
+		}
 	}
 
 	/// <summary>

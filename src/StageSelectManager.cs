@@ -997,6 +997,7 @@ public class StageSelectManager : MonoBehaviour {
         {
             animeFilter.SetActive(false);//非表示
         }
+        CheckUnlock();
         OpenReadyWindow(false);//開始メッセージウィンドウ表示
     }
 	#endregion

@@ -34,6 +34,9 @@ public abstract class GameTest : IDisposable
 		WorldManager.worldMode = WorldManager.Mode.Normal;
 		Array.Fill((int[])typeof(WorldManager).GetField("worldNumbers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), -1);
 		StageSelectManager.firstFlag = true;
+		StageSelectManager.ReadyWindowStartOpen = false;
+		SetStatic(typeof(StageSelectManager), "autoNextStageOpen", false);
+		EventRankingManager.CurrentScore = 0;
 		SetStatic(typeof(StageModeManager), "firstClearFlag", false);
 		StageData.stageNumber = 0;
 		StageData.EndlessEventFlag = false;

@@ -50,8 +50,9 @@ public class SaveDataTests : GameTest
 		Assert.True(loaded.muteFlag);
 		Assert.True(loaded.notificationFlag);
 		Assert.Equal(0, SaveData.instance.oRMAccess.GetDataInt().Single(row => row.Id == (int)SaveData.tbl_data_int_index.muteFlag).Data);
-		Assert.Equal(123f, loaded.playLockTimer);
-		Assert.Equal(12.5f, loaded.addChanceTimer);
+		// Both timers have counted down a frame since.
+		Assert.InRange(loaded.playLockTimer, 122f, 123f);
+		Assert.InRange(loaded.addChanceTimer, 12f, 12.5f);
 		Assert.Equal(99.5, loaded.playTime);
 		Assert.Equal("Player", loaded.userName);
 		Assert.Equal("registered", loaded.resisteredId);
