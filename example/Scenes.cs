@@ -188,6 +188,11 @@ namespace Example
 			int[] eggs = { 10, 20, 40, 200, 1000, 2000 };
 			for (int i = 0; i < eggs.Length; i++)
 				MoneyBuyButton("Egg" + eggs[i], window.gameObject, buyWindow, "diamond" + (i + 1), "BuySuccessDiamond" + (i + 1), "たまご" + eggs[i] + "個", eggs[i] + " Eggs");
+			// Lives bought straight from the store.
+			GameObject lives = Obj("StoreLives", window.gameObject);
+			lives.AddComponent<BoxCollider>();
+			lives.AddComponent<BillingControllerCustom>().billingProductId = Cross.Android.BillingProductId.lifepoint;
+			lives.AddComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject { sendObject = lives, methodName = "OnClickExecuteOnCode" });
 			return window;
 		}
 

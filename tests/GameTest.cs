@@ -37,6 +37,8 @@ public abstract class GameTest : IDisposable
 		StageSelectManager.ReadyWindowStartOpen = false;
 		SetStatic(typeof(StageSelectManager), "autoNextStageOpen", false);
 		EventRankingManager.CurrentScore = 0;
+		ObveZa.Android.Billing.BillingManager.Paid = false;
+		Cross.Android.BillingController.Paid = false;
 		SetStatic(typeof(StageModeManager), "firstClearFlag", false);
 		StageData.stageNumber = 0;
 		StageData.EndlessEventFlag = false;
