@@ -21,6 +21,8 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "test-device");
 		Environment.SetEnvironmentVariable("GAME_COUNTRY", "US");
+		// No server answers unless a test starts one.
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9/magicclashweb/rest");
 		Reset();
 	}
 
@@ -69,6 +71,18 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+	}
+
+	/// <summary>Runs frames, giving the network time, until the condition holds (false after about
+	/// ten seconds).</summary>
+	protected static bool WaitFor(Func<bool> condition)
+	{
+		for (int i = 0; i < 5000 && !condition(); i++)
+		{
+			Engine.Run(1);
+			System.Threading.Thread.Sleep(2);
+		}
+		return condition();
 	}
 
 	/// <summary>Sets a private [SerializeField], as the inspector does.</summary>

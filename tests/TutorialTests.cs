@@ -75,6 +75,23 @@ public class TutorialTests : StageTest
 	}
 
 	[Fact]
+	public void TheTutorialIsReportedAtTheClear()
+	{
+		using (TestServer server = new TestServer())
+		{
+			FirstPlay(1);
+			GuidedSwap();
+			tutorial.stageModeManager.score.currentValue = 400;
+			Assert.True(Engine.RunUntil(() => board.hintMark.gameObject.activeSelf, 600));
+			Swap(board.hintBlockA.indexY, board.hintBlockA.indexX, board.hintBlockB.indexY, board.hintBlockB.indexX);
+			Settle();
+
+			Assert.True(tutorial.stageModeManager.resultFlag);
+			Assert.True(WaitFor(() => server.server.Rows("history/insertUserAction").Exists(row => row["action_category"] == "1")));
+		}
+	}
+
+	[Fact]
 	public void AClearedStagesTutorialDoesNotStartAgain()
 	{
 		Start();
