@@ -135,11 +135,11 @@ namespace Example
 				board.eyeCamera.WorldToScreenPoint(board.blocks[row2, column2].transform.position));
 		}
 
-		/// <summary>Every active object that shows something: open windows, buttons, label texts and
-		/// sprite names; on a board, its rows as type:colour.</summary>
+		/// <summary>Every active object that shows something: open windows, buttons, label texts,
+		/// sprite names, the ad last asked for; on a board, its rows as type:colour.</summary>
 		public void Show()
 		{
-			output.WriteLine("== " + Engine.Scene + " ==");
+			output.WriteLine("== " + Engine.Scene + " ==" + (Time.timeScale != 1f ? " time x" + Time.timeScale : string.Empty));
 			foreach (GameObject go in Resources.FindObjectsOfTypeAll(typeof(GameObject)))
 			{
 				if (!go.activeInHierarchy || OnBoard(go.transform)) continue;
@@ -151,6 +151,8 @@ namespace Example
 				if (label != null && !string.IsNullOrEmpty(label.text)) shown.Append(" \"" + label.text.Replace("\n", "\\n") + "\"");
 				UISprite sprite = go.GetComponent<UISprite>();
 				if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) shown.Append(" (" + sprite.spriteName + ")");
+				Cross.Android.Ad.AdController ad = go.GetComponent<Cross.Android.Ad.AdController>();
+				if (ad != null && ad.asked.Count > 0) shown.Append(" [ad " + ad.asked[ad.asked.Count - 1] + "]");
 				if (shown.Length > 0) output.WriteLine(PathOf(go.transform) + shown);
 			}
 			BlockManager board = (BlockManager)UnityEngine.Object.FindObjectOfType(typeof(BlockManager));

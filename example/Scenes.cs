@@ -32,6 +32,7 @@ namespace Example
 			Wire(save, "mainManager", mainManager);
 			main.AddComponent<SceneManager2>();
 			Wire(mainManager, "informationWindow", Window("InformationWindow", main));
+			Wire(mainManager, "japaneseSpriteNames", new List<string> { "tx_map", "logo_play" });
 		}
 
 		// ---- ModeSelect (title) ----
@@ -59,6 +60,7 @@ namespace Example
 			map.move = Obj("MapMove", map.scale);
 			manager.background = Add<UISprite>("Background", map.move);
 			manager.background.transform.localScale = new Vector3(480, 2400, 1);
+			Add<UISprite>("Title", root).spriteName = "tx_map";
 			map.background = manager.background.gameObject;
 			for (int i = 0; i < 10; i++) manager.stageIcons.Add(StageIconTemplate(i, map.move, manager));
 			manager.copyOffsetY = 600;
@@ -115,7 +117,7 @@ namespace Example
 			manager.heart = Add<Heart>("Heart", ready);
 			Place(manager, ready, "star1", "star2", "star3", "mission", "treasureWindow");
 			Place(manager, manager.treasureWindow.transform, "treasureSprite", "treasureItem", "treasureNum");
-			Button("Play", ready, root, "Play");
+			Add<UISprite>("Logo", Button("Play", ready, root, "Play")).spriteName = "logo_play";
 			Button("PlayEvent", ready, root, "Play2");
 
 			// The lock is its own window, open while shown; eggs lift it.
@@ -329,6 +331,7 @@ namespace Example
 			manager.turnEndSprite = Add<UISprite>("TurnEnd", root, false);
 			manager.gameOverSprite = Add<UISprite>("GameOver", root, false);
 			manager.continueFillter = Add<UISprite>("ContinueFilter", root, false);
+			Button("SpeedUp", root, null).gameObject.AddComponent<SpeedUpButton>();
 			manager.appButton = Obj("AppButton", root, false);
 			manager.ad = Obj("Ad", root, false);
 		}

@@ -58,16 +58,16 @@ namespace UnityEngine
 
 	public sealed class AudioSource : Behaviour
 	{
-		internal bool playing;
+		public bool isPlaying { get; private set; }
 
 		public void Play()
 		{
-			playing = true;
+			isPlaying = true;
 		}
 
 		public void Stop()
 		{
-			playing = false;
+			isPlaying = false;
 		}
 	}
 }
