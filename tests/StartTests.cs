@@ -10,6 +10,7 @@ public class StartTests : GameTest
 	{
 		StringWriter screen = new StringWriter();
 		Host host = new Host(screen);
+		Engine.Seed(1);
 		Engine.Load("ModeSelect");
 		foreach (string line in File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "../../../../example/start.txt")))
 			if (!host.Run(line)) break;

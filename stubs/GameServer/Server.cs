@@ -75,29 +75,37 @@ namespace GameServer
 				{
 					context = listener.GetContext();
 				}
-				catch (HttpListenerException)
+				catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException)
 				{
 					return;
 				}
-				catch (ObjectDisposedException)
+				try
 				{
-					return;
+					Reply(context);
 				}
-				Dictionary<string, string> form = Form(new StreamReader(context.Request.InputStream).ReadToEnd());
-				string[] segments = context.Request.Url.AbsolutePath.Trim('/').Split('/');
-				string path = segments.Length >= 2 ? segments[segments.Length - 2] + "/" + segments[segments.Length - 1] : string.Empty;
-				object answer;
-				lock (gate)
+				catch (Exception e) when (e is HttpListenerException || e is IOException || e is ObjectDisposedException)
 				{
-					answer = Answer(path, form);
-					if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(state, json));
+					// The game went away, or the server is stopping, before the answer was sent.
 				}
-				byte[] body = Encoding.UTF8.GetBytes(answer == null ? "{\"result\":0}" : JsonSerializer.Serialize(answer, answer.GetType(), json));
-				context.Response.StatusCode = answer == null ? 403 : 200;
-				context.Response.ContentType = "application/json";
-				context.Response.OutputStream.Write(body, 0, body.Length);
-				context.Response.Close();
 			}
+		}
+
+		void Reply(HttpListenerContext context)
+		{
+			Dictionary<string, string> form = Form(new StreamReader(context.Request.InputStream).ReadToEnd());
+			string[] segments = context.Request.Url.AbsolutePath.Trim('/').Split('/');
+			string path = segments.Length >= 2 ? segments[segments.Length - 2] + "/" + segments[segments.Length - 1] : string.Empty;
+			object answer;
+			lock (gate)
+			{
+				answer = Answer(path, form);
+				if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(state, json));
+			}
+			byte[] body = Encoding.UTF8.GetBytes(answer == null ? "{\"result\":0}" : JsonSerializer.Serialize(answer, answer.GetType(), json));
+			context.Response.StatusCode = answer == null ? 403 : 200;
+			context.Response.ContentType = "application/json";
+			context.Response.OutputStream.Write(body, 0, body.Length);
+			context.Response.Close();
 		}
 
 		static Dictionary<string, string> Form(string body)
