@@ -16,21 +16,12 @@ public class ORMAccess : MonoBehaviour
 		"CREATE TABLE IF NOT EXISTS tbl_score (id INTEGER PRIMARY KEY AUTOINCREMENT, score INTEGER);" +
 		"CREATE TABLE IF NOT EXISTS " + StageTable + " (mode INTEGER, stage INTEGER, stars INTEGER, PRIMARY KEY (mode, stage));";
 
-	SqliteConnection connection;
-	bool opened;
+	readonly System.Lazy<SqliteConnection> connection = new System.Lazy<SqliteConnection>(() => Open(Path.Combine(Application.persistentDataPath, "save.db")));
 
 	/// <summary>The open database, created on first use; null when it can't be opened.</summary>
 	public SqliteConnection dbManager
 	{
-		get
-		{
-			if(!opened)
-			{
-				opened = true;
-				connection = Open(Path.Combine(Application.persistentDataPath, "save.db"));
-			}
-			return connection;
-		}
+		get { return connection.Value; }
 	}
 
 	static SqliteConnection Open(string file)

@@ -11,21 +11,12 @@ public class ORMAccessMst : MonoBehaviour
 {
 	static readonly string[] Tables = { "mst_cat", "mst_level" };
 
-	SqliteConnection connection;
-	bool opened;
+	readonly Lazy<SqliteConnection> connection = new Lazy<SqliteConnection>(Open);
 
 	/// <summary>The master database; null when it can't be loaded.</summary>
 	public SqliteConnection dbManager
 	{
-		get
-		{
-			if(!opened)
-			{
-				opened = true;
-				connection = Open();
-			}
-			return connection;
-		}
+		get { return connection.Value; }
 	}
 
 	static SqliteConnection Open()
