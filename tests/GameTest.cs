@@ -85,10 +85,11 @@ public abstract class GameTest : IDisposable
 		return condition();
 	}
 
-	/// <summary>Sets a private [SerializeField], as the inspector does.</summary>
-	protected static void Wire(object target, string field, object value)
+	/// <summary>A tap on an active object found by name or path, and two frames.</summary>
+	protected static void Tap(string name)
 	{
-		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+		Assert.True(Engine.Tap(Example.Host.Find(name)), "cannot tap " + name);
+		Engine.Run(2);
 	}
 
 	protected static GameObject Child(string name, GameObject parent)

@@ -17,12 +17,6 @@ public class MapTests : GameTest
 		manager = (StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager));
 	}
 
-	static void Tap(string name)
-	{
-		Assert.True(Engine.Tap(Example.Host.Find(name)), "cannot tap " + name);
-		Engine.Run(2);
-	}
-
 	static GameObject Item(string name, string part)
 	{
 		return Named<Transform>("ReadyWindow").FindChild("Panel/DraggablePanel/" + name + "/" + part).gameObject;

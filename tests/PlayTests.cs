@@ -4,12 +4,6 @@ using Xunit;
 
 public class PlayTests : StageTest
 {
-	void Tap(string name)
-	{
-		Assert.True(Engine.Tap(Shown(name)), "cannot tap " + name);
-		Engine.Run(2);
-	}
-
 	[Fact]
 	public void AClearSavesTheStarsAndSetsUpTheNextStage()
 	{

@@ -6,12 +6,6 @@ using Xunit;
 
 public class SettingTests : GameTest
 {
-	static void Tap(string name)
-	{
-		Assert.True(Engine.Tap(Example.Host.Find(name)), "cannot tap " + name);
-		Engine.Run(2);
-	}
-
 	static void Map()
 	{
 		Start();

@@ -16,12 +16,6 @@ public class ShopPurchaseTests : GameTest
 		data = SaveData.instance.data;
 	}
 
-	static void Tap(string name)
-	{
-		Assert.True(Engine.Tap(Example.Host.Find(name)), "cannot tap " + name);
-		Engine.Run(2);
-	}
-
 	/// <summary>The shop's Buy button of the row whose title is given.</summary>
 	static void BuyRow(string title)
 	{
