@@ -185,13 +185,18 @@ public class BlockManager : MonoBehaviour
 			BuildBoard();
 			return;
 		}
-		for(int tries = 0; tries < 100; tries++)
+		Recolour(Blocks().Where(block => Attribute(block).sameCheckFlag).ToList());
+	}
+
+	/// <summary>New colours for these blocks until the board has a move.</summary>
+	void Recolour(List<Block> recoloured)
+	{
+		for(int tries = 0; tries < 100 && FindMove() == null; tries++)
 		{
-			foreach(Block block in Blocks().Where(block => Attribute(block).sameCheckFlag))
+			foreach(Block block in recoloured)
 			{
 				block.ChangeBlockColor(NewColour(block.indexX, block.indexY));
 			}
-			if(FindMove() != null) return;
 		}
 	}
 
@@ -252,17 +257,11 @@ public class BlockManager : MonoBehaviour
 			free.Remove(block);
 			block.SetType((int)item);
 		}
-		for(int tries = 0; tries < 100 && FindMove() == null; tries++)
-		{
-			foreach(Block block in free)
-			{
-				block.ChangeBlockColor(NewColour(block.indexX, block.indexY));
-			}
-		}
+		Recolour(free);
 	}
 
 	/// <summary>Counts a new block among the clear blocks, enemies and bosses on the board (Block
-	/// counts a clear block off when it is collected, ReleaseAndCreate an enemy).</summary>
+	/// counts a clear block off when it is collected, BlockReleaseAndCreate an enemy).</summary>
 	void Count(Block block)
 	{
 		Block.Attribute attribute = Attribute(block);
