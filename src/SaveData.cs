@@ -221,16 +221,17 @@ public class SaveData : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Lives refill one every addChanceTime seconds up to 5 plus addChance, and an armed play lock
+	/// Lives refill one every addChanceTime seconds up to chanceMax plus addChance, and an armed play lock
 	/// timer counts down to lift the lock.
 	/// </summary>
 	void PassTime( float seconds )
 	{
-		if ( data.chancePoint >= 5 + data.addChance ) {
+		int cap = chanceMax + data.addChance;
+		if ( data.chancePoint >= cap ) {
 			data.addChanceTimer = addChanceTime;
 		} else {
 			data.addChanceTimer -= seconds;
-			while ( data.addChanceTimer <= 0 && data.chancePoint < 5 + data.addChance ) {
+			while ( data.addChanceTimer <= 0 && data.chancePoint < cap ) {
 				data.chancePoint++;
 				data.addChanceTimer += addChanceTime;
 			}

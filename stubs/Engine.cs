@@ -174,11 +174,6 @@ namespace StandIn
 			Time.frameStep = frameLength;
 			Time.scaledTime += Time.deltaTime;
 			fixedTime += Time.deltaTime;
-			while (fixedTime >= FixedStep)
-			{
-				fixedTime -= FixedStep;
-				Broadcast("FixedUpdate", null);
-			}
 			foreach (Action tap in taps.ToArray()) tap();
 			taps.Clear();
 			foreach (Behaviour b in Running())
@@ -187,11 +182,10 @@ namespace StandIn
 				b.started = true;
 				Call(b, "Start", null, false);
 			}
-			foreach (Behaviour b in Running())
-				if (b.started && Live(b)) Call(b, "Update", null, false);
+			for (; fixedTime >= FixedStep; fixedTime -= FixedStep) Send("FixedUpdate");
+			Send("Update");
 			StepCoroutines();
-			foreach (Behaviour b in Running())
-				if (b.started && Live(b)) Call(b, "LateUpdate", null, false);
+			Send("LateUpdate");
 			inFrame = false;
 			EndOfFrame();
 		}
@@ -232,6 +226,13 @@ namespace StandIn
 					if (c is MonoBehaviour b && b.enabled && !b.destroyed) running.Add(b);
 			}
 			return running;
+		}
+
+		/// <summary>A frame's message to every started, enabled behaviour of an active object.</summary>
+		static void Send(string message)
+		{
+			foreach (Behaviour b in Running())
+				if (b.started && Live(b)) Call(b, message, null, false);
 		}
 
 		static bool Live(Behaviour b)
