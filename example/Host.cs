@@ -32,7 +32,7 @@ namespace Example
 			float[] n = Numbers(rest);
 			switch (words[0])
 			{
-			case "scene": Engine.Load(rest); break;
+			case "scene": SceneManager2.instance.Load(rest); break;
 			case "tap": Touch(rest, go => Engine.Tap(go)); break;
 			case "hold": Touch(rest, go => Engine.Press(go, true)); break;
 			case "release": Touch(rest, go => Engine.Press(go, false)); break;

@@ -110,10 +110,10 @@ namespace Example
 			MessageWindow ready = Window("ReadyWindow", root, false);
 			Button("Close", ready, ready.gameObject, "Close");
 			GameObject items = Obj("DraggablePanel", Obj("Panel", ready.gameObject));
-			ItemSlot("RainbowBlock", items, root, BuyDiamondButton.ItemType.Rainbow, BlockManager.Type.SameColorRelease, exchange);
-			ItemSlot("SlowBlock", items, root, BuyDiamondButton.ItemType.Slow, BlockManager.Type.Slow, exchange);
-			ItemSlot("BombBlock", items, root, BuyDiamondButton.ItemType.Bomb, BlockManager.Type.Bomb, exchange);
-			ItemSlot("CrossBlock", items, root, BuyDiamondButton.ItemType.Cross, BlockManager.Type.CrossRelease, exchange);
+			ItemSlot("RainbowBlock", items, manager, BuyDiamondButton.ItemType.Rainbow, BlockManager.Type.SameColorRelease, exchange);
+			ItemSlot("SlowBlock", items, manager, BuyDiamondButton.ItemType.Slow, BlockManager.Type.Slow, exchange);
+			ItemSlot("BombBlock", items, manager, BuyDiamondButton.ItemType.Bomb, BlockManager.Type.Bomb, exchange);
+			ItemSlot("CrossBlock", items, manager, BuyDiamondButton.ItemType.Cross, BlockManager.Type.CrossRelease, exchange);
 			manager.heart = Add<Heart>("Heart", ready);
 			Place(manager, ready, "star1", "star2", "star3", "mission", "treasureWindow");
 			Place(manager, manager.treasureWindow.transform, "treasureSprite", "treasureItem", "treasureNum");
@@ -129,15 +129,15 @@ namespace Example
 		}
 
 		/// <summary>An item to take into the stage: a tap toggles its check, or opens its purchase
-		/// when none is held.</summary>
-		static void ItemSlot(string name, GameObject parent, GameObject root, BuyDiamondButton.ItemType item, BlockManager.Type type, BuyDiamondWindow exchange)
+		/// when none is held; a purchase shows in the window at once.</summary>
+		static void ItemSlot(string name, GameObject parent, StageSelectManager manager, BuyDiamondButton.ItemType item, BlockManager.Type type, BuyDiamondWindow exchange)
 		{
-			GameObject slot = Button(name, parent, root, "UseItem:" + type).gameObject;
+			GameObject slot = Button(name, parent, manager.gameObject, "UseItem:" + type).gameObject;
 			Add<UILabel>("Title", slot);
 			Add<UISprite>("Sprite", slot);
 			Add<UISprite>("Lock", slot).spriteName = "lock";
 			Add<UISprite>("Check", slot, false).spriteName = "check";
-			ExchangeButton(slot, item, exchange, false);
+			ExchangeButton(slot, item, exchange, false).buySccessMethodList.Add(Call(manager, "OpenReadyWindow"));
 		}
 
 		static BuyDiamondButton ExchangeButton(GameObject button, BuyDiamondButton.ItemType item, BuyDiamondWindow exchange, bool onClick)
@@ -405,10 +405,13 @@ namespace Example
 			foreach (string icon in new[] { "clearBlockA", "clearBlockB", "clearBlockC", "plateIcon", "enemyIcon", "restScoreRoot" })
 			{
 				Place(manager, manager, icon + set);
-				Component inside = ((GameObject)typeof(StageModeManager).GetField(icon + set).GetValue(manager)).transform;
+				GameObject go = (GameObject)typeof(StageModeManager).GetField(icon + set).GetValue(manager);
+				Component inside = go.transform;
 				string label = icon.StartsWith("clearBlock") ? icon + "RestLabel" : icon.Replace("Icon", "RestLabel");
 				if (icon == "restScoreRoot") Place(manager, inside, "restScoreLabel" + set, "restScoreLabelMax" + set);
 				else Place(manager, inside, label + set);
+				// UpdateMission lists an icon as it turns on; the score root it lists by search.
+				go.SetActive(icon == "restScoreRoot");
 			}
 		}
 

@@ -256,8 +256,24 @@ public class BlockManager : MonoBehaviour
 			Block block = free[UnityEngine.Random.Range(0, free.Count)];
 			free.Remove(block);
 			block.SetType((int)item);
+			Spend(item);
 		}
 		Recolour(free);
+	}
+
+	/// <summary>
+	/// A carried item is spent as the board places it.
+	/// </summary>
+	static void Spend(Type item)
+	{
+		SaveData.Data data = SaveData.instance.data;
+		switch(item)
+		{
+		case Type.SameColorRelease: data.rainbowPoint--; break;
+		case Type.Slow: data.slowPoint--; break;
+		case Type.Bomb: data.bombPoint--; break;
+		case Type.CrossRelease: data.crossPoint--; break;
+		}
 	}
 
 	/// <summary>Counts a new block among the clear blocks, enemies and bosses on the board (Block

@@ -15,10 +15,15 @@ public class SceneManager2 : MonoBehaviour
 		}
 	}
 
-	/// <summary>The endless event is the stage scene played as "EventGame".</summary>
+	/// <summary>
+	/// The endless event is the stage scene played as "EventGame", and it keeps stage progress as
+	/// it was. A scene starts at normal speed, whatever pause the last one left.
+	/// </summary>
 	public void Load(string sceneName)
 	{
 		StageData.EndlessEventFlag = sceneName == "EventGame";
+		StageData.NotUpdateFlag = StageData.EndlessEventFlag;
+		Time.timeScale = 1f;
 		Application.LoadLevel(sceneName);
 	}
 }

@@ -143,6 +143,8 @@ public class StageSelectManager : MonoBehaviour {
         InitNextStageMotion();
         InitDiamond();
         InitLoginBonus();
+        // A countdown armed on an earlier visit is still running.
+        playLockTimerflg = SaveData.instance.data.playLockTimer > 0;
 	}
     #endregion
 

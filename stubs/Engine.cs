@@ -312,7 +312,8 @@ namespace StandIn
 				Debug.Log("Level '" + name + "' couldn't be loaded: no scene of that name is registered");
 				return;
 			}
-			pendingLevel = name;
+			// The first load asked in a frame stands.
+			if (pendingLevel == null) pendingLevel = name;
 			if (!inFrame && !building) LoadPending();
 		}
 

@@ -53,6 +53,45 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
+	public void ABoughtItemShowsAtOnceAndACarriedOneIsSpent()
+	{
+		Map(10);
+		SaveData.instance.data.bombPoint = 0;
+		SaveData.instance.data.diamondPoint = 100;
+		Tap("011");
+		Tap("BombBlock");
+		Tap("ExchangeWindow/Yes");
+		Assert.Equal("x3", Item("BombBlock", "Title").GetComponent<UILabel>().text);
+
+		Tap("BombBlock");
+		Tap("ReadyWindow/Play");
+		Engine.Run(120);
+		Assert.Equal("Stage", Engine.Scene);
+		Assert.Equal(2, SaveData.instance.data.bombPoint);
+		BlockManager board = (BlockManager)Object.FindObjectOfType(typeof(BlockManager));
+		Assert.Contains(board.blocks.Cast<Block>(), block => block.type == (int)BlockManager.Type.Bomb);
+	}
+
+	[Fact]
+	public void ThePlayLockTimerLiftsItsLockOnceWhenItRunsOut()
+	{
+		Map(35, 2);
+		Tap("036");
+		Engine.Load("StageSelect000");
+		Engine.Run(2);
+		Tap("036");
+		SaveData.instance.data.playLockTimer = 1;
+		Engine.Run(120);
+		manager = (StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager));
+		Assert.False(manager.playLock.activeSelf);
+		Assert.Equal(60, SaveData.instance.data.playLockStage);
+		Assert.Equal(-1f, SaveData.instance.data.playLockTimer);
+		Tap("ReadyWindow/Play");
+		Engine.Run(60);
+		Assert.Equal("Stage", Engine.Scene);
+	}
+
+	[Fact]
 	public void ThePlayLockIsLiftedByStarsAndOtherwiseStopsPlay()
 	{
 		Map(35, 2);

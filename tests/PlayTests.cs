@@ -21,10 +21,56 @@ public class PlayTests : StageTest
 		Assert.True(stage.resultWindow.retryButton.nextSceneSame);
 		Assert.NotNull(Shown("Stars/Star_3"));
 
+		// A first clear goes on through the map (seen before), which opens the next stage.
+		StageSelectManager.firstFlag = false;
 		Tap("Retry");
-		Assert.Equal("Stage", Engine.Scene);
+		Assert.Equal("StageSelect000", Engine.Scene);
+		Engine.Run(4 * 60);
+		Assert.True(((StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager))).readyWindow.openFlag);
+		Assert.Equal(14, WorldManager.GetStageNumber());
 		Restart();
 		Assert.Equal(13, SaveData.instance.data.stageStars.Count);
+	}
+
+	[Fact]
+	public void LeavingFromTheMenuReachesTheMapAtNormalSpeed()
+	{
+		Board();
+		Tap("Menu");
+		Assert.Equal(0f, Time.timeScale);
+		Tap("MenuWindow/Map");
+		Assert.Equal("StageSelect000", Engine.Scene);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Theory]
+	[InlineData(2, "plateIcon")]
+	[InlineData(7, "clearBlockA")]
+	[InlineData(15, "enemyIcon")]
+	public void AStageClearsOnlyOnceEveryMissionOfItsTableIsMet(int number, string mission)
+	{
+		Board(stars: number, number: number);
+		Assert.NotNull(Shown("Stage/" + mission));
+		Assert.Null(Shown("Stage/clearBlockB"));
+		stage.score.currentValue = 100000;
+		Engine.Run(2);
+		stage.gameObject.SendMessage("CheckClear");
+		Engine.Run(2);
+		Assert.False(stage.resultFlag);
+	}
+
+	[Fact]
+	public void ABossStageShowsItsGaugeAndItsFirstClearGivesAnEgg()
+	{
+		Board(stars: 19, number: 20);
+		Assert.Single(board.bossGauges);
+		int eggs = SaveData.instance.data.diamondPoint;
+		stage.score.currentValue = 2000;
+		PlantedSwap();
+		Engine.Run(240);
+		Assert.True(stage.itemGetWindow.openFlag);
+		Tap("ItemGetWindow/OK");
+		Assert.Equal(eggs + 1, SaveData.instance.data.diamondPoint);
 	}
 
 	[Fact]
@@ -117,7 +163,7 @@ public class PlayTests : StageTest
 	}
 
 	[Fact]
-	public void TheEventGameKeepsTheBetterScore()
+	public void TheEventGameKeepsTheBetterScoreAndNoStageProgress()
 	{
 		Board("EventGame", stars: 12);
 		stage.score.currentValue = 2000;
@@ -129,5 +175,8 @@ public class PlayTests : StageTest
 
 		EventWindow.SaveUserEventData(100);
 		Assert.Equal(best, SaveData.instance.data.endressScore);
+		Assert.Equal(12, SaveData.instance.data.stageStars.Count);
+		Tap("Retry");
+		Assert.Equal("StageSelect000", Engine.Scene);
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A test on the Stage scene: stage 13 (no talk, no tutorial) on a seeded board painted so that
+/// A test on the Stage scene: stage 13 (no talk, no tutorial) by default, on a seeded board painted so that
 /// no run stands and no swap matches, colour (x + 2y) mod 5, where a test plants what it needs.
 /// </summary>
 public abstract class StageTest : GameTest
@@ -11,14 +11,15 @@ public abstract class StageTest : GameTest
 	protected BlockManager board;
 	protected StageModeManager stage;
 
-	/// <summary>With stars, the save holds that many three-star stages first.</summary>
-	protected void Board(string scene = "Stage", int stars = 0)
+	/// <summary>With stars, the save holds that many three-star stages first; the scene is loaded
+	/// by the host's command.</summary>
+	protected void Board(string scene = "Stage", int stars = 0, int number = 13)
 	{
 		Start();
 		for (int i = 0; i < stars; i++) SaveData.instance.data.stageStars.Add(3);
 		Engine.Seed(13);
-		WorldManager.SetStageNumber(13);
-		SceneManager2.instance.Load(scene);
+		WorldManager.SetStageNumber(number);
+		new Example.Host(System.IO.TextWriter.Null).Run("scene " + scene);
 		Engine.Run(2);
 		board = (BlockManager)Object.FindObjectOfType(typeof(BlockManager));
 		stage = (StageModeManager)Object.FindObjectOfType(typeof(StageModeManager));
