@@ -19,6 +19,9 @@ public class ServerTests : GameTest
 		public string invitation_code;
 	}
 
+	/// <summary>
+	/// A request a coroutine waits on is answered by the next frame, however fast frames run.
+	/// </summary>
 	[Fact]
 	public void TheLoginBonusOpensOnceADayAndItsBoxGivesItsEggs()
 	{
@@ -26,29 +29,32 @@ public class ServerTests : GameTest
 		{
 			Start();
 			Engine.Load("StageSelect000");
+			Engine.Run(2);
 			LoginBonus bonus = Named<LoginBonus>("LoginBonus");
-			Assert.True(WaitFor(() => bonus.loginBonusPanel.activeSelf));
-			Assert.True(WaitFor(() => bonus.window.gameObject.activeSelf));
+			Assert.True(bonus.loginBonusPanel.activeSelf);
+			Engine.Run(70);
+			Assert.True(bonus.window.gameObject.activeSelf);
 
 			LoginBonusBase box = bonus.loginbase[1];
 			int eggs = box.item == LoginBonus.Items.Diamond1 ? 1 : box.item == LoginBonus.Items.Diamond2 ? 3 : 0;
 			Engine.Tap(box.gameObject);
-			Assert.True(WaitFor(() => bonus.CloseButton.activeSelf));
+			Engine.Run(100);
+			Assert.True(bonus.CloseButton.activeSelf);
 			Assert.Equal(eggs, SaveData.instance.data.diamondPoint);
 			Assert.False(bonus.loginbase[0].GetComponent<BoxCollider>().enabled);
-			Assert.True(WaitFor(() => server.server.Rows("history/insertUserItems").Count == 1));
-			Assert.Equal(eggs.ToString(), server.server.Rows("history/insertUserItems")[0]["user_state01"]);
+			Engine.Run(2);
+			Assert.Equal(eggs.ToString(), Assert.Single(server.server.Rows("history/insertUserItems"))["user_state01"]);
 
 			Restart();
 			Assert.Equal(eggs, SaveData.instance.data.diamondPoint);
 			Engine.Load("StageSelect000");
-			Assert.True(WaitFor(() => server.server.state.loginStreaks.Count == 1));
 			Engine.Run(60);
 			Assert.False(Named<LoginBonus>("LoginBonus").loginBonusPanel.activeSelf);
 
 			server.server.Clock = () => DateTime.Now.AddDays(1);
 			Engine.Load("StageSelect000");
-			Assert.True(WaitFor(() => Named<LoginBonus>("LoginBonus").loginBonusPanel.activeSelf));
+			Engine.Run(2);
+			Assert.True(Named<LoginBonus>("LoginBonus").loginBonusPanel.activeSelf);
 			Assert.Equal(1, server.server.state.loginStreaks["test-device"]);
 		}
 	}

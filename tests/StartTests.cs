@@ -10,13 +10,17 @@ public class StartTests : GameTest
 	{
 		StringWriter screen = new StringWriter();
 		Host host = new Host(screen);
-		Engine.Seed(1);
-		Engine.Load("ModeSelect");
-		foreach (string line in File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "../../../../example/start.txt")))
-			if (!host.Run(line)) break;
+		using (new TestServer())
+		{
+			Engine.Seed(1);
+			Engine.Load("ModeSelect");
+			foreach (string line in File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "../../../../example/start.txt")))
+				if (!host.Run(line)) break;
+		}
 
 		string shown = screen.ToString();
 		Assert.Contains("ModeSelect/TitleWindow/Start [button]", shown);
+		Assert.Contains("StageSelect/LoginBonus/LoginBonusPanel/itemLabel \"You got Egg", shown);
 		Assert.Contains("StageSelect/ReadyWindow/Play [button]", shown);
 		Assert.Contains("== Stage ==", shown);
 		Assert.Contains("Brett, Wake up!", shown);

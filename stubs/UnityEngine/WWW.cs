@@ -1,5 +1,6 @@
 // Stand-in for Unity's WWW and WWWForm: a form posted over HTTP in the background; a coroutine
-// that yields the WWW resumes once it is done, so frames never wait on the network.
+// that yields the WWW resumes at its next step with the answer in, so a run never depends on how
+// fast the machine or the network answers.
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -42,9 +43,14 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Waits for the answer.</summary>
 		public bool isDone
 		{
-			get { return task.IsCompleted; }
+			get
+			{
+				task.Wait();
+				return true;
+			}
 		}
 
 		/// <summary>Null on success.</summary>
