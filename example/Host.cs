@@ -41,6 +41,7 @@ namespace Example
 			case "drag": Drag(new Vector3(n[0], n[1], 0), new Vector3(n[2], n[3], 0)); break;
 			case "pinch": Pinch(n[0], n[1]); break;
 			case "wait": Engine.Run(Math.Max(1, (int)Math.Round(n[0] * 60))); break;
+			case "type": Type(rest); break;
 			case "show": Show(); break;
 			case "quit": Engine.Quit(); return false;
 			default: output.WriteLine("unknown command: " + words[0]); break;
@@ -64,6 +65,17 @@ namespace Example
 		{
 			GameObject target = Find(name);
 			if (target == null || !touch(target)) output.WriteLine("cannot tap " + name);
+			Engine.Run(1);
+		}
+
+		/// <summary>Text into an input: "PATH TEXT".</summary>
+		void Type(string rest)
+		{
+			string[] parts = rest.Split(' ', 2);
+			GameObject target = Find(parts[0]);
+			UIInput input = target == null ? null : target.GetComponent<UIInput>();
+			if (input == null) output.WriteLine("cannot type into " + parts[0]);
+			else input.value = parts.Length > 1 ? parts[1] : string.Empty;
 			Engine.Run(1);
 		}
 
@@ -148,9 +160,11 @@ namespace Example
 				BoxCollider collider = go.GetComponent<BoxCollider>();
 				if (collider != null && collider.enabled) shown.Append(" [button]");
 				UILabel label = go.GetComponent<UILabel>();
-				if (label != null && !string.IsNullOrEmpty(label.text)) shown.Append(" \"" + label.text.Replace("\n", "\\n") + "\"");
+				if (Seen(label) && !string.IsNullOrEmpty(label.text)) shown.Append(" \"" + label.text.Replace("\n", "\\n") + "\"");
+				UIInput input = go.GetComponent<UIInput>();
+				if (input != null) shown.Append(" [input \"" + input.value + "\"]");
 				UISprite sprite = go.GetComponent<UISprite>();
-				if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) shown.Append(" (" + sprite.spriteName + ")");
+				if (Seen(sprite) && !string.IsNullOrEmpty(sprite.spriteName)) shown.Append(" (" + sprite.spriteName + ")");
 				Cross.Android.Ad.AdController ad = go.GetComponent<Cross.Android.Ad.AdController>();
 				if (ad != null && ad.asked.Count > 0) shown.Append(" [ad " + ad.asked[ad.asked.Count - 1] + "]");
 				if (shown.Length > 0) output.WriteLine(PathOf(go.transform) + shown);
@@ -165,6 +179,12 @@ namespace Example
 					output.WriteLine(row);
 				}
 			}
+		}
+
+		/// <summary>A widget drawn: enabled and not fully transparent.</summary>
+		static bool Seen(UIWidget widget)
+		{
+			return widget != null && widget.enabled && widget.alpha > 0;
 		}
 
 		/// <summary>A block or one of its parts: the board rows show them.</summary>

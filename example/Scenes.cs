@@ -116,6 +116,7 @@ namespace Example
 			ItemSlot("CrossBlock", items, manager, BuyDiamondButton.ItemType.Cross, BlockManager.Type.CrossRelease, exchange);
 			manager.heart = Add<Heart>("Heart", ready);
 			Place(manager, ready, "star1", "star2", "star3", "mission", "treasureWindow");
+			foreach (UISprite star in new[] { manager.star1, manager.star2, manager.star3 }) star.spriteName = "star";
 			Place(manager, manager.treasureWindow.transform, "treasureSprite", "treasureItem", "treasureNum");
 			Add<UISprite>("Logo", Button("Play", ready, root, "Play")).spriteName = "logo_play";
 			Button("PlayEvent", ready, root, "Play2");
@@ -246,7 +247,9 @@ namespace Example
 			Setting setting = Add<Setting>("Setting", parent);
 			Button("Settings", parent, setting.gameObject, "Open");
 			setting.window = Window("SettingWindow", setting.gameObject, false);
-			setting.nameInputWindow = Window<NameInputWindow>("NameInputWindow", parent);
+			setting.nameInputWindow = Window<NameInputWindow>("NameInputWindow", parent, false);
+			setting.nameInputWindow.input = Add<UIInput>("Input", setting.nameInputWindow);
+			Button("OK", setting.nameInputWindow, setting.nameInputWindow.gameObject, "Decide");
 			string[][] buttons =
 			{
 				new[] { "Sound", "ToggleMute" }, new[] { "Notification", "ToggleNotification" }, new[] { "NameDisplay", "ToggleNameDisp" },
@@ -325,9 +328,9 @@ namespace Example
 			manager.rainbowSprite = Add<UISprite>("RainbowSprite", rainbow).gameObject.AddComponent<BreathMove>();
 
 			manager.colorIconOriginal = ColorIcon("ColorIcon", root);
-			manager.colorIconOriginal2 = ColorIcon("ColorIcon2", root);
-			MissionIcons(manager, "");
-			MissionIcons(manager, "2");
+			manager.colorIconOriginal2 = ColorIcon("ColorIcon2", manager.missionWindow.gameObject);
+			MissionIcons(manager, manager, "");
+			MissionIcons(manager, manager.missionWindow, "2");
 			manager.turnEndSprite = Add<UISprite>("TurnEnd", root, false);
 			manager.gameOverSprite = Add<UISprite>("GameOver", root, false);
 			manager.continueFillter = Add<UISprite>("ContinueFilter", root, false);
@@ -355,6 +358,8 @@ namespace Example
 			board.comboFinishCallMethodList.Add(Call(manager, "CheckClear"));
 			board.comboFinishCallMethodList.Add(Call(manager, "CheckGameOver"));
 
+			board.hintMark = Add<UISprite>("hintMark", board, false);
+			board.hintMark.spriteName = "hint";
 			Block block = Add<Block>("Block", board, false);
 			block.blockManager = board;
 			block.timeGauge = manager.timeGauge;
@@ -387,24 +392,40 @@ namespace Example
 			manager.resultEndButtonList.Add(Button("Map", result.window, root, "StageBack").gameObject);
 			Place(manager, result.window, "recordLabel", "bestRecordLabel");
 			Place(result, result.window, "scoreLabel");
+			// The logos wait unseen; the result fades in the one it shows.
+			manager.clearLogo = Logo("ClearLogo", result, "logo_clear");
+			manager.gameOverLogo = Logo("GameOverLogo", result, "logo_gameover");
 
 			StarManager stars = Add<StarManager>("Stars", result.window);
 			stars.starBase = Add<StarBase>("StarBase", stars);
-			stars.newStarBase = Add<StarBase>("NewStarBase", stars);
-			stars.starBase.starManager = stars;
-			stars.newStarBase.starManager = stars;
+			stars.newStarBase = Add<StarBase>("NewStarBase", stars, false);
+			foreach (StarBase star in new[] { stars.starBase, stars.newStarBase })
+			{
+				star.starManager = stars;
+				star.star = Add<UISprite>("star", star);
+				star.star.spriteName = "star";
+			}
 			stars.starFrame = Obj("StarFrame", stars.gameObject);
 			stars.starFrameBase = Add<UISprite>("StarFrameBase", stars);
 			manager.starManager = stars;
 			return result;
 		}
 
-		/// <summary>The mission icons (blocks, plates, enemies, score) with their counts inside them.</summary>
-		static void MissionIcons(StageModeManager manager, string set)
+		static UISprite Logo(string name, Component parent, string spriteName)
+		{
+			UISprite logo = Add<UISprite>(name, parent);
+			logo.spriteName = spriteName;
+			logo.alpha = 0;
+			return logo;
+		}
+
+		/// <summary>A set of mission icons (blocks, plates, enemies, score) with their counts inside them:
+		/// the stage's own, and the second set that the mission window lists.</summary>
+		static void MissionIcons(StageModeManager manager, Component parent, string set)
 		{
 			foreach (string icon in new[] { "clearBlockA", "clearBlockB", "clearBlockC", "plateIcon", "enemyIcon", "restScoreRoot" })
 			{
-				Place(manager, manager, icon + set);
+				Place(manager, parent, icon + set);
 				GameObject go = (GameObject)typeof(StageModeManager).GetField(icon + set).GetValue(manager);
 				Component inside = go.transform;
 				string label = icon.StartsWith("clearBlock") ? icon + "RestLabel" : icon.Replace("Icon", "RestLabel");

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's widgets (UIWidget, UISprite, UILabel), its drag camera scripts and
+// Stand-in for NGUI's widgets (UIWidget, UISprite, UILabel, UIInput), its drag camera scripts and
 // NGUITools.Broadcast. Nothing is drawn: a widget keeps its sprite, text, colour and depth for the
 // host's text screen. Taps come from the host (StandIn.Engine.Tap), as NGUI's camera sends them.
 using StandIn;
@@ -26,6 +26,12 @@ public class UISprite : UIWidget
 public class UILabel : UIWidget
 {
 	public string text;
+}
+
+/// <summary>A text field: the host types into its value.</summary>
+public class UIInput : MonoBehaviour
+{
+	public string value = string.Empty;
 }
 
 public class UIDraggableCamera : MonoBehaviour

@@ -11,7 +11,7 @@ public class PlayTests : StageTest
 		int lives = SaveData.instance.data.chancePoint;
 		stage.score.currentValue = 2000;
 		PlantedSwap();
-		Engine.Run(240);
+		Engine.Run(300);
 
 		Assert.True(stage.resultFlag);
 		Assert.Equal(13, SaveData.instance.data.stageStars.Count);

@@ -14,6 +14,20 @@ public class SettingTests : GameTest
 	}
 
 	[Fact]
+	public void ATypedNameIsKeptAcrossARestart()
+	{
+		Map();
+		Tap("Settings");
+		Tap("SettingWindow/Name");
+		new Example.Host(System.IO.TextWriter.Null).Run("type NameInputWindow/Input Mika");
+		Tap("NameInputWindow/OK");
+		Assert.Null(Example.Host.Find("NameInputWindow"));
+
+		Restart();
+		Assert.Equal("Mika", SaveData.instance.data.userName);
+	}
+
+	[Fact]
 	public void ALanguageSwitchRetranslatesTheWindowAndTheScreenAndLasts()
 	{
 		Map();
