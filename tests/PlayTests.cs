@@ -108,6 +108,10 @@ public class PlayTests : StageTest
 		Assert.True(stage.gameoverFlag);
 		Assert.True(stage.resultWindow.gameObject.activeSelf);
 		Assert.Equal(1, SaveData.instance.data.stageGameOverTotal);
+		// The result shows the stars' frame and no star.
+		Engine.Run(130);
+		Assert.True(stage.starManager.starFrame.activeSelf);
+		Assert.False(Named<StarBase>("Star_1").gameObject.activeSelf);
 	}
 
 	[Fact]

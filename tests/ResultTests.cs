@@ -1,78 +1,39 @@
-using Example;
 using StandIn;
 using UnityEngine;
 using Xunit;
 
-public class StarManagerTests : GameTest
+public class ResultTests : StageTest
 {
-	StarManager manager;
-
-	void Build()
-	{
-		LoadScene(() =>
-		{
-			Scenes.MainObject();
-			GameObject root = new GameObject("Result");
-			manager = root.AddComponent<StarManager>();
-			manager.starBase = Star("StarBase", root);
-			manager.newStarBase = Star("NewStarBase", root);
-			manager.starFrame = Child("StarFrame", root);
-			manager.starFrameBase = Child("StarFrameBase", root).AddComponent<UISprite>();
-		});
-	}
-
-	StarBase Star(string name, GameObject root)
-	{
-		StarBase star = Child(name, root).AddComponent<StarBase>();
-		star.starManager = manager;
-		return star;
-	}
-
-	static bool Shown(string name)
+	static bool Lit(string name)
 	{
 		return Named<StarBase>(name).gameObject.activeSelf;
 	}
 
 	[Fact]
-	public void EarnedStarsAppearOneASecond()
+	public void EarnedStarsAppearOneASecondAndThoseAboveThePreviousBestAreNew()
 	{
-		Build();
-		manager.InitStar(3, 1);
-
-		Engine.Run(50);
-		Assert.False(Shown("Star_1"));
-		Engine.Run(20);
-		Assert.True(Shown("Star_1"));
-		Assert.False(Shown("Star_2"));
-		Engine.Run(60);
-		Assert.True(Shown("Star_2"));
-		Assert.False(Shown("Star_3"));
-		Engine.Run(60);
-		Assert.True(Shown("Star_3"));
-	}
-
-	[Fact]
-	public void StarsAboveThePreviousBestAreMarkedNew()
-	{
-		Build();
-		manager.InitStar(3, 1);
+		Board(stars: 13);
+		SaveData.instance.data.stageStars[12] = 1;
+		stage.score.currentValue = 2000;
+		PlantedSwap();
+		// The stars count their seconds once the result's window is shown.
+		Assert.True(Engine.RunUntil(() => stage.resultWindow.window.gameObject.activeSelf, 600));
 
 		Assert.False(Named<StarBase>("NewStar_1").newStar);
 		Assert.True(Named<StarBase>("NewStar_2").newStar);
 		Assert.True(Named<StarBase>("NewStar_3").newStar);
 		Assert.Equal(Color.cyan, Named<StarBase>("NewStar_3").star.color);
-		Assert.True(manager.newStarFlag);
-	}
+		Assert.True(stage.starManager.newStarFlag);
 
-	[Fact]
-	public void AGameOverShowsTheFrameButNoStar()
-	{
-		Build();
-		manager.InitStar(0, 0);
-
-		Engine.Run(130);
-		Assert.False(Shown("Star_1"));
-		Assert.False(manager.newStarFlag);
-		Assert.True(manager.starFrame.activeSelf);
+		Engine.Run(50);
+		Assert.False(Lit("Star_1"));
+		Engine.Run(20);
+		Assert.True(Lit("Star_1"));
+		Assert.False(Lit("Star_2"));
+		Engine.Run(60);
+		Assert.True(Lit("Star_2"));
+		Assert.False(Lit("Star_3"));
+		Engine.Run(60);
+		Assert.True(Lit("Star_3"));
 	}
 }

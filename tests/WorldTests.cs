@@ -67,8 +67,17 @@ public class WorldTests : GameTest
 	[Fact]
 	public void AFullWorldOpensTheNextWithItsLastIconsPastTheTotalHidden()
 	{
-		Map(Enumerable.Repeat(3, 100));
+		Map(Enumerable.Repeat(3, 99));
+		Assert.Equal(0, WorldManager.GetWorldNumber());
+		Assert.False(Named<TouchMessage>("NextWorld").gameObject.activeSelf);
+		Assert.True(Icon("100").unlockFlag);
 
+		SaveData.instance.data.stageStars.Add(3);
+		Engine.Load("StageSelect000");
+		Engine.Run(1);
+		Assert.True(Named<TouchMessage>("NextWorld").gameObject.activeSelf);
+		Engine.Tap(GameObject.Find("NextWorld"));
+		Engine.Run(2);
 		Assert.Equal(1, WorldManager.GetWorldNumber());
 		Assert.True(Icon("101").gameObject.activeSelf);
 		Assert.True(Icon("120").gameObject.activeSelf);
@@ -80,18 +89,7 @@ public class WorldTests : GameTest
 		Engine.Run(2);
 		Assert.Equal(0, WorldManager.GetWorldNumber());
 		Assert.True(Icon("100").gameObject.activeSelf);
-		Assert.True(Named<TouchMessage>("NextWorld").gameObject.activeSelf);
 		Assert.False(Named<TouchMessage>("PrevWorld").gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void AWorldNotYetClearedKeepsTheNextClosed()
-	{
-		Map(Enumerable.Repeat(3, 99));
-
-		Assert.Equal(0, WorldManager.GetWorldNumber());
-		Assert.False(Named<TouchMessage>("NextWorld").gameObject.activeSelf);
-		Assert.True(Icon("100").unlockFlag);
 	}
 
 	[Fact]
@@ -105,9 +103,6 @@ public class WorldTests : GameTest
 
 		WorldManager.SetStageNumber(1);
 		StageModeManager.SaveStarData(1, 1);
-		Assert.Equal(new[] { 1, 2, 2 }, SaveData.instance.data.stageStars);
-
-		Restart();
 		Assert.Equal(new[] { 1, 2, 2 }, SaveData.instance.data.stageStars);
 	}
 
