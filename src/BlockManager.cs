@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -14,7 +13,9 @@ using UnityEngine;
 /// </summary>
 public class BlockManager : MonoBehaviour
 {
-	/// <summary>Block types: the rows of Resources/block_attributes.csv.</summary>
+	/// <summary>
+	/// Block types: the rows of Resources/block_attributes.csv.
+	/// </summary>
 	public enum Type
 	{
 		Normal,
@@ -39,7 +40,9 @@ public class BlockManager : MonoBehaviour
 
 	const float CellSize = 52f;
 
-	/// <summary>The items the player takes into the next stage.</summary>
+	/// <summary>
+	/// The items the player takes into the next stage.
+	/// </summary>
 	public static List<Type> startCreateBlocks = new List<Type>();
 
 	public Block[,] blocks;
@@ -100,14 +103,18 @@ public class BlockManager : MonoBehaviour
 	public BlockEffect nineReleaseEffect;
 	public BlockEffect timeBombBlockEffect;
 
-	/// <summary>The stage's score, which cleared blocks add to.</summary>
+	/// <summary>
+	/// The stage's score, which cleared blocks add to.
+	/// </summary>
 	[SerializeField]
 	Score score;
 
-	int colourTotal;
+	int colorTotal;
 	bool comboActive;
-	/// <summary>New blocks whose colour is chosen where they end up, once the cells of a clear have all
-	/// been refilled.</summary>
+	/// <summary>
+	/// New blocks whose colour is chosen where they end up, once the cells of a clear have all
+	/// been refilled.
+	/// </summary>
 	readonly List<Block> fresh = new List<Block>();
 	Block catchBlock;
 	Vector3 catchPoint;
@@ -119,17 +126,23 @@ public class BlockManager : MonoBehaviour
 		LoadAttributes();
 	}
 
-	/// <summary>Resources/block_attributes.csv: a row a type, a column a Block.Attribute field (empty
-	/// cells keep the field's default; lists split by ";").</summary>
+	/// <summary>
+	/// Resources/block_attributes.csv: a row a type, a column a Block.Attribute field (empty
+	/// cells keep the field's default; lists split by ";").
+	/// </summary>
 	void LoadAttributes()
 	{
 		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "block_attributes.csv"));
 		string[] columns = lines[0].Split(',');
 		blockAttributeList.Clear();
-		foreach(string line in lines.Skip(1).Where(line => line.Length > 0))
+		for(int row = 1; row < lines.Length; row++)
 		{
+			if(lines[row].Length == 0)
+			{
+				continue;
+			}
 			Block.Attribute attribute = new Block.Attribute();
-			string[] cells = line.Split(',');
+			string[] cells = lines[row].Split(',');
 			for(int i = 1; i < columns.Length; i++)
 			{
 				if(cells[i].Length > 0)
@@ -147,25 +160,14 @@ public class BlockManager : MonoBehaviour
 		if(type == typeof(bool)) return text == "1";
 		if(type == typeof(int)) return int.Parse(text);
 		if(type == typeof(float)) return float.Parse(text, CultureInfo.InvariantCulture);
-		if(type == typeof(List<int>)) return text.Split(';').Select(int.Parse).ToList();
-		if(type == typeof(List<string>)) return text.Split(';').ToList();
+		if(type == typeof(List<int>)) return new List<int>(Array.ConvertAll(text.Split(';'), int.Parse));
+		if(type == typeof(List<string>)) return new List<string>(text.Split(';'));
 		return text;
 	}
 
 	Block.Attribute Attribute(Block block)
 	{
 		return blockAttributeList[block.type];
-	}
-
-	IEnumerable<Block> Blocks()
-	{
-		for(int y = 0; y < blockTotalY; y++)
-		{
-			for(int x = 0; x < blockTotalX; x++)
-			{
-				yield return blocks[y, x];
-			}
-		}
 	}
 
 	Vector3 CellPosition(int x, int y)
@@ -185,27 +187,42 @@ public class BlockManager : MonoBehaviour
 			BuildBoard();
 			return;
 		}
-		Recolour(Blocks().Where(block => Attribute(block).sameCheckFlag).ToList());
+		List<Block> recolored = new List<Block>();
+		for(int y = 0; y < blockTotalY; y++)
+		{
+			for(int x = 0; x < blockTotalX; x++)
+			{
+				if(Attribute(blocks[y, x]).sameCheckFlag)
+				{
+					recolored.Add(blocks[y, x]);
+				}
+			}
+		}
+		Recolor(recolored);
 	}
 
-	/// <summary>New colours for these blocks until the board has a move.</summary>
-	void Recolour(List<Block> recoloured)
+	/// <summary>
+	/// New colours for these blocks until the board has a move.
+	/// </summary>
+	void Recolor(List<Block> recolored)
 	{
 		for(int tries = 0; tries < 100 && FindMove() == null; tries++)
 		{
-			foreach(Block block in recoloured)
+			for(int i = 0; i < recolored.Count; i++)
 			{
-				block.ChangeBlockColor(NewColour(block.indexX, block.indexY));
+				recolored[i].ChangeBlockColor(NewColor(recolored[i].indexX, recolored[i].indexY));
 			}
 		}
 	}
 
-	/// <summary>The stage table's board: its colours, fixed cells, plates and clear blocks, random
-	/// plain blocks elsewhere, and the items the player brought.</summary>
+	/// <summary>
+	/// The stage table's board: its colours, fixed cells, plates and clear blocks, random
+	/// plain blocks elsewhere, and the items the player brought.
+	/// </summary>
 	void BuildBoard()
 	{
 		int row = WorldManager.GetStageNumber() - 1;
-		colourTotal = int.Parse(WorldManager.GetStageData(row, StageData.DataOffset.Colors));
+		colorTotal = int.Parse(WorldManager.GetStageData(row, StageData.DataOffset.Colors));
 		clearBlockATotal = int.Parse(WorldManager.GetStageData(row, StageData.DataOffset.ClearA));
 		clearBlockBTotal = int.Parse(WorldManager.GetStageData(row, StageData.DataOffset.ClearB));
 		clearBlockCTotal = int.Parse(WorldManager.GetStageData(row, StageData.DataOffset.ClearC));
@@ -233,7 +250,7 @@ public class BlockManager : MonoBehaviour
 				if(cell == null)
 				{
 					block.SetType((int)Type.Normal);
-					block.ChangeBlockColor(NewColour(x, y));
+					block.ChangeBlockColor(NewColor(x, y));
 					free.Add(block);
 				}
 				else
@@ -250,15 +267,14 @@ public class BlockManager : MonoBehaviour
 			}
 		}
 
-		foreach(Type item in startCreateBlocks)
+		for(int i = 0; i < startCreateBlocks.Count && free.Count > 0; i++)
 		{
-			if(free.Count == 0) break;
 			Block block = free[UnityEngine.Random.Range(0, free.Count)];
 			free.Remove(block);
-			block.SetType((int)item);
-			Spend(item);
+			block.SetType((int)startCreateBlocks[i]);
+			Spend(startCreateBlocks[i]);
 		}
-		Recolour(free);
+		Recolor(free);
 	}
 
 	/// <summary>
@@ -276,8 +292,10 @@ public class BlockManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>Counts a new block among the clear blocks, enemies and bosses on the board (Block
-	/// counts a clear block off when it is collected, BlockReleaseAndCreate an enemy).</summary>
+	/// <summary>
+	/// Counts a new block among the clear blocks, enemies and bosses on the board (Block
+	/// counts a clear block off when it is collected, BlockReleaseAndCreate an enemy).
+	/// </summary>
 	void Count(Block block)
 	{
 		Block.Attribute attribute = Attribute(block);
@@ -295,28 +313,39 @@ public class BlockManager : MonoBehaviour
 		if(attribute.bossFlag) bossFlag = true;
 	}
 
-	/// <summary>A colour in play that makes no run with the blocks around the cell.</summary>
-	int NewColour(int x, int y)
+	/// <summary>
+	/// A colour in play that makes no run with the blocks around the cell.
+	/// </summary>
+	int NewColor(int x, int y)
 	{
-		List<int> colours = Enumerable.Range(0, colourTotal).Where(colour => !WouldRun(x, y, colour)).ToList();
-		return colours.Count > 0 ? colours[UnityEngine.Random.Range(0, colours.Count)] : UnityEngine.Random.Range(0, colourTotal);
+		List<int> colors = new List<int>();
+		for(int color = 0; color < colorTotal; color++)
+		{
+			if(!WouldRun(x, y, color))
+			{
+				colors.Add(color);
+			}
+		}
+		return colors.Count > 0 ? colors[UnityEngine.Random.Range(0, colors.Count)] : UnityEngine.Random.Range(0, colorTotal);
 	}
 
-	bool WouldRun(int x, int y, int colour)
+	bool WouldRun(int x, int y, int color)
 	{
 		int across = 1, down = 1;
-		for(int i = x - 1; Same(i, y, colour); i--) across++;
-		for(int i = x + 1; Same(i, y, colour); i++) across++;
-		for(int i = y - 1; Same(x, i, colour); i--) down++;
-		for(int i = y + 1; Same(x, i, colour); i++) down++;
+		for(int i = x - 1; Same(i, y, color); i--) across++;
+		for(int i = x + 1; Same(i, y, color); i++) across++;
+		for(int i = y - 1; Same(x, i, color); i--) down++;
+		for(int i = y + 1; Same(x, i, color); i++) down++;
 		return across >= 3 || down >= 3;
 	}
 
-	/// <summary>Whether the cell holds a matching block of that colour (not a cell being laid out).</summary>
-	bool Same(int x, int y, int colour)
+	/// <summary>
+	/// Whether the cell holds a matching block of that colour (not a cell being laid out).
+	/// </summary>
+	bool Same(int x, int y, int color)
 	{
 		return x >= 0 && y >= 0 && x < blockTotalX && y < blockTotalY && blocks[y, x] != null
-			&& Attribute(blocks[y, x]).sameCheckFlag && blocks[y, x].blockColor == colour;
+			&& Attribute(blocks[y, x]).sameCheckFlag && blocks[y, x].blockColor == color;
 	}
 	#endregion
 
@@ -327,12 +356,19 @@ public class BlockManager : MonoBehaviour
 			return;
 		}
 		UpdateSlow();
-		foreach(Block block in fresh.OrderByDescending(block => block.indexY))
+		// The lowest first.
+		for(int y = blockTotalY - 1; y >= 0; y--)
 		{
-			block.ChangeBlockColor(NewColour(block.indexX, block.indexY));
+			for(int i = 0; i < fresh.Count; i++)
+			{
+				if(fresh[i].indexY == y)
+				{
+					fresh[i].ChangeBlockColor(NewColor(fresh[i].indexX, y));
+				}
+			}
 		}
 		fresh.Clear();
-		fallTotal = Blocks().Count(block => block.status == Block.Status.Fall);
+		fallTotal = FallTotal();
 		// A clear by an item (the hammer, the rainbow) ends in a combo too.
 		if(releaseFinish > 0)
 		{
@@ -383,15 +419,21 @@ public class BlockManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>The block under a screen point that takes touch, or null.</summary>
+	/// <summary>
+	/// The block under a screen point that takes touch, or null.
+	/// </summary>
 	Block BlockAt(Vector3 point)
 	{
-		foreach(Block block in Blocks())
+		for(int y = 0; y < blockTotalY; y++)
 		{
-			Vector3 screen = eyeCamera.WorldToScreenPoint(block.transform.position);
-			if(Mathf.Abs(screen.x - point.x) <= CellSize / 2 && Mathf.Abs(screen.y - point.y) <= CellSize / 2)
+			for(int x = 0; x < blockTotalX; x++)
 			{
-				return block.catchForgive && block.status == Block.Status.Wait ? block : null;
+				Block block = blocks[y, x];
+				Vector3 screen = eyeCamera.WorldToScreenPoint(block.transform.position);
+				if(Mathf.Abs(screen.x - point.x) <= CellSize / 2 && Mathf.Abs(screen.y - point.y) <= CellSize / 2)
+				{
+					return block.catchForgive && block.status == Block.Status.Wait ? block : null;
+				}
 			}
 		}
 		return null;
@@ -426,7 +468,9 @@ public class BlockManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>The blocks trade cells; the plates stay with the cells.</summary>
+	/// <summary>
+	/// The blocks trade cells; the plates stay with the cells.
+	/// </summary>
 	void Exchange(Block a, Block b)
 	{
 		int ax = a.indexX, ay = a.indexY, aPlate = a.plateLife;
@@ -444,22 +488,26 @@ public class BlockManager : MonoBehaviour
 		block.transform.localPosition = CellPosition(x, y);
 	}
 
-	/// <summary>Whether either block's attributes name the other's type as a pair that does
-	/// something when swapped.</summary>
+	/// <summary>
+	/// Whether either block's attributes name the other's type as a pair that does
+	/// something when swapped.
+	/// </summary>
 	bool SpecialPair(Block a, Block b)
 	{
-		return Pairs(Attribute(a)).Contains(b.type) || Pairs(Attribute(b)).Contains(a.type);
+		return Pairs(Attribute(a), b.type) || Pairs(Attribute(b), a.type);
 	}
 
-	static IEnumerable<int> Pairs(Block.Attribute attribute)
+	static bool Pairs(Block.Attribute attribute, int type)
 	{
-		return attribute.swapReleaseTypeSameColorList.Concat(attribute.swapReleaseTypeSameColorLineReleaseList)
-			.Concat(attribute.swapReleaseTypeDoubleSameColorReleaseList).Concat(attribute.swapReleaseTypeAllReleaseList)
-			.Concat(attribute.swapReleaseTypeCrossReleaseList).Concat(attribute.swapReleaseTypeNineCrossReleaseList)
-			.Concat(attribute.swapReleaseTypeNineBombList).Concat(attribute.swapPossibleTypeList);
+		return attribute.swapReleaseTypeSameColorList.Contains(type) || attribute.swapReleaseTypeSameColorLineReleaseList.Contains(type)
+			|| attribute.swapReleaseTypeDoubleSameColorReleaseList.Contains(type) || attribute.swapReleaseTypeAllReleaseList.Contains(type)
+			|| attribute.swapReleaseTypeCrossReleaseList.Contains(type) || attribute.swapReleaseTypeNineCrossReleaseList.Contains(type)
+			|| attribute.swapReleaseTypeNineBombList.Contains(type) || attribute.swapPossibleTypeList.Contains(type);
 	}
 
-	/// <summary>Whether trading the two cells would make a run.</summary>
+	/// <summary>
+	/// Whether trading the two cells would make a run.
+	/// </summary>
 	bool MakesRun(Block a, Block b)
 	{
 		int ax = a.indexX, ay = a.indexY, bx = b.indexX, by = b.indexY;
@@ -477,24 +525,32 @@ public class BlockManager : MonoBehaviour
 		return Attribute(block).sameCheckFlag && WouldRun(x, y, block.blockColor);
 	}
 
-	/// <summary>Whether two blocks are neighbours whose swap makes a run or pairs a special pair.</summary>
+	/// <summary>
+	/// Whether two blocks are neighbours whose swap makes a run or pairs a special pair.
+	/// </summary>
 	bool Move(Block a, Block b)
 	{
 		return a != null && b != null && Math.Abs(a.indexX - b.indexX) + Math.Abs(a.indexY - b.indexY) == 1
 			&& Attribute(a).swapPossible && Attribute(b).swapPossible && Block.Lock2SwapSuccessCheck(a, b) && (SpecialPair(a, b) || MakesRun(a, b));
 	}
 
-	/// <summary>A pair of neighbours whose swap would make a run or a special pair; null when the
-	/// board has no move.</summary>
+	/// <summary>
+	/// A pair of neighbours whose swap would make a run or a special pair; null when the
+	/// board has no move.
+	/// </summary>
 	Block[] FindMove()
 	{
-		foreach(Block a in Blocks())
+		for(int y = 0; y < blockTotalY; y++)
 		{
-			foreach(Block b in new[] { a.indexX + 1 < blockTotalX ? blocks[a.indexY, a.indexX + 1] : null, a.indexY + 1 < blockTotalY ? blocks[a.indexY + 1, a.indexX] : null })
+			for(int x = 0; x < blockTotalX; x++)
 			{
-				if(Move(a, b))
+				if(x + 1 < blockTotalX && Move(blocks[y, x], blocks[y, x + 1]))
 				{
-					return new[] { a, b };
+					return new Block[] { blocks[y, x], blocks[y, x + 1] };
+				}
+				if(y + 1 < blockTotalY && Move(blocks[y, x], blocks[y + 1, x]))
+				{
+					return new Block[] { blocks[y, x], blocks[y + 1, x] };
 				}
 			}
 		}
@@ -514,37 +570,77 @@ public class BlockManager : MonoBehaviour
 		List<List<Block>> down = Runs(false);
 		Dictionary<Block, int> changes = new Dictionary<Block, int>();
 		HashSet<List<Block>> crossed = new HashSet<List<Block>>();
-		foreach(List<Block> row in across)
+		for(int i = 0; i < across.Count; i++)
 		{
-			foreach(List<Block> column in down)
+			for(int j = 0; j < down.Count; j++)
 			{
-				Block corner = row.Intersect(column).FirstOrDefault();
-				if(corner != null && row.Count < 5 && column.Count < 5)
+				Block corner = null;
+				for(int k = 0; k < across[i].Count && corner == null; k++)
 				{
-					changes[Chosen(row.Concat(column), corner)] = SpecialType(a => a.specialCreateCross ? 1 : 100, 1);
-					crossed.Add(row);
-					crossed.Add(column);
+					if(down[j].Contains(across[i][k]))
+					{
+						corner = across[i][k];
+					}
+				}
+				if(corner != null && across[i].Count < 5 && down[j].Count < 5)
+				{
+					List<Block> both = new List<Block>(across[i]);
+					both.AddRange(down[j]);
+					changes[Chosen(both, corner)] = SpecialType(Shape.Cross, 1);
+					crossed.Add(across[i]);
+					crossed.Add(down[j]);
 				}
 			}
 		}
-		foreach(List<Block> run in across.Concat(down).Where(run => !crossed.Contains(run)))
+		List<List<Block>> runs = new List<List<Block>>(across);
+		runs.AddRange(down);
+		for(int i = 0; i < runs.Count; i++)
 		{
-			bool isRow = across.Contains(run);
-			int type = SpecialType(a => isRow ? a.specialCreateSameX : a.specialCreateSameY, run.Count);
+			List<Block> run = runs[i];
+			int type = crossed.Contains(run) ? -1 : SpecialType(i < across.Count ? Shape.Across : Shape.Down, run.Count);
 			if(type >= 0)
 			{
 				changes[Chosen(run, run[run.Count / 2])] = type;
 			}
 		}
 
-		HashSet<Block> matched = new HashSet<Block>(across.Concat(down).SelectMany(run => run));
-		List<Block> released = matched.Where(block => !changes.ContainsKey(block)).ToList();
-		foreach(Block block in matched.SelectMany(Neighbours).Where(block => Attribute(block).sideReleaseFlag))
+		HashSet<Block> matched = new HashSet<Block>();
+		List<Block> released = new List<Block>();
+		for(int i = 0; i < runs.Count; i++)
 		{
-			released.Add(block);
+			for(int j = 0; j < runs[i].Count; j++)
+			{
+				if(matched.Add(runs[i][j]) && !changes.ContainsKey(runs[i][j]))
+				{
+					released.Add(runs[i][j]);
+				}
+			}
 		}
-		released.AddRange(Blocks().Where(block => Attribute(block).autoRelease && !block.releaseFlag));
-		List<Block> pending = Blocks().Where(block => block.changeTypeTemp > 0 && !block.releaseFlag && !Attribute(block).enemyFlag && Attribute(block).releasePossible).ToList();
+		foreach(Block block in matched)
+		{
+			int x = block.indexX, y = block.indexY;
+			SideRelease(released, x - 1, y);
+			SideRelease(released, x + 1, y);
+			SideRelease(released, x, y - 1);
+			SideRelease(released, x, y + 1);
+		}
+		List<Block> pending = new List<Block>();
+		for(int y = 0; y < blockTotalY; y++)
+		{
+			for(int x = 0; x < blockTotalX; x++)
+			{
+				Block block = blocks[y, x];
+				Block.Attribute attribute = Attribute(block);
+				if(attribute.autoRelease && !block.releaseFlag)
+				{
+					released.Add(block);
+				}
+				if(block.changeTypeTemp > 0 && !block.releaseFlag && !attribute.enemyFlag && attribute.releasePossible)
+				{
+					pending.Add(block);
+				}
+			}
+		}
 
 		if(changes.Count == 0 && released.Count == 0 && pending.Count == 0)
 		{
@@ -567,18 +663,20 @@ public class BlockManager : MonoBehaviour
 		{
 			change.Key.TypeChangeTweenStart(change.Value);
 		}
-		foreach(Block block in pending)
+		for(int i = 0; i < pending.Count; i++)
 		{
-			block.TypeChangeTweenStart(block.changeTypeTemp, false);
+			pending[i].TypeChangeTweenStart(pending[i].changeTypeTemp, false);
 		}
-		foreach(Block block in released)
+		for(int i = 0; i < released.Count; i++)
 		{
-			block.ReleaseTweenStart();
+			released[i].ReleaseTweenStart();
 		}
 		Send(judgeTimingCallMethodList);
 	}
 
-	/// <summary>Runs of three or more still blocks of one colour, across or down.</summary>
+	/// <summary>
+	/// Runs of three or more still blocks of one colour, across or down.
+	/// </summary>
 	List<List<Block>> Runs(bool across)
 	{
 		List<List<Block>> runs = new List<List<Block>>();
@@ -603,14 +701,23 @@ public class BlockManager : MonoBehaviour
 		return runs;
 	}
 
-	/// <summary>The type whose threshold is the highest one the run reaches; -1 for none.</summary>
-	int SpecialType(Func<Block.Attribute, int> threshold, int length)
+	enum Shape
+	{
+		Across,
+		Down,
+		Cross,
+	}
+
+	/// <summary>
+	/// The type whose threshold is the highest one the run reaches; -1 for none.
+	/// </summary>
+	int SpecialType(Shape shape, int length)
 	{
 		int type = -1;
 		for(int i = 0; i < blockAttributeList.Count; i++)
 		{
-			int need = threshold(blockAttributeList[i]);
-			if(need <= length && (type < 0 || need > threshold(blockAttributeList[type])))
+			int need = Threshold(blockAttributeList[i], shape);
+			if(need <= length && (type < 0 || need > Threshold(blockAttributeList[type], shape)))
 			{
 				type = i;
 			}
@@ -618,30 +725,48 @@ public class BlockManager : MonoBehaviour
 		return type;
 	}
 
-	/// <summary>The swapped block when it is in the run, else the given one.</summary>
-	Block Chosen(IEnumerable<Block> run, Block otherwise)
+	/// <summary>
+	/// The run length a type needs to be made of a run of that shape.
+	/// </summary>
+	static int Threshold(Block.Attribute attribute, Shape shape)
+	{
+		if(shape == Shape.Cross) return attribute.specialCreateCross ? 1 : 100;
+		return shape == Shape.Across ? attribute.specialCreateSameX : attribute.specialCreateSameY;
+	}
+
+	/// <summary>
+	/// The swapped block when it is in the run, else the given one.
+	/// </summary>
+	Block Chosen(List<Block> run, Block otherwise)
 	{
 		if(run.Contains(catchBlockPrev)) return catchBlockPrev;
 		if(run.Contains(swapBlockPrev)) return swapBlockPrev;
 		return otherwise;
 	}
 
-	IEnumerable<Block> Neighbours(Block block)
+	/// <summary>
+	/// A block beside a run is released with it when its type says so.
+	/// </summary>
+	void SideRelease(List<Block> released, int x, int y)
 	{
-		int x = block.indexX, y = block.indexY;
-		if(x > 0) yield return blocks[y, x - 1];
-		if(x + 1 < blockTotalX) yield return blocks[y, x + 1];
-		if(y > 0) yield return blocks[y - 1, x];
-		if(y + 1 < blockTotalY) yield return blocks[y + 1, x];
+		if(x >= 0 && y >= 0 && x < blockTotalX && y < blockTotalY && Attribute(blocks[y, x]).sideReleaseFlag)
+		{
+			released.Add(blocks[y, x]);
+		}
 	}
 
-	/// <summary>Every block shrinks away; the last to finish calls CreateBlocks.</summary>
+	/// <summary>
+	/// Every block shrinks away; the last to finish calls CreateBlocks.
+	/// </summary>
 	void ResetBoard()
 	{
 		resetBlockCount = blockTotalX * blockTotalY;
-		foreach(Block block in Blocks())
+		for(int y = 0; y < blockTotalY; y++)
 		{
-			block.ResetTweenStart();
+			for(int x = 0; x < blockTotalX; x++)
+			{
+				blocks[y, x].ResetTweenStart();
+			}
 		}
 	}
 	#endregion
@@ -680,15 +805,33 @@ public class BlockManager : MonoBehaviour
 		Renew(released);
 		released.blockPosY = top + 1 < blockTotalY ? Math.Max(CellSize, blocks[top + 1, x].blockPos.y + CellSize) : CellSize;
 		released.status = Block.Status.Fall;
-		fallTotal = Blocks().Count(block => block.status == Block.Status.Fall);
+		fallTotal = FallTotal();
 		for(int row = top; row <= y; row++)
 		{
 			blocks[row, x].SetPlateLife(plates[row - top]);
 		}
 	}
 
-	/// <summary>A new block for the top: a clear block while some are still to come, else a random
-	/// type in a colour in play that makes no run where it lands.</summary>
+	int FallTotal()
+	{
+		int total = 0;
+		for(int y = 0; y < blockTotalY; y++)
+		{
+			for(int x = 0; x < blockTotalX; x++)
+			{
+				if(blocks[y, x].status == Block.Status.Fall)
+				{
+					total++;
+				}
+			}
+		}
+		return total;
+	}
+
+	/// <summary>
+	/// A new block for the top: a clear block while some are still to come, else a random
+	/// type in a colour in play that makes no run where it lands.
+	/// </summary>
 	void Renew(Block block)
 	{
 		block.releaseFlag = false;
@@ -699,8 +842,12 @@ public class BlockManager : MonoBehaviour
 		block.dangerFlag = false;
 		block.sprite.transform.localEulerAngles = Vector3.zero;
 		int[] missing = { clearBlockATotal - clearBlockAExist, clearBlockBTotal - clearBlockBExist, clearBlockCTotal - clearBlockCExist };
-		int clear = Array.FindIndex(missing, count => count > 0);
-		if(clear >= 0)
+		int clear = 0;
+		while(clear < missing.Length && missing[clear] <= 0)
+		{
+			clear++;
+		}
+		if(clear < missing.Length)
 		{
 			block.blockColor = clear;
 			block.SetType((int)Type.ClearBlock);
@@ -708,7 +855,7 @@ public class BlockManager : MonoBehaviour
 		else
 		{
 			block.TypeRandom();
-			block.ChangeBlockColor(UnityEngine.Random.Range(0, colourTotal));
+			block.ChangeBlockColor(UnityEngine.Random.Range(0, colorTotal));
 			if(Attribute(block).sameCheckFlag)
 			{
 				fresh.Add(block);
@@ -718,7 +865,9 @@ public class BlockManager : MonoBehaviour
 		Count(block);
 	}
 
-	/// <summary>Cleared blocks score 20 each.</summary>
+	/// <summary>
+	/// Cleared blocks score 20 each.
+	/// </summary>
 	public void AddReleaseScore(Block block)
 	{
 		score.currentValue += 20;
@@ -726,8 +875,10 @@ public class BlockManager : MonoBehaviour
 	#endregion
 
 	#region ヒント
-	/// <summary>After hintTime seconds with the board still, the hint mark shows between a pair that
-	/// would match (the one a tutorial set, while it still does).</summary>
+	/// <summary>
+	/// After hintTime seconds with the board still, the hint mark shows between a pair that
+	/// would match (the one a tutorial set, while it still does).
+	/// </summary>
 	void UpdateHint(bool still)
 	{
 		idleTime = still && catchBlock == null && !stopFlag && !swapEndFlag ? idleTime + Time.deltaTime : 0;
@@ -751,13 +902,17 @@ public class BlockManager : MonoBehaviour
 	#endregion
 
 	#region 演出
-	/// <summary>Lines show only for blocks that match (the others have their own overlay).</summary>
+	/// <summary>
+	/// Lines show only for blocks that match (the others have their own overlay).
+	/// </summary>
 	public bool CheckNotLineMoveType(Block block)
 	{
 		return !Attribute(block).sameCheckFlag;
 	}
 
-	/// <summary>A boss's life gauge, in a row of gauges 90 units apart.</summary>
+	/// <summary>
+	/// A boss's life gauge, in a row of gauges 90 units apart.
+	/// </summary>
 	public void CreateBossGauge(string spriteName, Block block)
 	{
 		BossGauge gauge = new GameObject("BossGauge").AddComponent<BossGauge>();
@@ -777,18 +932,25 @@ public class BlockManager : MonoBehaviour
 		return "timebomb_" + count;
 	}
 
-	/// <summary>Blocks changed by a special pair are judged again.</summary>
+	/// <summary>
+	/// Blocks changed by a special pair are judged again.
+	/// </summary>
 	public void SetChangeFlagTrue()
 	{
 		judgeFlag = true;
 	}
 
-	/// <summary>Five moves left: every block shows its danger mark.</summary>
+	/// <summary>
+	/// Five moves left: every block shows its danger mark.
+	/// </summary>
 	public void SetMoves5Left()
 	{
-		foreach(Block block in Blocks())
+		for(int y = 0; y < blockTotalY; y++)
 		{
-			block.dangerFlag = true;
+			for(int x = 0; x < blockTotalX; x++)
+			{
+				blocks[y, x].dangerFlag = true;
+			}
 		}
 	}
 
@@ -797,8 +959,10 @@ public class BlockManager : MonoBehaviour
 		SlowStart(scale, time, false);
 	}
 
-	/// <summary>Game time runs at scale for time seconds; a shorter slow does not cut an item's
-	/// slow short.</summary>
+	/// <summary>
+	/// Game time runs at scale for time seconds; a shorter slow does not cut an item's
+	/// slow short.
+	/// </summary>
 	public void SlowStart(float scale, float time, bool item)
 	{
 		if(item || time > slowTimer)

@@ -1,18 +1,24 @@
-/// <summary>A row of integer save data, by SaveData.tbl_data_int_index.</summary>
+/// <summary>
+/// A row of integer save data, by SaveData.tbl_data_int_index.
+/// </summary>
 public class Tbl_Data_Int
 {
 	public int Id;
 	public int Data;
 }
 
-/// <summary>A row of string save data, by SaveData.tbl_data_str_index.</summary>
+/// <summary>
+/// A row of string save data, by SaveData.tbl_data_str_index.
+/// </summary>
 public class Tbl_Data_Str
 {
 	public int Id;
 	public string Data;
 }
 
-/// <summary>A score kept by SaveData.ScoreSave.</summary>
+/// <summary>
+/// A score kept by SaveData.ScoreSave.
+/// </summary>
 public class Tbl_Score
 {
 	public int Id;
@@ -27,7 +33,9 @@ public class Mst_Level
 {
 }
 
-/// <summary>A stage's conditions: up to three patterns, each with its value; -1 for none.</summary>
+/// <summary>
+/// A stage's conditions: up to three patterns, each with its value; -1 for none.
+/// </summary>
 public class Mst_Cat
 {
 	public int condition_patterns1;

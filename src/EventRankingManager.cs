@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class EventRankingManager : MonoBehaviour
 {
-	/// <summary>The player's best score in the endless event.</summary>
+	/// <summary>
+	/// The player's best score in the endless event.
+	/// </summary>
 	public static int CurrentScore;
 }

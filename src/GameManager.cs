@@ -17,7 +17,9 @@ public class GameManager : MonoBehaviour
 
 	bool stopped;
 
-	/// <summary>The stage's board, a score of nothing and no result yet.</summary>
+	/// <summary>
+	/// The stage's board, a score of nothing and no result yet.
+	/// </summary>
 	public void Init()
 	{
 		resultFlag = false;
@@ -25,7 +27,9 @@ public class GameManager : MonoBehaviour
 		blockManager.CreateBlocks();
 	}
 
-	/// <summary>While play is paused the board takes no swaps, whatever else turned it on.</summary>
+	/// <summary>
+	/// While play is paused the board takes no swaps, whatever else turned it on.
+	/// </summary>
 	protected void Update()
 	{
 		if(stopped)
@@ -34,7 +38,9 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>Pauses play: game time stands still and the board takes no swaps.</summary>
+	/// <summary>
+	/// Pauses play: game time stands still and the board takes no swaps.
+	/// </summary>
 	public void Stop()
 	{
 		stopped = true;
@@ -42,7 +48,9 @@ public class GameManager : MonoBehaviour
 		blockManager.stopFlag = true;
 	}
 
-	/// <summary>Resumes play and closes the menu.</summary>
+	/// <summary>
+	/// Resumes play and closes the menu.
+	/// </summary>
 	public void StopFinish()
 	{
 		stopped = false;

@@ -20,7 +20,9 @@ public class MainManager : MonoBehaviour
 	public bool clearFlag;
 	public AudioSource bgm;
 
-	/// <summary>Sprite names that have a Japanese variant, named with "_jp" after them.</summary>
+	/// <summary>
+	/// Sprite names that have a Japanese variant, named with "_jp" after them.
+	/// </summary>
 	[SerializeField]
 	List<string> japaneseSpriteNames = new List<string>();
 	[SerializeField]
@@ -102,7 +104,9 @@ public class MainManager : MonoBehaviour
 		Translate(all, button, true);
 	}
 
-	/// <summary>As AllSpriteTranslationJapanese, turning the chosen sprites English.</summary>
+	/// <summary>
+	/// As AllSpriteTranslationJapanese, turning the chosen sprites English.
+	/// </summary>
 	public void AllSpriteTranslationEnglish(bool all, bool button)
 	{
 		Translate(all, button, false);
@@ -154,8 +158,10 @@ public class MainManager : MonoBehaviour
 		sounds[(int)type].Play();
 	}
 
-	/// <summary>Starts the scene's BGM over, unless muted. The track itself is art this build
-	/// does not have: both types play on bgm.</summary>
+	/// <summary>
+	/// Starts the scene's BGM over, unless muted. The track itself is art this build
+	/// does not have: both types play on bgm.
+	/// </summary>
 	public void SetBGM(BgmType type)
 	{
 		bgm.Stop();
@@ -180,7 +186,9 @@ public class MainManager : MonoBehaviour
 		informationWindow.Open();
 	}
 
-	/// <summary>Login while no Facebook user is signed in, share once one is.</summary>
+	/// <summary>
+	/// Login while no Facebook user is signed in, share once one is.
+	/// </summary>
 	public string GetFacebookButtonLabel()
 	{
 		bool japanese = GetLanguageIsJapanese(true);

@@ -36,7 +36,9 @@ public class MessageWindow : MonoBehaviour
 		openFlag = true;
 	}
 
-	/// <summary>What the window's own close button calls.</summary>
+	/// <summary>
+	/// What the window's own close button calls.
+	/// </summary>
 	public void Close()
 	{
 		openFlag = false;

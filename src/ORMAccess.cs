@@ -18,7 +18,9 @@ public class ORMAccess : MonoBehaviour
 
 	readonly System.Lazy<SqliteConnection> connection = new System.Lazy<SqliteConnection>(() => Open(Path.Combine(Application.persistentDataPath, "save.db")));
 
-	/// <summary>The open database, created on first use; null when it can't be opened.</summary>
+	/// <summary>
+	/// The open database, created on first use; null when it can't be opened.
+	/// </summary>
 	public SqliteConnection dbManager
 	{
 		get { return connection.Value; }
@@ -40,7 +42,9 @@ public class ORMAccess : MonoBehaviour
 		}
 	}
 
-	/// <summary>A command with its values as parameters: $0, $1, ...</summary>
+	/// <summary>
+	/// A command with its values as parameters: $0, $1, ...
+	/// </summary>
 	public static SqliteCommand Command(SqliteConnection db, string sql, params object[] values)
 	{
 		SqliteCommand command = db.CreateCommand();
@@ -78,7 +82,9 @@ public class ORMAccess : MonoBehaviour
 		return rows;
 	}
 
-	/// <summary>Every score kept, the best first.</summary>
+	/// <summary>
+	/// Every score kept, the best first.
+	/// </summary>
 	public List<Tbl_Score> GetDataScore()
 	{
 		List<Tbl_Score> rows = new List<Tbl_Score>();
@@ -102,13 +108,17 @@ public class ORMAccess : MonoBehaviour
 		Command(dbManager, "INSERT OR REPLACE INTO tbl_data_str (id, data) VALUES ($0, $1)", id, data).ExecuteNonQuery();
 	}
 
-	/// <summary>Keeps one more score.</summary>
+	/// <summary>
+	/// Keeps one more score.
+	/// </summary>
 	public void UpdateDataScore(int score)
 	{
 		Command(dbManager, "INSERT INTO tbl_score (score) VALUES ($0)", score).ExecuteNonQuery();
 	}
 
-	/// <summary>The stars of one stage of a mode (WorldManager.Mode as a number).</summary>
+	/// <summary>
+	/// The stars of one stage of a mode (WorldManager.Mode as a number).
+	/// </summary>
 	public void UpdateStage(int mode, int stage, int stars)
 	{
 		Command(dbManager, "INSERT OR REPLACE INTO " + StageTable + " (mode, stage, stars) VALUES ($0, $1, $2)", mode, stage, stars).ExecuteNonQuery();

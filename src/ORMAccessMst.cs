@@ -4,16 +4,16 @@ using Microsoft.Data.Sqlite;
 using UnityEngine;
 
 /// <summary>
-/// The master data: the tables in Resources/ (mst_cat.csv, mst_level.csv, integer columns named in
-/// their first line), loaded into a database in memory on first use.
+/// The master data: the table in Resources/mst_cat.csv (integer columns named in its first line),
+/// loaded into a database in memory on first use.
 /// </summary>
 public class ORMAccessMst : MonoBehaviour
 {
-	static readonly string[] Tables = { "mst_cat", "mst_level" };
-
 	readonly Lazy<SqliteConnection> connection = new Lazy<SqliteConnection>(Open);
 
-	/// <summary>The master database; null when it can't be loaded.</summary>
+	/// <summary>
+	/// The master database; null when it can't be loaded.
+	/// </summary>
 	public SqliteConnection dbManager
 	{
 		get { return connection.Value; }
@@ -25,10 +25,7 @@ public class ORMAccessMst : MonoBehaviour
 		db.Open();
 		try
 		{
-			foreach(string table in Tables)
-			{
-				LoadTable(db, table);
-			}
+			LoadTable(db, "mst_cat");
 			return db;
 		}
 		catch(IOException e)
@@ -61,7 +58,9 @@ public class ORMAccessMst : MonoBehaviour
 		}
 	}
 
-	/// <summary>The conditions of that stage; null for a stage the table doesn't hold.</summary>
+	/// <summary>
+	/// The conditions of that stage; null for a stage the table doesn't hold.
+	/// </summary>
 	public Mst_Cat GetMstCatStageCondition(int stage)
 	{
 		using(SqliteDataReader reader = ORMAccess.Command(dbManager, "SELECT condition_patterns1, condition_patterns1_value, condition_patterns2, condition_patterns2_value, condition_patterns3, condition_patterns3_value FROM mst_cat WHERE stage = $0", stage).ExecuteReader())

@@ -3,7 +3,9 @@ using UnityEngine;
 
 public class RankingManager : MonoBehaviour
 {
-	/// <summary>Whether the ranking was opened from the stage select rather than the title.</summary>
+	/// <summary>
+	/// Whether the ranking was opened from the stage select rather than the title.
+	/// </summary>
 	public static bool stageSelectToRankingFlag;
 
 	public class RankList

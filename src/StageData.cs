@@ -20,16 +20,24 @@ public static class StageData
 		ToColor03,
 		ToColor04,
 		ToColor05,
-		/// <summary>How many colours are in play.</summary>
+		/// <summary>
+		/// How many colours are in play.
+		/// </summary>
 		Colors,
-		/// <summary>Clear blocks of each kind to drop to the bottom.</summary>
+		/// <summary>
+		/// Clear blocks of each kind to drop to the bottom.
+		/// </summary>
 		ClearA,
 		ClearB,
 		ClearC,
-		/// <summary>Fixed cells: nine rows split by "/", each nine cells "type:colour" or "." for a
-		/// random one, split by spaces; empty for a random board.</summary>
+		/// <summary>
+		/// Fixed cells: nine rows split by "/", each nine cells "type:colour" or "." for a
+		/// random one, split by spaces; empty for a random board.
+		/// </summary>
 		Board,
-		/// <summary>Plate lives: nine rows of nine digits split by "/"; empty for none.</summary>
+		/// <summary>
+		/// Plate lives: nine rows of nine digits split by "/"; empty for none.
+		/// </summary>
 		Plates,
 	}
 }

@@ -14,7 +14,9 @@ public class TimeGauge : MonoBehaviour
 	[SerializeField]
 	UISprite gauge;
 
-	/// <summary>Full time, stopped until play starts.</summary>
+	/// <summary>
+	/// Full time, stopped until play starts.
+	/// </summary>
 	public void Init()
 	{
 		restTime = maxTime;
@@ -34,7 +36,9 @@ public class TimeGauge : MonoBehaviour
 		gauge.fillAmount = maxTime > 0 ? restTime / maxTime : 0;
 	}
 
-	/// <summary>Adds seconds; with limit the time left stays within maxTime.</summary>
+	/// <summary>
+	/// Adds seconds; with limit the time left stays within maxTime.
+	/// </summary>
 	public void AddTime(float time, bool limit)
 	{
 		restTime += time;

@@ -25,12 +25,16 @@ public static class WorldManager
 
 	public static Mode worldMode;
 
-	/// <summary>Each mode's world, -1 until its map is first shown.</summary>
+	/// <summary>
+	/// Each mode's world, -1 until its map is first shown.
+	/// </summary>
 	static readonly int[] worldNumbers = { -1, -1, -1, -1, -1, -1, -1, -1, -1, -1 };
 	static readonly Dictionary<Mode, string[][]> tables = new Dictionary<Mode, string[][]>();
 
-	/// <summary>The mode's stage table, Resources/Stages/(mode).csv: a line a stage after the line
-	/// that names the columns (StageData.DataOffset).</summary>
+	/// <summary>
+	/// The mode's stage table, Resources/Stages/(mode).csv: a line a stage after the line
+	/// that names the columns (StageData.DataOffset).
+	/// </summary>
 	static string[][] Table(Mode mode)
 	{
 		string[][] table;
@@ -73,7 +77,9 @@ public static class WorldManager
 		worldNumbers[(int)worldMode] = worldNumber;
 	}
 
-	/// <summary>The current mode's number of stages.</summary>
+	/// <summary>
+	/// The current mode's number of stages.
+	/// </summary>
 	public static int GetStageTotal()
 	{
 		return StageData.stageTotal = Table(worldMode).Length;
@@ -84,13 +90,17 @@ public static class WorldManager
 		return StarList(worldMode);
 	}
 
-	/// <summary>How many stages of the current mode have stars.</summary>
+	/// <summary>
+	/// How many stages of the current mode have stars.
+	/// </summary>
 	public static int GetStageStarsCount()
 	{
 		return GetStageStars().Count;
 	}
 
-	/// <summary>The current mode's stars added up.</summary>
+	/// <summary>
+	/// The current mode's stars added up.
+	/// </summary>
 	public static int getStageStarsNum()
 	{
 		return GetStageStars().Sum();
@@ -101,13 +111,17 @@ public static class WorldManager
 		return worldMode + " " + GetStageNumber();
 	}
 
-	/// <summary>A cell of the current mode's table; row 0 is stage 1.</summary>
+	/// <summary>
+	/// A cell of the current mode's table; row 0 is stage 1.
+	/// </summary>
 	public static string GetStageData(int row, StageData.DataOffset column)
 	{
 		return Table(worldMode)[row][(int)column];
 	}
 
-	/// <summary>The stage number with the mode in the thousands: Difficult 3 is 1003.</summary>
+	/// <summary>
+	/// The stage number with the mode in the thousands: Difficult 3 is 1003.
+	/// </summary>
 	public static int GetStageNumberAsServer()
 	{
 		return (int)worldMode * 1000 + GetStageNumber();
@@ -118,13 +132,17 @@ public static class WorldManager
 		return "bg_" + worldMode.ToString().ToLower() + "_" + (GetWorldNumber() + 1);
 	}
 
-	/// <summary>Developers' test devices get nothing here: there are none on a player's phone.</summary>
+	/// <summary>
+	/// Developers' test devices get nothing here: there are none on a player's phone.
+	/// </summary>
 	public static void InitDebugDevice()
 	{
 	}
 
-	/// <summary>The star list of a mode: SaveData's stageStars in Normal, the matching
-	/// stageStarsData list otherwise.</summary>
+	/// <summary>
+	/// The star list of a mode: SaveData's stageStars in Normal, the matching
+	/// stageStarsData list otherwise.
+	/// </summary>
 	static List<int> StarList(Mode mode)
 	{
 		SaveData.StageStarsData lists = SaveData.instance.stageStarsData;
@@ -142,7 +160,9 @@ public static class WorldManager
 		}
 	}
 
-	/// <summary>Keeps the stars of the current mode's stages and saves each of them.</summary>
+	/// <summary>
+	/// Keeps the stars of the current mode's stages and saves each of them.
+	/// </summary>
 	public static void SaveStarData(List<int> stageStars, int stageNumber, int starTotal)
 	{
 		List<int> stars = StarList(worldMode);
@@ -157,7 +177,9 @@ public static class WorldManager
 		}
 	}
 
-	/// <summary>Every mode's star list from the saved stage stars.</summary>
+	/// <summary>
+	/// Every mode's star list from the saved stage stars.
+	/// </summary>
 	public static void LoadStageData()
 	{
 		SaveData.instance.data.stageStars.Clear();

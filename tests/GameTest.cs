@@ -22,7 +22,7 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "test-device");
 		Environment.SetEnvironmentVariable("GAME_COUNTRY", "US");
 		// No server answers unless a test starts one.
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9/magicclashweb/rest");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9/rest");
 		Reset();
 	}
 

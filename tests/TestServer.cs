@@ -14,7 +14,7 @@ public sealed class TestServer : IDisposable
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		server.Start(port);
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/magicclashweb/rest");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/rest");
 	}
 
 	public void Dispose()
