@@ -71,13 +71,12 @@ namespace Cross.Android
 	public abstract class BillingController : MonoBehaviour
 	{
 		public static bool Paid;
-		static int userId;
 
 		public BillingProductId billingProductId;
 
+		/// <summary>The store stand-in needs no user.</summary>
 		public static void Initialize(int userId)
 		{
-			BillingController.userId = userId;
 		}
 
 		public abstract void Success(Cross.JsonOperation jo);

@@ -14,7 +14,7 @@ namespace StandIn
 {
 	public static class Engine
 	{
-		public const float FrameLength = 1f / 60f;
+		const float FrameLength = 1f / 60f;
 		const float FixedStep = 0.02f;
 
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -35,7 +35,6 @@ namespace StandIn
 			public IEnumerator routine;
 			public object waitFor;
 			public float waitUntil;
-			public Coroutine handle;
 		}
 
 		// ---- what the host calls ----
@@ -89,19 +88,19 @@ namespace StandIn
 			get { return Application.loadedLevelName; }
 		}
 
-		/// <summary>Runs frames of the given length (1/60 s by default).</summary>
-		public static void Run(int frames, float frameLength = FrameLength)
+		/// <summary>Runs frames of 1/60 s.</summary>
+		public static void Run(int frames)
 		{
-			for (int i = 0; i < frames; i++) Step(frameLength);
+			for (int i = 0; i < frames; i++) Step();
 		}
 
 		/// <summary>Runs frames until the condition holds or the frames run out; true if it held.</summary>
-		public static bool RunUntil(Func<bool> condition, int maxFrames, float frameLength = FrameLength)
+		public static bool RunUntil(Func<bool> condition, int maxFrames)
 		{
 			for (int i = 0; i < maxFrames; i++)
 			{
 				if (condition()) return true;
-				Step(frameLength);
+				Step();
 			}
 			return condition();
 		}
@@ -110,8 +109,8 @@ namespace StandIn
 		public static void SetMouse(Vector3 position, bool down, bool up)
 		{
 			Input.mousePosition = position;
-			Input.buttonDown[0] = down;
-			Input.buttonUp[0] = up;
+			Input.buttonDown = down;
+			Input.buttonUp = up;
 		}
 
 		/// <summary>The touches for the next frame.</summary>
@@ -168,10 +167,10 @@ namespace StandIn
 
 		// ---- the frame ----
 
-		static void Step(float frameLength)
+		static void Step()
 		{
 			inFrame = true;
-			Time.frameStep = frameLength;
+			Time.frameStep = FrameLength;
 			Time.scaledTime += Time.deltaTime;
 			fixedTime += Time.deltaTime;
 			foreach (Action tap in taps.ToArray()) tap();
@@ -180,7 +179,7 @@ namespace StandIn
 			{
 				if (b.started || !Live(b)) continue;
 				b.started = true;
-				Call(b, "Start", null, false);
+				Call(b, "Start", null);
 			}
 			for (; fixedTime >= FixedStep; fixedTime -= FixedStep) Send("FixedUpdate");
 			Send("Update");
@@ -197,12 +196,12 @@ namespace StandIn
 				Object o = destroyQueue[0];
 				destroyQueue.RemoveAt(0);
 				if (o is GameObject go) Remove(go);
-				else if (o is Component c && !c.destroyed)
+				else
 				{
+					Component c = (Component)o;
 					c.destroyed = true;
 					c.gameObject.components.Remove(c);
 				}
-				else o.destroyed = true;
 			}
 			LoadPending();
 			SetTouches();
@@ -211,8 +210,8 @@ namespace StandIn
 
 		static void ClearButtons()
 		{
-			Array.Clear(Input.buttonDown, 0, 3);
-			Array.Clear(Input.buttonUp, 0, 3);
+			Input.buttonDown = false;
+			Input.buttonUp = false;
 		}
 
 		/// <summary>Enabled behaviours of active objects, in creation order.</summary>
@@ -221,9 +220,9 @@ namespace StandIn
 			List<Behaviour> running = new List<Behaviour>();
 			foreach (GameObject go in objects.ToArray())
 			{
-				if (go.destroyed || !go.activeInHierarchy) continue;
+				if (!go.activeInHierarchy) continue;
 				foreach (Component c in go.components)
-					if (c is MonoBehaviour b && b.enabled && !b.destroyed) running.Add(b);
+					if (c is MonoBehaviour b && b.enabled) running.Add(b);
 			}
 			return running;
 		}
@@ -232,18 +231,18 @@ namespace StandIn
 		static void Send(string message)
 		{
 			foreach (Behaviour b in Running())
-				if (b.started && Live(b)) Call(b, message, null, false);
+				if (b.started && Live(b)) Call(b, message, null);
 		}
 
 		static bool Live(Behaviour b)
 		{
-			return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
+			return b.enabled && b.gameObject.activeInHierarchy;
 		}
 
 		static void Broadcast(string message, object value)
 		{
 			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed) go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+				go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// ---- objects ----
@@ -257,10 +256,10 @@ namespace StandIn
 		{
 			foreach (GameObject go in objects.ToArray())
 			{
-				if (go.destroyed || (!includeInactive && !go.activeInHierarchy)) continue;
+				if (!includeInactive && !go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) yield return go;
 				foreach (Component c in go.components.ToArray())
-					if (type.IsInstanceOfType(c) && !c.destroyed) yield return c;
+					if (type.IsInstanceOfType(c)) yield return c;
 			}
 		}
 
@@ -290,7 +289,7 @@ namespace StandIn
 		/// <summary>An object became active: its components that never woke wake now.</summary>
 		internal static void AwakeSubtree(GameObject go)
 		{
-			if (building || !go.activeInHierarchy) return;
+			if (!go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray()) Awake(c);
 			foreach (Transform child in go.transform.children.ToArray())
 				if (child.gameObject.activeSelf) AwakeSubtree(child.gameObject);
@@ -298,9 +297,9 @@ namespace StandIn
 
 		static void Awake(Component c)
 		{
-			if (c.awoken || c.destroyed) return;
+			if (c.awoken) return;
 			c.awoken = true;
-			if (c is MonoBehaviour) Call(c, "Awake", null, false);
+			if (c is MonoBehaviour) Call(c, "Awake", null);
 		}
 
 		// ---- scenes ----
@@ -314,7 +313,7 @@ namespace StandIn
 			}
 			// The first load asked in a frame stands.
 			if (pendingLevel == null) pendingLevel = name;
-			if (!inFrame && !building) LoadPending();
+			if (!inFrame) LoadPending();
 		}
 
 		/// <summary>Destroys what DontDestroyOnLoad did not keep, runs the scene's builder, gives the
@@ -326,7 +325,6 @@ namespace StandIn
 			pendingLevel = null;
 			foreach (GameObject go in objects.ToArray())
 				if (go.transform.parent == null && !go.keep) Remove(go);
-			coroutines.RemoveAll(run => run.owner.destroyed);
 			Application.loadedLevelName = name;
 			building = true;
 			try
@@ -341,18 +339,18 @@ namespace StandIn
 			Component[] built = builtComponents.ToArray();
 			builtComponents.Clear();
 			foreach (Component c in built)
-				if (!c.destroyed && c.gameObject.activeInHierarchy) Awake(c);
+				if (c.gameObject.activeInHierarchy) Awake(c);
 		}
 
 		// ---- messages ----
 
 		/// <summary>Calls the named method, looked up from the most derived class up at any access
 		/// level, with the value when it takes one parameter; false when there is none.</summary>
-		internal static bool Call(Component target, string name, object value, bool passValue)
+		internal static bool Call(Component target, string name, object value)
 		{
 			MethodInfo method = Find(target.GetType(), name);
 			if (method == null) return false;
-			object[] args = method.GetParameters().Length == 0 ? null : new object[] { passValue ? value : null };
+			object[] args = method.GetParameters().Length == 0 ? null : new object[] { value };
 			try
 			{
 				method.Invoke(target, args);
@@ -385,19 +383,17 @@ namespace StandIn
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			CoroutineRun run = new CoroutineRun { owner = owner, routine = routine, handle = new Coroutine() };
+			CoroutineRun run = new CoroutineRun { owner = owner, routine = routine };
 			coroutines.Add(run);
 			Advance(run);
-			return run.handle;
 		}
 
 		static void Advance(CoroutineRun run)
 		{
 			if (!run.routine.MoveNext())
 			{
-				run.handle.done = true;
 				coroutines.Remove(run);
 				return;
 			}
@@ -416,7 +412,6 @@ namespace StandIn
 				}
 				bool ready = run.waitFor is WaitForSeconds ? Time.scaledTime >= run.waitUntil
 					: run.waitFor is WWW www ? www.isDone
-					: run.waitFor is Coroutine inner ? inner.done
 					: true;
 				if (ready) Advance(run);
 			}

@@ -1,7 +1,7 @@
 // Part of the Unity engine stand-in: what Unity's serializer does for the game's scripts.
 // Instantiate copies the serialized fields of a whole subtree; a new component's null strings,
 // lists and [Serializable] objects get empty values; after a scene build, null references of
-// stand-in types get blank placeholders (missing art).
+// stand-in types get blank placeholders (missing art). No script of the game serializes an array.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,11 +14,10 @@ namespace StandIn
 {
 	static class Serializer
 	{
-		const int MaxDepth = 7;
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-		/// <summary>Public or [SerializeField] instance fields, not readonly or [NonSerialized], of a
-		/// type Unity serializes; up the class tree to UnityEngine.Object.</summary>
+		/// <summary>Public or [SerializeField] instance fields, not readonly, of a type Unity
+		/// serializes; up the class tree to UnityEngine.Object.</summary>
 		static FieldInfo[] Fields(Type type)
 		{
 			FieldInfo[] cached;
@@ -28,7 +27,7 @@ namespace StandIn
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+					if (f.IsInitOnly) continue;
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					if (Serializable(f.FieldType)) fields.Add(f);
 				}
@@ -38,9 +37,8 @@ namespace StandIn
 
 		static bool Serializable(Type type)
 		{
-			if (type.IsArray) return type.GetArrayRank() == 1 && Element(type.GetElementType());
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Element(type.GetGenericArguments()[0]);
-			return Element(type);
+			if (IsList(type)) return Element(type.GetGenericArguments()[0]);
+			return !type.IsArray && Element(type);
 		}
 
 		static bool Element(Type type)
@@ -51,13 +49,12 @@ namespace StandIn
 
 		static bool SerializableClass(Type type)
 		{
-			return type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type)
-				&& type.Assembly != typeof(object).Assembly;
+			return type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly;
 		}
 
 		static bool IsList(Type type)
 		{
-			return type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>));
+			return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
 		}
 
 		static object NewInstance(Type type)
@@ -72,24 +69,17 @@ namespace StandIn
 		/// ones, as Unity's serializer leaves them.</summary>
 		internal static void FillDefaults(object target)
 		{
-			FillDefaults(target, 0);
-		}
-
-		static void FillDefaults(object target, int depth)
-		{
-			if (depth > MaxDepth) return;
 			foreach (FieldInfo f in Fields(target.GetType()))
 			{
 				object value = f.GetValue(target);
 				if (value == null)
 				{
 					if (f.FieldType == typeof(string)) value = string.Empty;
-					else if (f.FieldType.IsArray) value = Array.CreateInstance(f.FieldType.GetElementType(), 0);
 					else if (IsList(f.FieldType) || SerializableClass(f.FieldType)) value = NewInstance(f.FieldType);
 					else continue;
 					f.SetValue(target, value);
 				}
-				if (SerializableClass(f.FieldType) && !IsList(f.FieldType)) FillDefaults(value, depth + 1);
+				if (SerializableClass(f.FieldType)) FillDefaults(value);
 			}
 		}
 
@@ -101,7 +91,7 @@ namespace StandIn
 			foreach (FieldInfo f in Fields(owner.GetType()))
 			{
 				Type type = f.FieldType;
-				if (!typeof(Object).IsAssignableFrom(type) || type.Assembly != typeof(Object).Assembly || type.IsAbstract) continue;
+				if (!typeof(Object).IsAssignableFrom(type) || type.Assembly != typeof(Object).Assembly) continue;
 				if ((Object)f.GetValue(owner) != null) continue;
 				object blank;
 				if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
@@ -110,8 +100,7 @@ namespace StandIn
 					go.transform.parent = owner.transform;
 					blank = type == typeof(GameObject) ? go : type == typeof(Transform) ? go.transform : (object)go.AddComponent(type);
 				}
-				else if (type.GetConstructor(Type.EmptyTypes) != null) blank = Activator.CreateInstance(type);
-				else continue;
+				else blank = Activator.CreateInstance(type);
 				f.SetValue(owner, blank);
 			}
 		}
@@ -125,7 +114,7 @@ namespace StandIn
 			GameObject clone = CloneTree(source, null, map);
 			clone.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
-				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map, 0);
+				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
 			foreach (Object copy in new List<Object>(map.Values))
 				if (copy is Component c) Engine.Added(c);
 			return map[original];
@@ -143,26 +132,25 @@ namespace StandIn
 			map[source.transform] = clone.transform;
 			foreach (Component c in source.components)
 			{
-				if (c is Transform || c.destroyed) continue;
+				if (c is Transform) continue;
 				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
 				copy.owner = clone;
 				clone.components.Add(copy);
 				map[c] = copy;
 			}
-			foreach (Transform child in source.transform.children.ToArray())
-				if (!child.destroyed) CloneTree(child.gameObject, clone.transform, map);
+			foreach (Transform child in source.transform.children.ToArray()) CloneTree(child.gameObject, clone.transform, map);
 			return clone;
 		}
 
-		static void CopyFields(object source, object target, Dictionary<Object, Object> map, int depth)
+		static void CopyFields(object source, object target, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in Fields(source.GetType()))
-				f.SetValue(target, CopyValue(f.GetValue(source), map, depth));
+				f.SetValue(target, CopyValue(f.GetValue(source), map));
 		}
 
 		/// <summary>References into the cloned subtree point at the clones; lists and [Serializable]
 		/// objects are copied deep; everything else is copied as it is.</summary>
-		static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+		static object CopyValue(object value, Dictionary<Object, Object> map)
 		{
 			if (value == null || value is string || value.GetType().IsValueType) return value;
 			if (value is Object o)
@@ -170,22 +158,15 @@ namespace StandIn
 				Object mapped;
 				return map.TryGetValue(o, out mapped) ? mapped : o;
 			}
-			if (depth > MaxDepth) return null;
 			Type type = value.GetType();
-			if (value is Array array)
-			{
-				Array copy = Array.CreateInstance(type.GetElementType(), array.Length);
-				for (int i = 0; i < array.Length; i++) copy.SetValue(CopyValue(array.GetValue(i), map, depth + 1), i);
-				return copy;
-			}
 			if (IsList(type))
 			{
 				IList copy = (IList)Activator.CreateInstance(type);
-				foreach (object item in (IList)value) copy.Add(CopyValue(item, map, depth + 1));
+				foreach (object item in (IList)value) copy.Add(CopyValue(item, map));
 				return copy;
 			}
 			object instance = NewInstance(type);
-			CopyFields(value, instance, map, depth + 1);
+			CopyFields(value, instance, map);
 			return instance;
 		}
 	}

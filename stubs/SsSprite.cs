@@ -16,36 +16,24 @@ public class SsSprite : MonoBehaviour
 	public SsAnimation Animation;
 	public float AnimFrame;
 	public float StartFrame;
-	/// <summary>Loops to play; 0 plays forever.</summary>
+	/// <summary>Loops to play.</summary>
 	public int PlayCount;
 	public AnimationCallback AnimationFinished;
 
 	bool playing;
-	int loops;
 
 	public void Play()
 	{
 		AnimFrame = StartFrame;
-		loops = 0;
 		playing = true;
 	}
 
 	void Update()
 	{
 		if (!playing) return;
-		int frames = Animation == null ? 1 : Animation.frameCount;
-		AnimFrame += Time.deltaTime * (Animation == null ? 30f : Animation.fps);
-		if (AnimFrame < frames) return;
-		loops++;
-		if (PlayCount > 0 && loops >= PlayCount)
-		{
-			playing = false;
-			AnimFrame = frames;
-			if (AnimationFinished != null) AnimationFinished(this);
-		}
-		else
-		{
-			AnimFrame -= frames;
-		}
+		AnimFrame += Time.deltaTime * Animation.fps;
+		if (AnimFrame < Animation.frameCount * PlayCount) return;
+		playing = false;
+		AnimationFinished(this);
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the iTween plug-in: MoveTo, MoveFrom, ScaleTo and RotateTo over time with the
-// hash keys the game uses, eased as named; at the end oncomplete is sent to oncompletetarget (else
-// the tweened object). A new tween of the same kind on an object replaces the running one.
+// hash keys the game uses, eased as named; at the end oncomplete is sent to oncompletetarget. A new
+// tween of the same kind on an object replaces the running one.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -95,12 +95,12 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	/// <summary>The whole vector key ("position", "scale", "rotation"), else x, y and z over the
-	/// current value.</summary>
+	/// <summary>The whole vector key of a move or a scale ("position", "scale"), else x, y and z over
+	/// the current value.</summary>
 	Vector3 Target(Vector3 current)
 	{
-		string whole = kind == Kind.Move ? "position" : kind == Kind.Scale ? "scale" : "rotation";
-		if (args.ContainsKey(whole)) return (Vector3)args[whole];
+		string whole = kind == Kind.Move ? "position" : "scale";
+		if (kind != Kind.Rotate && args.ContainsKey(whole)) return (Vector3)args[whole];
 		if (args.ContainsKey("x")) current.x = Convert.ToSingle(args["x"]);
 		if (args.ContainsKey("y")) current.y = Convert.ToSingle(args["y"]);
 		if (args.ContainsKey("z")) current.z = Convert.ToSingle(args["z"]);
@@ -131,12 +131,12 @@ public class iTween : MonoBehaviour
 		}
 		if (!running) Begin();
 		elapsed += Time.deltaTime;
-		float t = time <= 0 ? 1f : Math.Min(1f, elapsed / time);
+		float t = Math.Min(1f, elapsed / time);
 		Current = Vector3.Lerp(start, end, Ease(t));
 		if (t < 1f) return;
 		Current = end;
 		string oncomplete = args["oncomplete"] as string;
-		GameObject target = args["oncompletetarget"] as GameObject ?? gameObject;
+		GameObject target = args["oncompletetarget"] as GameObject;
 		Halt();
 		if (!string.IsNullOrEmpty(oncomplete)) target.SendMessage(oncomplete, null, SendMessageOptions.DontRequireReceiver);
 	}
@@ -144,9 +144,7 @@ public class iTween : MonoBehaviour
 	float Ease(float t)
 	{
 		const float s = 1.70158f;
-		object ease = args["easetype"];
-		if (ease is string name) ease = Enum.Parse(typeof(EaseType), name);
-		switch (ease)
+		switch (args["easetype"])
 		{
 		case EaseType.easeInBack: return t * t * ((s + 1) * t - s);
 		case EaseType.easeOutBack: t -= 1; return t * t * ((s + 1) * t + s) + 1;

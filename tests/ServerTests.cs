@@ -55,7 +55,6 @@ public class ServerTests : GameTest
 			Engine.Load("StageSelect000");
 			Engine.Run(2);
 			Assert.True(Named<LoginBonus>("LoginBonus").loginBonusPanel.activeSelf);
-			Assert.Equal(1, server.server.state.loginStreaks["test-device"]);
 		}
 	}
 

@@ -17,7 +17,6 @@ namespace GameServer
 		public sealed class State
 		{
 			public Dictionary<string, string> loginDays = new Dictionary<string, string>();
-			public Dictionary<string, int> loginStreaks = new Dictionary<string, int>();
 			public Dictionary<string, Dictionary<string, string>> statuses = new Dictionary<string, Dictionary<string, string>>();
 			public Dictionary<string, Dictionary<string, string>> codes = new Dictionary<string, Dictionary<string, string>>();
 			public Dictionary<string, List<Dictionary<string, string>>> rows = new Dictionary<string, List<Dictionary<string, string>>>();
@@ -154,20 +153,13 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The bonus on a device's first call of a day; a streak when the day before had one.</summary>
+		/// <summary>The bonus on a device's first call of a day.</summary>
 		object CheckUtil(string device)
 		{
-			DateTime today = Clock().Date;
-			string day = today.ToString("yyyy-MM-dd");
+			string day = Clock().ToString("yyyy-MM-dd");
 			state.loginDays.TryGetValue(device, out string last);
-			int bonus = 0;
-			if (last != day)
-			{
-				state.loginStreaks[device] = last == today.AddDays(-1).ToString("yyyy-MM-dd") ? 1 : 0;
-				state.loginDays[device] = day;
-				bonus = 1;
-			}
-			return new { bonus_flg = bonus, is_renzoku = state.loginStreaks[device], eof = true };
+			state.loginDays[device] = day;
+			return new { bonus_flg = last != day ? 1 : 0 };
 		}
 
 		/// <summary>Moves the status of the device whose codes these are to this device.</summary>

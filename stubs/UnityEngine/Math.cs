@@ -29,11 +29,6 @@ namespace UnityEngine
 		{
 			return new Vector2(v.x, v.y);
 		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ")";
-		}
 	}
 
 	public struct Vector3
@@ -55,11 +50,6 @@ namespace UnityEngine
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
-		internal static Vector3 Scale(Vector3 a, Vector3 b)
-		{
-			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		}
-
 		internal static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			return a + (b - a) * t;
@@ -67,7 +57,6 @@ namespace UnityEngine
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
@@ -83,69 +72,12 @@ namespace UnityEngine
 
 		public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
+	/// <summary>A rotation, kept as the Euler angles it was made from.</summary>
 	public struct Quaternion
 	{
-		internal float x;
-		internal float y;
-		internal float z;
-		internal float w;
-
-		internal Quaternion(float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
-
-		static Quaternion Axis(float degrees, float ax, float ay, float az)
-		{
-			double half = degrees * Math.PI / 360.0;
-			float s = (float)Math.Sin(half);
-			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
-		}
-
-		/// <summary>Rotates about z, then x, then y, as Unity's Euler angles do.</summary>
-		internal static Quaternion Euler(Vector3 e)
-		{
-			return Axis(e.y, 0, 1, 0) * Axis(e.x, 1, 0, 0) * Axis(e.z, 0, 0, 1);
-		}
-
-		internal static Quaternion Inverse(Quaternion q)
-		{
-			return new Quaternion(-q.x, -q.y, -q.z, q.w);
-		}
-
-		internal Vector3 eulerAngles
-		{
-			get
-			{
-				const double deg = 180.0 / Math.PI;
-				double sinX = Math.Clamp(2.0 * (w * x - y * z), -1.0, 1.0);
-				double ex = Math.Asin(sinX);
-				double ey = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
-				double ez = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
-				return new Vector3((float)(ex * deg), (float)(ey * deg), (float)(ez * deg));
-			}
-		}
-
-		public static Quaternion operator *(Quaternion a, Quaternion b)
-		{
-			return new Quaternion(
-				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
-				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
-				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-		}
-
-		public static Vector3 operator *(Quaternion q, Vector3 v)
-		{
-			Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
-			return new Vector3(r.x, r.y, r.z);
-		}
+		internal Vector3 eulerAngles;
 	}
 
 	public struct Color
@@ -170,11 +102,6 @@ namespace UnityEngine
 		public static Color operator *(Color c, float d)
 		{
 			return new Color(c.r * d, c.g * d, c.b * d, c.a * d);
-		}
-
-		public override string ToString()
-		{
-			return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
 		}
 	}
 

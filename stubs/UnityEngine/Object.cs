@@ -31,10 +31,10 @@ namespace UnityEngine
 			Engine.Destroy(obj);
 		}
 
-		public static void DontDestroyOnLoad(Object target)
+		/// <summary>The game keeps root objects only.</summary>
+		public static void DontDestroyOnLoad(GameObject target)
 		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.keep = true;
+			target.keep = true;
 		}
 
 		public static Object FindObjectOfType(Type type)
@@ -59,11 +59,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !IsNull(o);
-		}
-
 		public override bool Equals(object other)
 		{
 			return (other == null || other is Object) && this == (Object)other;
@@ -73,11 +68,6 @@ namespace UnityEngine
 		{
 			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		}
-
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -86,10 +76,6 @@ namespace UnityEngine
 		internal bool active = true;
 		internal bool keep;
 		readonly Transform transformValue;
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -129,14 +115,14 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			foreach (Component c in components)
-				if (c is T t && !c.destroyed) return t;
+				if (c is T t) return t;
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+				if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
 
@@ -167,11 +153,6 @@ namespace UnityEngine
 			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
 		/// <summary>Calls the method on every MonoBehaviour of this object, with the value when the
 		/// method takes one parameter. Inactive objects get no messages.</summary>
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -179,23 +160,17 @@ namespace UnityEngine
 			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed)
-					received |= Engine.Call(c, methodName, value, true);
+				if (c is MonoBehaviour)
+					received |= Engine.Call(c, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				throw new InvalidOperationException("SendMessage " + methodName + " has no receiver on " + name);
 		}
 
-		/// <summary>Finds an active object by name, or by a path from a root object ("a/b").</summary>
+		/// <summary>Finds an active object by name.</summary>
 		public static GameObject Find(string name)
 		{
-			string[] path = name.Split(new[] { '/' }, 2);
 			foreach (GameObject go in Engine.FindAll(typeof(GameObject), false))
-			{
-				if (go.name != path[0] || (path.Length > 1 && go.transform.parent != null)) continue;
-				if (path.Length == 1) return go;
-				Transform child = go.transform.FindChild(path[1]);
-				if (child != null && child.gameObject.activeInHierarchy) return child.gameObject;
-			}
+				if (go.name == name) return go;
 			return null;
 		}
 	}
@@ -225,11 +200,6 @@ namespace UnityEngine
 		{
 			return owner.GetComponent<T>();
 		}
-
-		public Component GetComponent(Type type)
-		{
-			return owner.GetComponent(type);
-		}
 	}
 
 	public class Behaviour : Component
@@ -248,9 +218,9 @@ namespace UnityEngine
 	{
 		/// <summary>Runs the routine up to its first yield now, then a step every frame (after
 		/// Update) while this object is active.</summary>
-		public Coroutine StartCoroutine(IEnumerator routine)
+		public void StartCoroutine(IEnumerator routine)
 		{
-			return Engine.StartCoroutine(this, routine);
+			Engine.StartCoroutine(this, routine);
 		}
 	}
 

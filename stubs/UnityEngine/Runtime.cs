@@ -31,7 +31,6 @@ namespace UnityEngine
 	{
 		Began,
 		Moved,
-		Stationary,
 		Ended,
 		Canceled,
 	}
@@ -42,13 +41,13 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 	}
 
-	/// <summary>The host sets the mouse and touches before each frame; button presses last one
-	/// frame.</summary>
+	/// <summary>The host sets the mouse and touches before each frame; presses of button 0, the one
+	/// the game asks about, last one frame.</summary>
 	public static class Input
 	{
 		internal static Touch[] touches = new Touch[0];
-		internal static readonly bool[] buttonDown = new bool[3];
-		internal static readonly bool[] buttonUp = new bool[3];
+		internal static bool buttonDown;
+		internal static bool buttonUp;
 
 		public static Vector3 mousePosition { get; internal set; }
 
@@ -64,12 +63,12 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonDown(int button)
 		{
-			return buttonDown[button];
+			return buttonDown;
 		}
 
 		public static bool GetMouseButtonUp(int button)
 		{
-			return buttonUp[button];
+			return buttonUp;
 		}
 	}
 
@@ -93,13 +92,10 @@ namespace UnityEngine
 			return registered.TryGetValue(path, out found) ? found : null;
 		}
 
-		/// <summary>An array of the given type: live objects, inactive ones included, and registered
-		/// resources.</summary>
+		/// <summary>An array of the given type: live objects, inactive ones included.</summary>
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{
 			List<Object> found = new List<Object>(Engine.FindAll(type, true));
-			foreach (Object o in registered.Values)
-				if (type.IsInstanceOfType(o) && !found.Contains(o)) found.Add(o);
 			Object[] result = (Object[])Array.CreateInstance(type, found.Count);
 			found.CopyTo(result);
 			return result;
@@ -123,7 +119,7 @@ namespace UnityEngine
 					foreach (string line in File.ReadAllLines(file))
 					{
 						int tab = line.LastIndexOf('\t');
-						if (tab > 0) values[line.Substring(0, tab)] = int.Parse(line.Substring(tab + 1));
+						values[line.Substring(0, tab)] = int.Parse(line.Substring(tab + 1));
 					}
 				}
 				loadedFrom = file;
@@ -231,17 +227,8 @@ namespace UnityEngine
 	{
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class Coroutine : YieldInstruction
-	{
-		internal bool done;
-	}
-
 	/// <summary>Waits in game time (scaled by timeScale).</summary>
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 

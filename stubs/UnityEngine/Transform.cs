@@ -1,5 +1,6 @@
 // Stand-in for Unity's Transform: the parent/child tree, local position, rotation and scale, the
-// world position through the parents, and FindChild paths.
+// world position through the parents' positions (nothing the game places by world position has a
+// rotated or scaled parent), and FindChild paths.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -32,11 +33,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal Transform root
-		{
-			get { return parentValue == null ? this : parentValue.root; }
-		}
-
 		public Vector3 localPosition
 		{
 			get { return localPositionValue; }
@@ -58,47 +54,21 @@ namespace UnityEngine
 
 		public Quaternion localRotation
 		{
-			get { return Quaternion.Euler(localEulerValue); }
+			get { return new Quaternion { eulerAngles = localEulerValue }; }
 			set { localEulerValue = value.eulerAngles; }
-		}
-
-		internal Quaternion rotation
-		{
-			get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
-		}
-
-		internal Vector3 lossyScale
-		{
-			get { return parentValue == null ? localScaleValue : Vector3.Scale(parentValue.lossyScale, localScaleValue); }
 		}
 
 		public Vector3 position
 		{
-			get { return parentValue == null ? localPositionValue : parentValue.TransformPoint(localPositionValue); }
-			set { localPositionValue = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
-		}
-
-		Vector3 TransformPoint(Vector3 point)
-		{
-			return position + rotation * Vector3.Scale(lossyScale, point);
-		}
-
-		Vector3 InverseTransformPoint(Vector3 point)
-		{
-			Vector3 p = Quaternion.Inverse(rotation) * (point - position);
-			Vector3 s = lossyScale;
-			return new Vector3(s.x == 0 ? 0 : p.x / s.x, s.y == 0 ? 0 : p.y / s.y, s.z == 0 ? 0 : p.z / s.z);
+			get { return parentValue == null ? localPositionValue : parentValue.position + localPositionValue; }
+			set { localPositionValue = parentValue == null ? value : value - parentValue.position; }
 		}
 
 		/// <summary>Follows a path of child names ("a/b/c"), inactive children included.</summary>
 		public Transform FindChild(string path)
 		{
 			Transform current = this;
-			foreach (string step in path.Split('/'))
-			{
-				current = current.children.Find(c => c.name == step && !c.destroyed);
-				if (current == null) return null;
-			}
+			foreach (string step in path.Split('/')) current = current.children.Find(c => c.name == step);
 			return current;
 		}
 

@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		public void AddField(string fieldName, string value)
 		{
-			fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty));
+			fields.Add(new KeyValuePair<string, string>(fieldName, value));
 		}
 	}
 
