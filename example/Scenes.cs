@@ -427,10 +427,9 @@ namespace Example
 			{
 				Place(manager, parent, icon + set);
 				GameObject go = (GameObject)typeof(StageModeManager).GetField(icon + set).GetValue(manager);
-				Component inside = go.transform;
 				string label = icon.StartsWith("clearBlock") ? icon + "RestLabel" : icon.Replace("Icon", "RestLabel");
-				if (icon == "restScoreRoot") Place(manager, inside, "restScoreLabel" + set, "restScoreLabelMax" + set);
-				else Place(manager, inside, label + set);
+				if (icon == "restScoreRoot") Place(manager, go.transform, "restScoreLabel" + set, "restScoreLabelMax" + set);
+				else Place(manager, go.transform, label + set);
 				// UpdateMission lists an icon as it turns on; the score root it lists by search.
 				go.SetActive(icon == "restScoreRoot");
 			}

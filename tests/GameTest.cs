@@ -73,16 +73,11 @@ public abstract class GameTest : IDisposable
 		if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
 	}
 
-	/// <summary>Runs frames, giving the network time, until the condition holds (false after about
-	/// ten seconds).</summary>
+	/// <summary>Runs frames until the condition holds (false after a second of them): a request a
+	/// coroutine waits on is answered by the next frame.</summary>
 	protected static bool WaitFor(Func<bool> condition)
 	{
-		for (int i = 0; i < 5000 && !condition(); i++)
-		{
-			Engine.Run(1);
-			System.Threading.Thread.Sleep(2);
-		}
-		return condition();
+		return Engine.RunUntil(condition, 60);
 	}
 
 	/// <summary>A tap on an active object found by name or path, and two frames.</summary>

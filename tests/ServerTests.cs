@@ -19,6 +19,22 @@ public class ServerTests : GameTest
 		public string invitation_code;
 	}
 
+	/// <summary>A player's status at a stage, as the game sends it.</summary>
+	static void SaveStatus(string device, int stage)
+	{
+		bool saved = false;
+		Service.UpdateUserStatus(jo => saved = true, null, null, "1", device, "us", "Player", stage, 99.5, 300, 30, "", "1_1");
+		Assert.True(WaitFor(() => saved));
+	}
+
+	static Status LoadStatus(string device)
+	{
+		Status status = null;
+		Service.LoadUserStatusJewel12(jo => status = jo.GetJson<Status>(), null, null, device);
+		Assert.True(WaitFor(() => status != null));
+		return status;
+	}
+
 	/// <summary>
 	/// A request a coroutine waits on is answered by the next frame, however fast frames run.
 	/// </summary>
@@ -64,13 +80,8 @@ public class ServerTests : GameTest
 		using (TestServer server = new TestServer())
 		{
 			Start();
-			bool saved = false;
-			Service.UpdateUserStatus(jo => saved = true, null, null, "1", "device-a", "us", "Player", 12, 99.5, 300, 30, "", "1_1");
-			Assert.True(WaitFor(() => saved));
-
-			Status status = null;
-			Service.LoadUserStatusJewel12(jo => status = jo.GetJson<Status>(), null, null, "device-a");
-			Assert.True(WaitFor(() => status != null));
+			SaveStatus("device-a", 12);
+			Status status = LoadStatus("device-a");
 			Assert.Equal("Player", status.user_name);
 			Assert.Equal("12", status.user_state01);
 
@@ -87,9 +98,7 @@ public class ServerTests : GameTest
 		using (TestServer server = new TestServer())
 		{
 			Start();
-			bool saved = false;
-			Service.UpdateUserStatus(jo => saved = true, null, null, "1", "old-device", "us", "Player", 40, 10, 0, 90, "", "");
-			Assert.True(WaitFor(() => saved));
+			SaveStatus("old-device", 40);
 			Codes codes = null;
 			Service.DeviceLoadChangeCode(jo => codes = jo.GetJson<Codes>(), null, null, "old-device");
 			Assert.True(WaitFor(() => codes != null));
@@ -102,10 +111,7 @@ public class ServerTests : GameTest
 			bool moved = false;
 			Service.DeviceExecuteDeviceChange(jo => moved = true, null, null, "new-device", codes.invitation_code, codes.change_code);
 			Assert.True(WaitFor(() => moved));
-			Status status = null;
-			Service.LoadUserStatusJewel12(jo => status = jo.GetJson<Status>(), null, null, "new-device");
-			Assert.True(WaitFor(() => status != null));
-			Assert.Equal("40", status.user_state01);
+			Assert.Equal("40", LoadStatus("new-device").user_state01);
 		}
 	}
 
