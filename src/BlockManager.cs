@@ -269,27 +269,43 @@ public class BlockManager : MonoBehaviour
 
 		for(int i = 0; i < startCreateBlocks.Count && free.Count > 0; i++)
 		{
+			if(!Spend(startCreateBlocks[i]))
+			{
+				// None held: it leaves the list as StageSelectManager.checkItemLock removes it.
+				startCreateBlocks.RemoveAt(i--);
+				continue;
+			}
 			Block block = free[UnityEngine.Random.Range(0, free.Count)];
 			free.Remove(block);
 			block.SetType((int)startCreateBlocks[i]);
-			Spend(startCreateBlocks[i]);
 		}
 		Recolor(free);
 	}
 
 	/// <summary>
-	/// A carried item is spent as the board places it.
+	/// A carried item is spent as the board places it; false when none is held.
 	/// </summary>
-	static void Spend(Type item)
+	static bool Spend(Type item)
 	{
 		SaveData.Data data = SaveData.instance.data;
 		switch(item)
 		{
-		case Type.SameColorRelease: data.rainbowPoint--; break;
-		case Type.Slow: data.slowPoint--; break;
-		case Type.Bomb: data.bombPoint--; break;
-		case Type.CrossRelease: data.crossPoint--; break;
+		case Type.SameColorRelease: return Spend(ref data.rainbowPoint);
+		case Type.Slow: return Spend(ref data.slowPoint);
+		case Type.Bomb: return Spend(ref data.bombPoint);
+		case Type.CrossRelease: return Spend(ref data.crossPoint);
 		}
+		return true;
+	}
+
+	static bool Spend(ref int held)
+	{
+		if(held <= 0)
+		{
+			return false;
+		}
+		held--;
+		return true;
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -30,6 +31,33 @@ public class PlayTests : StageTest
 		Assert.Equal(14, WorldManager.GetStageNumber());
 		Restart();
 		Assert.Equal(13, SaveData.instance.data.stageStars.Count);
+	}
+
+	[Fact]
+	public void ACarriedItemNoLongerHeldLeavesTheNextStageLoadedFromTheResult()
+	{
+		Start();
+		SaveData.instance.data.stageStars.AddRange(Enumerable.Repeat(3, 34));
+		SaveData.instance.data.bombPoint = 1;
+		Engine.Load("StageSelect000");
+		Engine.Run(2);
+		Tap("011");
+		Tap("BombBlock");
+		Tap("ReadyWindow/Play");
+		Engine.Run(120);
+		Assert.Equal(0, SaveData.instance.data.bombPoint);
+		Paint();
+		stage.score.currentValue = 2000;
+		PlantedSwap();
+		Engine.Run(300);
+
+		Tap("Retry");
+		Engine.Run(60);
+		Assert.Equal(12, StageData.stageNumber);
+		board = (BlockManager)Object.FindObjectOfType(typeof(BlockManager));
+		Assert.DoesNotContain(board.blocks.Cast<Block>(), block => block.type == (int)BlockManager.Type.Bomb);
+		Assert.Equal(0, SaveData.instance.data.bombPoint);
+		Assert.Empty(BlockManager.startCreateBlocks);
 	}
 
 	[Fact]

@@ -21,6 +21,12 @@ public abstract class StageTest : GameTest
 		WorldManager.SetStageNumber(number);
 		new Example.Host(System.IO.TextWriter.Null).Run("scene " + scene);
 		Engine.Run(2);
+		Paint();
+	}
+
+	/// <summary>Finds the loaded stage and paints its board.</summary>
+	protected void Paint()
+	{
 		board = (BlockManager)Object.FindObjectOfType(typeof(BlockManager));
 		stage = (StageModeManager)Object.FindObjectOfType(typeof(StageModeManager));
 		for (int y = 0; y < 9; y++)
