@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Example;
 using StandIn;
@@ -57,6 +58,16 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Load(scene);
 		Engine.Run(1);
+	}
+
+	/// <summary>The map after a start whose save holds that many stages of the given stars.</summary>
+	protected static StageSelectManager Map(int cleared = 0, int stars = 3)
+	{
+		Start();
+		SaveData.instance.data.stageStars.AddRange(Enumerable.Repeat(stars, cleared));
+		Engine.Load("StageSelect000");
+		Engine.Run(2);
+		return (StageSelectManager)UnityEngine.Object.FindObjectOfType(typeof(StageSelectManager));
 	}
 
 	/// <summary>Quits the game (it saves) and starts it again over the same data folder.</summary>

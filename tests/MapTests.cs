@@ -5,18 +5,6 @@ using Xunit;
 
 public class MapTests : GameTest
 {
-	StageSelectManager manager;
-
-	/// <summary>The map after a start whose save holds that many stages of the given stars.</summary>
-	void Map(int cleared, int stars = 3)
-	{
-		Start();
-		SaveData.instance.data.stageStars.AddRange(Enumerable.Repeat(stars, cleared));
-		Engine.Load("StageSelect000");
-		Engine.Run(2);
-		manager = (StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager));
-	}
-
 	static GameObject Item(string name, string part)
 	{
 		return Named<Transform>("ReadyWindow").FindChild("Panel/DraggablePanel/" + name + "/" + part).gameObject;
@@ -35,7 +23,7 @@ public class MapTests : GameTest
 		SaveData.instance.data.stageStars.Add(3);
 		Engine.Load("StageSelect000");
 		Engine.Run(2);
-		manager = (StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager));
+		StageSelectManager manager = (StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager));
 		Tap("005");
 		Assert.False(Item("BombBlock", "Lock").activeSelf);
 		Assert.Equal("x2", Item("BombBlock", "Title").GetComponent<UILabel>().text);
@@ -82,7 +70,7 @@ public class MapTests : GameTest
 		Tap("036");
 		SaveData.instance.data.playLockTimer = 1;
 		Engine.Run(120);
-		manager = (StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager));
+		StageSelectManager manager = (StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager));
 		Assert.False(manager.playLock.activeSelf);
 		Assert.Equal(60, SaveData.instance.data.playLockStage);
 		Assert.Equal(-1f, SaveData.instance.data.playLockTimer);
@@ -94,7 +82,7 @@ public class MapTests : GameTest
 	[Fact]
 	public void ThePlayLockIsLiftedByStarsAndOtherwiseStopsPlay()
 	{
-		Map(35, 2);
+		StageSelectManager manager = Map(35, 2);
 		Tap("036");
 		Assert.True(manager.playLock.activeSelf);
 		Tap("Play");
@@ -119,7 +107,7 @@ public class MapTests : GameTest
 	[Fact]
 	public void ALifeComesBackAfterItsTimeAlsoWhileTheGameIsClosed()
 	{
-		Map(1);
+		StageSelectManager manager = Map(1);
 		SaveData.instance.data.chancePoint = 3;
 		SaveData.instance.data.addChanceTimer = 5;
 		Engine.Run(6 * 60);
@@ -149,7 +137,7 @@ public class MapTests : GameTest
 		Engine.Run(4 * 60);
 
 		Assert.Equal(rainbows + 1, SaveData.instance.data.rainbowPoint);
-		manager = (StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager));
+		StageSelectManager manager = (StageSelectManager)Object.FindObjectOfType(typeof(StageSelectManager));
 		Assert.True(manager.unlockWindow.openFlag);
 		Assert.Equal("RainbowBlock", manager.unlockWindow.transform.FindChild("UnlockItemName").GetComponent<UILabel>().text);
 		Assert.True(manager.readyWindow.openFlag);

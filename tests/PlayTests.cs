@@ -36,11 +36,8 @@ public class PlayTests : StageTest
 	[Fact]
 	public void ACarriedItemNoLongerHeldLeavesTheNextStageLoadedFromTheResult()
 	{
-		Start();
-		SaveData.instance.data.stageStars.AddRange(Enumerable.Repeat(3, 34));
+		Map(34);
 		SaveData.instance.data.bombPoint = 1;
-		Engine.Load("StageSelect000");
-		Engine.Run(2);
 		Tap("011");
 		Tap("BombBlock");
 		Tap("ReadyWindow/Play");

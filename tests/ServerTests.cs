@@ -43,9 +43,7 @@ public class ServerTests : GameTest
 	{
 		using (TestServer server = new TestServer())
 		{
-			Start();
-			Engine.Load("StageSelect000");
-			Engine.Run(2);
+			Map();
 			LoginBonus bonus = Named<LoginBonus>("LoginBonus");
 			Assert.True(bonus.loginBonusPanel.activeSelf);
 			Engine.Run(70);

@@ -6,13 +6,6 @@ using Xunit;
 
 public class SettingTests : GameTest
 {
-	static void Map()
-	{
-		Start();
-		Engine.Load("StageSelect000");
-		Engine.Run(2);
-	}
-
 	[Fact]
 	public void ATypedNameIsKeptAcrossARestart()
 	{

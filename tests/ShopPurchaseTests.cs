@@ -6,14 +6,9 @@ using Xunit;
 
 public class ShopPurchaseTests : GameTest
 {
-	SaveData.Data data;
-
-	void Map()
+	static SaveData.Data data
 	{
-		Start();
-		Engine.Load("StageSelect000");
-		Engine.Run(2);
-		data = SaveData.instance.data;
+		get { return SaveData.instance.data; }
 	}
 
 	/// <summary>The shop's Buy button of the row whose title is given.</summary>

@@ -8,9 +8,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void RowsAndOwnedItemsAreLaidOutFromTheTemplates()
 	{
-		Start();
-		Engine.Load("StageSelect000");
-		Engine.Run(2);
+		Map();
 		SaveData.instance.data.bombPoint = 4;
 		Tap("Shop");
 
