@@ -808,6 +808,7 @@ public class Block : MonoBehaviour
 		{
 			blockManager.damageEffect.Create(this);
 			status = Status.Fall;
+			blockManager.fallTotal++;
 			return;
 		}
 		else
@@ -1463,6 +1464,7 @@ public class Block : MonoBehaviour
 			// plateLife N uses plateSpriteNames[N - 1], so the list needs at least as many names
 			// as the highest plate life.
 			plateSprite.spriteName = blockManager.plateSpriteNames[plateLife-1];
+			plateSprite.color = new Color(1, 1, 1, 1);
 			break;
 		}
 	}

@@ -45,6 +45,10 @@ public class LoginBonusBase : MonoBehaviour {
 
     private void Open() {
 
+            // One tile a day: none opens once another has.
+            for (int i = 0; i < loginBonus.loginbase.Count; i++) {
+                if (loginBonus.loginbase[i].openFlag != 0) return;
+            }
             openFlag = 1;
     }
 

@@ -373,8 +373,8 @@ public class StageModeManager : GameManager
 			// Moves left are captured before the bonus is scored, for the history report.
 			restTouchClear = restTouch;
 
-			// OpenClear runs when the clear talk event finishes, alongside callbacks already
-			// registered in Start.
+			// OpenClear runs when the clear talk event finishes. The callbacks added in Start ran
+			// and were dropped when the talk at the start finished.
 			talkEvent.finishCallMethods.Add(OpenClear);
 			talkEvent.Open(true);
 
@@ -2085,6 +2085,7 @@ public class StageModeManager : GameManager
 		{
 			HideTimeUp();
 
+			int continueBefore = SaveData.instance.data.continuePoint;
 			if(SaveData.instance.data.continuePoint > 0)
 			{
 				SaveData.instance.data.continuePoint--;
@@ -2129,7 +2130,7 @@ public class StageModeManager : GameManager
 			"coin_before", 0.ToString(),
 			"coin_after", 0.ToString(),
 			"user_state01", restTouch.ToString(),
-			"user_state02", (SaveData.instance.data.continuePoint + 1).ToString(),
+			"user_state02", continueBefore.ToString(),
 			"user_state03", SaveData.instance.data.continuePoint.ToString(),
 			"app_ver", "1"
 		});

@@ -888,7 +888,7 @@ public class Tutorial : MonoBehaviour {
 			return;
 		}
 		//スワップが成功した
-		if(count >= 1){
+		if(count >= 2){
 			return;
 		}
 		if(blockManager.hintBlockA != null){

@@ -77,13 +77,17 @@ public class BoardTests : StageTest
 	public void APlateUnderAClearedBlockLosesALifeAndStaysInItsCell()
 	{
 		Board();
-		Cell(4, 4).ChangeBlockColor(1);
 		Cell(4, 3).SetPlateLife(2);
-
-		Swap(3, 5, 4, 5);
+		// A clear on row 3 leaves the plate and sets the cells above it to no plate.
+		Cell(3, 4).ChangeBlockColor(4);
+		Swap(2, 5, 3, 5);
 		Settle();
+		Assert.Equal(2, Cell(4, 3).plateLife);
 
+		Paint();
+		PlantedSwap();
 		Assert.Equal(1, Cell(4, 3).plateLife);
+		Assert.Equal(1f, Cell(4, 3).plateSprite.alpha);
 		Assert.Equal(0, Cell(3, 3).plateLife);
 	}
 

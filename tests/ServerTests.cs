@@ -52,6 +52,8 @@ public class ServerTests : GameTest
 			LoginBonusBase box = bonus.loginbase[1];
 			int eggs = box.item == LoginBonus.Items.Diamond1 ? 1 : box.item == LoginBonus.Items.Diamond2 ? 3 : 0;
 			Engine.Tap(box.gameObject);
+			Engine.Run(2);
+			Engine.Tap(bonus.loginbase[2].gameObject);
 			Engine.Run(100);
 			Assert.True(bonus.CloseButton.activeSelf);
 			Assert.Equal(eggs, SaveData.instance.data.diamondPoint);
