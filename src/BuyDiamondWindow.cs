@@ -219,7 +219,7 @@ public class BuyDiamondWindow : MonoBehaviour {
 			"user_state01", itemNum.ToString(), 
 			"user_state02", itemBefore.ToString(), 
 			"user_state03", itemAfter.ToString(),
-			"app_ver", "1" // アプリバージョン
+			"app_ver", Post.AppVer // アプリバージョン
 			);
 		
 		jsonOperation.Start();

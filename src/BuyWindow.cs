@@ -138,7 +138,7 @@ public class BuyWindow : MonoBehaviour {
 			"item_before", itemBefore.ToString(), 
 			"item_after", itemAfter.ToString(), 
 			"complete_status", "1",
-			"app_ver", "1",
+			"app_ver", Post.AppVer,
 			"pruduct_id", productId, 
 			"cash_value", cashValue.ToString(), 
 			"order_number", orderId

@@ -21,6 +21,6 @@ public class EventWindow : MonoBehaviour
 		JsonManager.Create("http://203.0.113.10:8080/magicclashweb/rest/battle/insertEventUserScore",
 			"device_id", Global.deviceId,
 			"user_state01", score.ToString(),
-			"app_ver", "1").Start();
+			"app_ver", Post.AppVer).Start();
 	}
 }

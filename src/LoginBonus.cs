@@ -230,7 +230,7 @@ public class LoginBonus : MonoBehaviour {
 
         SaveData.instance.data.diamondPoint += diamond;
 
-        JsonOperation jo = JsonManager.Create("http://203.0.113.10:8080/magicclashweb/rest/history/insertUserItems", "device_id", Global.deviceId, "item_category", "21", "item_id", "3", "user_state01", (diamond).ToString(), "user_state02", SaveData.instance.data.diamondPoint.ToString(), "user_state03", (SaveData.instance.data.diamondPoint - diamond).ToString(), "app_ver", "1");
+        JsonOperation jo = JsonManager.Create("http://203.0.113.10:8080/magicclashweb/rest/history/insertUserItems", "device_id", Global.deviceId, "item_category", "21", "item_id", "3", "user_state01", (diamond).ToString(), "user_state02", SaveData.instance.data.diamondPoint.ToString(), "user_state03", (SaveData.instance.data.diamondPoint - diamond).ToString(), "app_ver", Post.AppVer);
         jo.Start();
 
         for (int i = 0; i < loginbase.Count; i++) {

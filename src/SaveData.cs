@@ -322,7 +322,7 @@ public class SaveData : MonoBehaviour
 		                                           "action_category", "9",
 		                                           "action_state01", "" + beforeStage,
 		                                           "action_state02", ((int)playUnlockType).ToString(),
-		                                           "app_ver", "1" );
+		                                           "app_ver", Post.AppVer );
 		request.Start();
 	}
 

@@ -507,7 +507,7 @@ public class StageModeManager : GameManager
 			"user_state03", score.currentValue.ToString(),    //スコア
 			"user_state04", continueCount.ToString(),    //コンテニュー回数
 			"action_category", StageData.EndlessEventFlag ? "10" : "4",//スコアイベント10か、ステージクリア４
-			"app_ver", "1"
+			"app_ver", ObveZa.MonoBehaviour.WWW.Json.Post.AppVer
 		});
 		json.Start();
 
@@ -1217,7 +1217,7 @@ public class StageModeManager : GameManager
 			"user_state03", score.currentValue.ToString(),    //スコア
 			"user_state04", continueCount.ToString(),    //コンテニュー回数
 			"action_category", "5",
-			"app_ver", "1"
+			"app_ver", ObveZa.MonoBehaviour.WWW.Json.Post.AppVer
 		});
 		json.Start();
 
@@ -1862,7 +1862,7 @@ public class StageModeManager : GameManager
 			"user_state01", restTouch.ToString(),
 			"user_state02", (SaveData.instance.data.hammerPoint + 1).ToString(),
 			"user_state03", SaveData.instance.data.hammerPoint.ToString(),
-			"app_ver", "1"
+			"app_ver", ObveZa.MonoBehaviour.WWW.Json.Post.AppVer
 		});
 		json.Start();
 
@@ -2041,7 +2041,7 @@ public class StageModeManager : GameManager
 			"user_state01", restTouch.ToString(),
 			"user_state02", (SaveData.instance.data.rainbowPoint + 1).ToString(),
 			"user_state03", SaveData.instance.data.rainbowPoint.ToString(),
-			"app_ver", "1"
+			"app_ver", ObveZa.MonoBehaviour.WWW.Json.Post.AppVer
 		});
 			json.Start();
 		}
@@ -2132,7 +2132,7 @@ public class StageModeManager : GameManager
 			"user_state01", restTouch.ToString(),
 			"user_state02", continueBefore.ToString(),
 			"user_state03", SaveData.instance.data.continuePoint.ToString(),
-			"app_ver", "1"
+			"app_ver", ObveZa.MonoBehaviour.WWW.Json.Post.AppVer
 		});
 			json.Start();
 		}

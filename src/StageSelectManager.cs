@@ -664,7 +664,7 @@ public class StageSelectManager : MonoBehaviour {
                     "device_id", Global.deviceId,
                     "action_state01", "" + SaveData.instance.data.stageStars.Count,
                     "action_category", "8",
-                    "app_ver", "1"
+                    "app_ver", Post.AppVer
                     );
                 json.Start();
             }
