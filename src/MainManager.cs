@@ -159,8 +159,7 @@ public class MainManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts the scene's BGM over, unless muted. The track itself is art this build
-	/// does not have: both types play on bgm.
+	/// Starts the scene's BGM over, unless muted. Both types play on bgm.
 	/// </summary>
 	public void SetBGM(BgmType type)
 	{

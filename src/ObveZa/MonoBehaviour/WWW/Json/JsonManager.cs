@@ -4,7 +4,7 @@ namespace ObveZa.MonoBehaviour.WWW.Json
 {
     /// <summary>
     /// Builds requests to the game server. The server's root written in every call (URL.Main) is
-    /// replaced by GAME_SERVER_URL, by default the server stand-in on this machine.
+    /// replaced by GAME_SERVER_URL, by default DefaultRoot, a server on this machine.
     /// </summary>
     public static class JsonManager
     {
