@@ -378,7 +378,7 @@ public class Block : MonoBehaviour
 		case Status.Fall://落下中
 			
 			//土
-			if(type == 16)
+			if(type == (int)BlockManager.Type.Soil)
 			{
 				status = Status.Wait;
 				blockManager.fallTotal--;
@@ -548,8 +548,7 @@ public class Block : MonoBehaviour
 				MainManager.instance.PlaySound(MainManager.SoundType.SpecialMixLine, true);
 				
 				// In these special pairs this block becomes type 16 and the partner or the
-				// same-coloured plain blocks become types 5, 8 or 9 by the attribute table; the
-				// shown code does not say what those types mean.
+				// same-coloured plain blocks become types 5, 8 or 9 by the attribute table.
 				blockManager.SlowStart(0.4f, 1);
 				
 				
@@ -569,7 +568,7 @@ public class Block : MonoBehaviour
 				{
 					for(int k = 0; k < blockManager.blockTotalX; k++)
 					{
-						if(blockManager.blocks[j, k].type == 0 && blockManager.blocks[j, k].blockColor == swapBlock.blockColor)
+						if(blockManager.blocks[j, k].type == (int)BlockManager.Type.Normal && blockManager.blocks[j, k].blockColor == swapBlock.blockColor)
 						{
 							// Each plain block of the partner's colour gets type 8 or 9 with even
 							// chance.
@@ -600,8 +599,8 @@ public class Block : MonoBehaviour
 				
 				switch(swapBlock.type)
 				{
-				case 4://4:ボム
-					swapBlock.TypeChangeTweenStart(5, false);
+				case (int)BlockManager.Type.Bomb://4:ボム
+					swapBlock.TypeChangeTweenStart((int)BlockManager.Type.MixBomb, false);
 					break;
 				}
 				
@@ -612,7 +611,7 @@ public class Block : MonoBehaviour
 						if(blockManager.blockAttributeList[blockManager.blocks[j, k].type].sameCheckFlag
 						 && blockManager.blocks[j, k].blockColor == swapBlock.blockColor)
 						{
-							blockManager.blocks[j, k].TypeChangeTweenStart(5, false);
+							blockManager.blocks[j, k].TypeChangeTweenStart((int)BlockManager.Type.MixBomb, false);
 							blockManager.SetChangeFlagTrue();
 						}
 					}
@@ -655,8 +654,8 @@ public class Block : MonoBehaviour
 						int checkX = blockManager.swapBlockPrev.indexX - 1 + k;
 						if(checkX < 0 || checkX >= blockManager.blockTotalX) continue;
 						
-						if(blockManager.blocks[checkY, checkX].type == 0
-						|| blockManager.blocks[checkY, checkX].type == 4)
+						if(blockManager.blocks[checkY, checkX].type == (int)BlockManager.Type.Normal
+						|| blockManager.blocks[checkY, checkX].type == (int)BlockManager.Type.Bomb)
 						{
 							blockManager.blocks[checkY, checkX].TypeChangeTweenStart(11, false);//11:方形壊し付き
 							blockManager.SetChangeFlagTrue();
@@ -696,7 +695,7 @@ public class Block : MonoBehaviour
 						// Every block on the board is sent to release; the guards in
 						// ReleaseTweenStart skip the busy or unreleasable ones.
 						blockManager.blocks[j, k].ReleaseTweenStart(false);
-						if(blockManager.blocks[j, k].type == 0)
+						if(blockManager.blocks[j, k].type == (int)BlockManager.Type.Normal)
 						{
 							blockManager.rainbowBlockEffect.Create(blockManager.blocks[j, k]);
 							blockManager.SetChangeFlagTrue();
@@ -743,24 +742,24 @@ public class Block : MonoBehaviour
 	{
 		for(int i = 0; i < 3; i++)
 		{
-			int indexY = block.indexY - 1 + i;
-			if(indexY < 0 || indexY >= blockManager.blockTotalY) continue;
+			int checkY = block.indexY - 1 + i;
+			if(checkY < 0 || checkY >= blockManager.blockTotalY) continue;
 			for(int j = 0; j < 3; j++)
 			{
-				int indexX = block.indexX - 1 + j;
-				if(indexX < 0 || indexX >= blockManager.blockTotalX) continue;
-				if(blockManager.blocks[indexY, indexX].type == 0
-				 && !blockManager.blocks[indexY, indexX].nineBombFlag)
+				int checkX = block.indexX - 1 + j;
+				if(checkX < 0 || checkX >= blockManager.blockTotalX) continue;
+				if(blockManager.blocks[checkY, checkX].type == (int)BlockManager.Type.Normal
+				 && !blockManager.blocks[checkY, checkX].nineBombFlag)
 				{
-					blockManager.blocks[indexY, indexX].TypeChangeTweenStart(5, false);
-					blockManager.blocks[indexY, indexX].nineBombFlag = true;
+					blockManager.blocks[checkY, checkX].TypeChangeTweenStart((int)BlockManager.Type.MixBomb, false);
+					blockManager.blocks[checkY, checkX].nineBombFlag = true;
 				}
 			}
 		}
 		
 		MainManager.instance.PlaySound(MainManager.SoundType.SpecialMixBomb, true);
 			
-		block.TypeChangeTweenStart(5, false);
+		block.TypeChangeTweenStart((int)BlockManager.Type.MixBomb, false);
 		blockManager.SetChangeFlagTrue();
 	}
 	
@@ -870,7 +869,7 @@ public class Block : MonoBehaviour
 						if(blockManager.blocks[j, k].type == blockManager.blockAttributeList[type].specialBlockToHinderList[l])
 						{
 							blockManager.blocks[j, k].particleFlag = false;
-							blockManager.blocks[j, k].TypeChangeTweenStart(14, false);
+							blockManager.blocks[j, k].TypeChangeTweenStart((int)BlockManager.Type.Hinder, false);
 							hinderFlag = true;
 						}
 					}
@@ -947,7 +946,7 @@ public class Block : MonoBehaviour
 						&& blockManager.blockAttributeList[blockManager.blocks[i, j].type].sameCheckFlag)
 					{
 						blockManager.blocks[i, j].ReleaseTweenStart();
-						if(blockManager.blocks[i, j].type == 0)
+						if(blockManager.blocks[i, j].type == (int)BlockManager.Type.Normal)
 						{
 							blockManager.rainbowBlockEffect.Create(blockManager.blocks[i, j]);
 						}
@@ -1179,7 +1178,7 @@ public class Block : MonoBehaviour
 	/// </summary>
 	public void TypeRandom()
 	{
-		SetType(0);
+		SetType((int)BlockManager.Type.Normal);
 		
 		for(int i = 0; i < blockManager.blockAttributeList.Count; i++)
 		{
@@ -1212,7 +1211,7 @@ public class Block : MonoBehaviour
 			return;
 		}
 		
-		if(changeType == 2 || changeType == 3)
+		if(changeType == (int)BlockManager.Type.SameColorRelease || changeType == (int)BlockManager.Type.RainbowY)
 		{
 			//虹ブロック生成
 			MainManager.instance.PlaySound(MainManager.SoundType.RainbowBlockCreate, true);
