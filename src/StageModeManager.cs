@@ -535,7 +535,7 @@ public class StageModeManager : GameManager
 				// Worlds hold 100 stages each. Clearing stage 100 moves to the next world and
 				// stage 101. The number is advanced before the result window opens, so the retry
 				// button loads the next stage.
-				if(stageNumber % 100 == 0)
+				if(stageNumber % StageSelectManager.StageMax == 0)
 				{
 					worldNumber++;
 					WorldManager.SetWorldNumber(worldNumber);
@@ -1253,7 +1253,7 @@ public class StageModeManager : GameManager
 			colorRestLabels.Add(colorIcons[a].transform.FindChild("Label").GetComponent<UILabel>());
 
 			//総必要数取得
-			colorRestTotals.Add(int.Parse(WorldManager.GetStageData(WorldManager.GetStageNumber() - 1, (StageData.DataOffset)(StageData.DataOffset.ToColor01 + a))));
+			colorRestTotals.Add(int.Parse(WorldManager.GetStageData(WorldManager.GetStageNumber() - 1, StageData.DataOffset.ToColor01 + a)));
 		}
 	}
 
@@ -1458,7 +1458,7 @@ public class StageModeManager : GameManager
 			colorRestLabels2.Add(colorIcons2[a].transform.FindChild("Label").GetComponent<UILabel>());
 
 			//総必要数取得
-			colorRestTotals2.Add(int.Parse(WorldManager.GetStageData(WorldManager.GetStageNumber() - 1, (StageData.DataOffset)(StageData.DataOffset.ToColor01 + a))));
+			colorRestTotals2.Add(int.Parse(WorldManager.GetStageData(WorldManager.GetStageNumber() - 1, StageData.DataOffset.ToColor01 + a)));
 		}
 	}
 
@@ -1999,7 +1999,7 @@ public class StageModeManager : GameManager
 				int x = Random.Range(0, blockManager.blockTotalX);
 				int y = Random.Range(0, blockManager.blockTotalY);
 
-				if(blockManager.blocks[y, x].type != 0 && a != 99)
+				if(blockManager.blocks[y, x].type != (int)BlockManager.Type.Normal && a != 99)
 				{
 					continue;
 				}
@@ -2011,7 +2011,7 @@ public class StageModeManager : GameManager
 					return;
 				}
 
-				blockManager.blocks[y, x].TypeChangeTweenStart(2);
+				blockManager.blocks[y, x].TypeChangeTweenStart((int)BlockManager.Type.SameColorRelease);
 
 				//爆発パーティクル出現
 				hammerParticle.transform.position = blockManager.blocks[y, x].transform.position;

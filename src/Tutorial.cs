@@ -986,8 +986,8 @@ public class Tutorial : MonoBehaviour {
 		}
 		for(int i=0;i<blockManager.blockTotalY;i++){
 			for(int j=0;j<blockManager.blockTotalX;j++){
-				// Every block whose type is non-zero is raised above the board.
-				if(blockManager.blocks[i,j].type != 0){
+				// Every block whose type is not Normal is raised above the board.
+				if(blockManager.blocks[i,j].type != (int)BlockManager.Type.Normal){
 					blockManager.blocks[i,j].sprite.depth = 20;
 					blockManager.blocks[i,j].hideSprite.depth = 21;
 				}
@@ -1136,9 +1136,9 @@ public class Tutorial : MonoBehaviour {
 			//くもを光らせる
 			for(int i=0;i<blockManager.blockTotalY;i++){
 				for(int j=0;j<blockManager.blockTotalX;j++){
-					// Type 14 blocks are raised once. The swap pair below is reapplied every frame
+					// Hinder (cloud) blocks are raised once. The swap pair below is reapplied every frame
 					// until the judge callback ends the step.
-					if(blockManager.blocks[i,j].type == 14){
+					if(blockManager.blocks[i,j].type == (int)BlockManager.Type.Hinder){
 						blockManager.blocks[i,j].sprite.depth = 20;
 					}
 				}
@@ -1239,7 +1239,7 @@ public class Tutorial : MonoBehaviour {
 			for(int i=0;i<blockManager.blockTotalY;i++){
 				for(int j=0;j<blockManager.blockTotalX;j++){
 					//光らせる
-					if(blockManager.blocks[i,j].type == 17){
+					if(blockManager.blocks[i,j].type == (int)BlockManager.Type.Cage){
 						blockManager.blocks[i,j].sprite.depth = 20;
 						blockManager.blocks[i,j].hideSprite.depth = 21;
 					}
