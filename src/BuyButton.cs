@@ -113,33 +113,33 @@ public class BuyButton : MonoBehaviour
 	}
 
 	private void BuySuccessLifePoint()
-	{	int a = SaveData.instance.data.chancePoint;
+	{	int beforeChancePoint = SaveData.instance.data.chancePoint;
 		// Life is refilled to the cap, not added to: with addChance 3 the count becomes 8 whatever
 		// it was before.
-		SaveData.instance.data.chancePoint = 5 + SaveData.instance.data.addChance;
+		SaveData.instance.data.chancePoint = SaveData.chanceMax + SaveData.instance.data.addChance;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(5, 5 + SaveData.instance.data.addChance, a, SaveData.instance.data.chancePoint, 100);
+		buyWindow.SendPurchaseData((int)Category.LifeUp, SaveData.chanceMax + SaveData.instance.data.addChance, beforeChancePoint, SaveData.instance.data.chancePoint, 100);
 	}
 
 	private void BuySccessContinueTicket()
 	{
 		SaveData.instance.data.continuePoint++;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(3, 1, SaveData.instance.data.continuePoint - 1, SaveData.instance.data.continuePoint, 100);
+		buyWindow.SendPurchaseData((int)Category.ContinueTicket, 1, SaveData.instance.data.continuePoint - 1, SaveData.instance.data.continuePoint, 100);
 	}
 
 	private void BuySuccessHammer()
 	{
 		SaveData.instance.data.hammerPoint += 3;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(11, 3, SaveData.instance.data.hammerPoint - 3, SaveData.instance.data.hammerPoint, 150);
+		buyWindow.SendPurchaseData((int)Category.Hammer, 3, SaveData.instance.data.hammerPoint - 3, SaveData.instance.data.hammerPoint, 150);
 	}
 
 	private void BuySuccessRainbow()
 	{
 		SaveData.instance.data.rainbowPoint += 3;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(12, 3, SaveData.instance.data.rainbowPoint - 3, SaveData.instance.data.rainbowPoint, 150);
+		buyWindow.SendPurchaseData((int)Category.Rainbow, 3, SaveData.instance.data.rainbowPoint - 3, SaveData.instance.data.rainbowPoint, 150);
 	}
 
 	private void BuySuccessAddLifeLimit()
@@ -147,57 +147,57 @@ public class BuyButton : MonoBehaviour
 		SaveData.instance.data.addChance += 3;
 		// Raising the cap also refills life to the new cap, e.g. addChance 0 to 3 sets chancePoint
 		// to 8.
-		SaveData.instance.data.chancePoint = 5 + SaveData.instance.data.addChance;
+		SaveData.instance.data.chancePoint = SaveData.chanceMax + SaveData.instance.data.addChance;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(13, 3, 5 + SaveData.instance.data.addChance - 3, 5 + SaveData.instance.data.addChance, 1000);
+		buyWindow.SendPurchaseData((int)Category.LifeLimitPlus, 3, SaveData.chanceMax + SaveData.instance.data.addChance - 3, SaveData.chanceMax + SaveData.instance.data.addChance, 1000);
 	}
 
 	private void BuySuccessDiamond1()
 	{
 		SaveData.instance.data.diamondPoint += 10;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(21, 10, SaveData.instance.data.diamondPoint - 10, SaveData.instance.data.diamondPoint, 100);
+		buyWindow.SendPurchaseData((int)Category.Diamond_1, 10, SaveData.instance.data.diamondPoint - 10, SaveData.instance.data.diamondPoint, 100);
 	}
 
 	private void BuySuccessDiamond2()
 	{
 		SaveData.instance.data.diamondPoint += 20;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(22, 20, SaveData.instance.data.diamondPoint - 20, SaveData.instance.data.diamondPoint, 200);
+		buyWindow.SendPurchaseData((int)Category.Diamond_2, 20, SaveData.instance.data.diamondPoint - 20, SaveData.instance.data.diamondPoint, 200);
 	}
 
 	private void BuySuccessDiamond3()
 	{
 		SaveData.instance.data.diamondPoint += 40;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(23, 40, SaveData.instance.data.diamondPoint - 40, SaveData.instance.data.diamondPoint, 380);
+		buyWindow.SendPurchaseData((int)Category.Diamond_3, 40, SaveData.instance.data.diamondPoint - 40, SaveData.instance.data.diamondPoint, 380);
 	}
 
 	private void BuySuccessDiamond4()
 	{
 		SaveData.instance.data.diamondPoint += 200;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(24, 200, SaveData.instance.data.diamondPoint - 200, SaveData.instance.data.diamondPoint, 1800);
+		buyWindow.SendPurchaseData((int)Category.Diamond_4, 200, SaveData.instance.data.diamondPoint - 200, SaveData.instance.data.diamondPoint, 1800);
 	}
 
 	private void BuySuccessDiamond5()
 	{
 		SaveData.instance.data.diamondPoint += 1000;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(25, 1000, SaveData.instance.data.diamondPoint - 1000, SaveData.instance.data.diamondPoint, 5900);
+		buyWindow.SendPurchaseData((int)Category.Diamond_5, 1000, SaveData.instance.data.diamondPoint - 1000, SaveData.instance.data.diamondPoint, 5900);
 	}
 
 	private void BuySuccessDiamond6()
 	{
 		SaveData.instance.data.diamondPoint += 2000;
 		SaveData.instance.Save();
-		buyWindow.SendPurchaseData(26, 2000, SaveData.instance.data.diamondPoint - 2000, SaveData.instance.data.diamondPoint, 9800);
+		buyWindow.SendPurchaseData((int)Category.Diamond_6, 2000, SaveData.instance.data.diamondPoint - 2000, SaveData.instance.data.diamondPoint, 9800);
 	}
 
 	private void BuySuccessStageUnlock()
-	{	int num = 15;
-		if(SaveData.instance.data.playLockStage == 35) num = 25;
-		buyWindow.SendPurchaseData(31, num, SaveData.instance.data.playLockStage, SaveData.instance.data.playLockStage + num, 100);
+	{	int unlockCount = SaveData.playLockStageSpan;
+		if(SaveData.instance.data.playLockStage == SaveData.playLockStageStart) unlockCount = 25;
+		buyWindow.SendPurchaseData((int)Category.StageUnlock, unlockCount, SaveData.instance.data.playLockStage, SaveData.instance.data.playLockStage + unlockCount, 100);
 		SaveData.instance.AddPlayLockStage(SaveData.PlayUnlockType.Ticket);
 	}
 
@@ -313,7 +313,7 @@ public class BuyButton : MonoBehaviour
 					{
 						SaveData.instance.data.stageStars[j] = itemId;
 					}
-					SaveData.instance.StageSave(0, j+1, SaveData.instance.data.stageStars[j]);
+					SaveData.instance.StageSave((int)WorldManager.Mode.Normal, j+1, SaveData.instance.data.stageStars[j]);
 				}
 
 				// The current scene is loaded again so the newly unlocked stages show; Save below
@@ -335,7 +335,7 @@ public class BuyButton : MonoBehaviour
 					{
 						SaveData.instance.stageStarsData.difficult[j] = itemId;
 					}
-					SaveData.instance.StageSave(1, j+1, SaveData.instance.stageStarsData.difficult[j]);
+					SaveData.instance.StageSave((int)WorldManager.Mode.Difficult, j+1, SaveData.instance.stageStarsData.difficult[j]);
 				}
 				SceneManager2.instance.Load(Application.loadedLevelName);
 			}

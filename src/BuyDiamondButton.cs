@@ -256,7 +256,7 @@ public class BuyDiamondButton : MonoBehaviour {
 		int intItemType = (int)itemType;
 		int afterItemCount = AddItem(itemList[intItemType].category, itemList[intItemType].addNum);
 		if (itemType != ItemType.StagePlayUnlock) {
-			BuyDiamondWindow.SendUserItemsData ((int)itemList [intItemType].category, 0, 0, itemList [intItemType].addNum, afterItemCount - itemList [intItemType].addNum, afterItemCount, itemList [intItemType].itemPrice, SaveData.instance.data.diamondPoint + itemList [intItemType].itemPrice, SaveData.instance.data.diamondPoint);
+			BuyDiamondWindow.SendUserItemsData ((int)itemList [intItemType].category, (int)BuyDiamondWindow.ItemId.Buy, 0, itemList [intItemType].addNum, afterItemCount - itemList [intItemType].addNum, afterItemCount, itemList [intItemType].itemPrice, SaveData.instance.data.diamondPoint + itemList [intItemType].itemPrice, SaveData.instance.data.diamondPoint);
 		}
 	}
 
@@ -284,12 +284,12 @@ public class BuyDiamondButton : MonoBehaviour {
 			return SaveData.instance.data.catCapacityCurrent += addNum;
 		case BuyDiamondWindow.Category.StageUnlock:
 				int intItemType = (int)itemType;
-				int unlockCount = 15;
-				if( SaveData.instance.data.playLockStage == 35 ){
+				int unlockCount = SaveData.playLockStageSpan;
+				if( SaveData.instance.data.playLockStage == SaveData.playLockStageStart ){
 					unlockCount = 25;
 				}
 				SaveData.instance.AddPlayLockStage(SaveData.PlayUnlockType.Diamond);
-				BuyDiamondWindow.SendUserItemsData((int)itemList[intItemType].category,0,0,unlockCount,SaveData.instance.data.playLockStage,SaveData.instance.data.playLockStage+unlockCount,itemList[intItemType].itemPrice,SaveData.instance.data.diamondPoint + itemList[intItemType].itemPrice,SaveData.instance.data.diamondPoint);
+				BuyDiamondWindow.SendUserItemsData((int)itemList[intItemType].category,(int)BuyDiamondWindow.ItemId.Buy,0,unlockCount,SaveData.instance.data.playLockStage,SaveData.instance.data.playLockStage+unlockCount,itemList[intItemType].itemPrice,SaveData.instance.data.diamondPoint + itemList[intItemType].itemPrice,SaveData.instance.data.diamondPoint);
 				return -1;
 		default:
 			SaveData.instance.Save();
@@ -307,7 +307,7 @@ public class BuyDiamondButton : MonoBehaviour {
 		case ItemType.Hammer:
 			return SaveData.instance.data.hammerPoint;
 		case ItemType.LifeLimitPlus:
-			return SaveData.instance.data.addChance + 5;
+			return SaveData.instance.data.addChance + SaveData.chanceMax;
 		case ItemType.LifeUp:
 			return SaveData.instance.data.chancePoint;
 		case ItemType.Rainbow:

@@ -143,7 +143,7 @@ public class SaveData : MonoBehaviour
 		/// <summary>
 		/// -1 means no play lock countdown is running; AddPlayLockStage resets it to this value.
 		/// </summary>
-		public float playLockTimer = -1f;
+		public float playLockTimer = SaveData.InitLockTime;
 
 		public int totalLoginDayCat = 0;				// 総ログイン日　※猫用
 		public int continueLoginTotalCat = 0;		// 連続ログイン日　※猫用
@@ -310,7 +310,7 @@ public class SaveData : MonoBehaviour
 			data.playLockStage += SaveData.playLockStageSpan;
 		}
 		instance.playLockFlag = false;
-		instance.data.playLockTimer = -1f;
+		instance.data.playLockTimer = SaveData.InitLockTime;
 		instance.playUnlockFlag = true;
 		
 		instance.Save();

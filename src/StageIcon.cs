@@ -85,9 +85,9 @@ public class StageIcon : MonoBehaviour {
 			);
 		}
 		// For stage 47: num2 shows num_4, num1 num_7.
-		num3.spriteName = "num_" + (int)(stageIndex / 100) % 10;
-		num2.spriteName = "num_" + (int)(stageIndex / 10) % 10;
-		num1.spriteName = "num_" + (int)(stageIndex / 1) % 10;
+		num3.spriteName = "num_" + (stageIndex / 100) % 10;
+		num2.spriteName = "num_" + (stageIndex / 10) % 10;
+		num1.spriteName = "num_" + (stageIndex / 1) % 10;
 		
 		if(WorldManager.worldMode == WorldManager.Mode.Normal)
 		{
@@ -132,21 +132,21 @@ public class StageIcon : MonoBehaviour {
 	{
 
 		List<int> stageStars = WorldManager.GetStageStars();
-		int stars = WorldManager.GetStageStarsCount();
+		int stageStarsCount = WorldManager.GetStageStarsCount();
 		string stageName = WorldManager.GetStageName();
 
 		// Stage 1 always opens; any other stage opens only when the previous stage has a star
 		// entry above zero.
 		unlockFlag |= stageIndex == 1; 
 
-		if(stageIndex - 1 - 1 >= 0 && stageIndex - 1 - 1 < stars)
+		if(stageIndex - 1 - 1 >= 0 && stageIndex - 1 - 1 < stageStarsCount)
 		{
 			unlockFlag = stageStars[stageIndex - 1 - 1] > 0; 
 		}
 		
 		clearFlag = false;
 
-		if(stageIndex - 1 >=0 && stageIndex - 1 < stars)
+		if(stageIndex - 1 >=0 && stageIndex - 1 < stageStarsCount)
 		{
 			clearFlag = stageStars[stageIndex - 1 ] > 0; 
 		}
@@ -219,9 +219,9 @@ public class StageIcon : MonoBehaviour {
 	void InitStar()
 	{
 		List<int> stageStars = WorldManager.GetStageStars();
-		int stars = WorldManager.GetStageStarsCount();
+		int stageStarsCount = WorldManager.GetStageStarsCount();
 
-		if(stageIndex - 1 < stars)
+		if(stageIndex - 1 < stageStarsCount)
 		{
 			starTotal = stageStars[stageIndex - 1];
 		}

@@ -218,8 +218,7 @@ public class StageSelectManager : MonoBehaviour {
     {
         // The icon name is its zero-padded stage number, so parsing it gives the stage number
         // back.
-        int n = int.Parse( index );
-        WorldManager.SetStageNumber( n );
+        WorldManager.SetStageNumber( int.Parse( index ) );
     }
     #endregion
 
@@ -241,14 +240,14 @@ public class StageSelectManager : MonoBehaviour {
 		string time =
 			"" + ((int)SaveData.instance.data.addChanceTimer / 60).ToString("00") + ":" +
 			((int)SaveData.instance.data.addChanceTimer % 60).ToString("00");
-        // Five is the base life cap, raised by addChance. At or above the cap, the refill timer is
-        // blanked and only any surplus above five is shown as "+n".
-        if (5 + SaveData.instance.data.addChance <= SaveData.instance.data.chancePoint)
+        // chanceMax is the base life cap, raised by addChance. At or above the cap, the refill
+        // timer is blanked and only any surplus above chanceMax is shown as "+n".
+        if (SaveData.chanceMax + SaveData.instance.data.addChance <= SaveData.instance.data.chancePoint)
         {
             timerLabel.text = string.Empty;
-            if (SaveData.instance.data.chancePoint > 5)
+            if (SaveData.instance.data.chancePoint > SaveData.chanceMax)
             {
-                restLifeText.text = "+" + (SaveData.instance.data.chancePoint - 5);
+                restLifeText.text = "+" + (SaveData.instance.data.chancePoint - SaveData.chanceMax);
             }
             else
             {
@@ -287,9 +286,9 @@ public class StageSelectManager : MonoBehaviour {
     {
         for (int i = 0; i < shopLifeText.Count; i++)
         {
-            if (SaveData.instance.data.chancePoint > 5) 
+            if (SaveData.instance.data.chancePoint > SaveData.chanceMax) 
 			{
-                shopLifeText[i].text = "+" + (SaveData.instance.data.chancePoint - 5);//購入ウィンドウのライフ残り数更新
+                shopLifeText[i].text = "+" + (SaveData.instance.data.chancePoint - SaveData.chanceMax);//購入ウィンドウのライフ残り数更新
             }
             else
             {
@@ -310,7 +309,7 @@ public class StageSelectManager : MonoBehaviour {
         }
         for (int i = 0; i < shopLifeLimitPlusText.Count; i++)
         {
-            shopLifeLimitPlusText[i].text = "x" + (5+ SaveData.instance.data.addChance);//購入ウィンドウのライフ回復上限増加数更新
+            shopLifeLimitPlusText[i].text = "x" + (SaveData.chanceMax+ SaveData.instance.data.addChance);//購入ウィンドウのライフ回復上限増加数更新
         }
         for (int i = 0; i < shopSlowText.Count; i++)
         {
@@ -639,18 +638,17 @@ public class StageSelectManager : MonoBehaviour {
             {
                 stars += SaveData.instance.data.stageStars[i];
             }
-            // Star threshold for lifting the play lock is playLockStage * 2.6999998, truncated to
+            // Star threshold for lifting the play lock is playLockStage * playLockStageUnlockStar, truncated to
             // int. For example, a lock at 35 needs (int)94.49 = 94 stars and a lock at 50 needs
-            // (int)134.99 = 134. The same expression is shown in the lock window text, so keep
-            // both in step.
-            if (stars >= (int)(SaveData.instance.data.playLockStage * 2.6999998f))
+            // (int)134.99 = 134. The lock window text shows the same threshold.
+            if (stars >= (int)(SaveData.instance.data.playLockStage * SaveData.playLockStageUnlockStar))
             {
                 playLockFlag = false;
                 // The lock stage steps by eventUnlockStage (15) each time stars lift it, except
                 // that 35 jumps straight to 60.
-                if(SaveData.instance.data.playLockStage == 35)
+                if(SaveData.instance.data.playLockStage == SaveData.playLockStageStart)
                 {
-                    SaveData.instance.data.playLockStage = 60;
+                    SaveData.instance.data.playLockStage = SaveData.playLockStageSecond;
                 }
                 else
                 {
@@ -658,7 +656,7 @@ public class StageSelectManager : MonoBehaviour {
                 }
                 // A negative timer marks the time lock as not yet started. UpdatePlayLock arms it
                 // again to 86400 seconds the next time the lock window is open.
-                SaveData.instance.data.playLockTimer = -1;
+                SaveData.instance.data.playLockTimer = SaveData.InitLockTime;
                 JsonOperation json = JsonManager.Create(
                     "http://203.0.113.10:8080/magicclashweb/rest/history/insertUserAction",
                     "device_id", Global.deviceId,
@@ -829,7 +827,7 @@ public class StageSelectManager : MonoBehaviour {
     private void UseItem(string itemName)
     {
         int itemNo = 0;
-        int itemMRY = 0;
+        int itemCount = 0;
         BuyDiamondButton itemObj = null;
         checkSprite = null;
 
@@ -853,7 +851,7 @@ public class StageSelectManager : MonoBehaviour {
                 {
                     return;//現処理抜けて帰る
                 }
-                itemMRY = SaveData.instance.data.rainbowPoint;                                                                                          //レインボーブロックの所持数を取得
+                itemCount = SaveData.instance.data.rainbowPoint;                                                                                          //レインボーブロックの所持数を取得
                 itemObj = readyWindow.transform.FindChild("Panel/DraggablePanel/RainbowBlock").transform.GetComponent<BuyDiamondButton>();			//該当ステージのレインボーブロックオブジェクトを取得
                 break;
             case BlockManager.Type.Slow:										//スローブロック
@@ -862,7 +860,7 @@ public class StageSelectManager : MonoBehaviour {
                 {
                     return;//現処理抜けて帰る
                 }
-                itemMRY = SaveData.instance.data.slowPoint;                                                                                             //スローブロックの所持数を取得
+                itemCount = SaveData.instance.data.slowPoint;                                                                                             //スローブロックの所持数を取得
                 itemObj = readyWindow.transform.FindChild("Panel/DraggablePanel/SlowBlock").transform.GetComponent<BuyDiamondButton>();				//該当ステージのスローブロックオブジェクトを取得
                 break;
             case BlockManager.Type.Bomb:										//爆弾ブロック
@@ -871,7 +869,7 @@ public class StageSelectManager : MonoBehaviour {
                 {
                     return;//現処理抜けて帰る
                 }
-                itemMRY = SaveData.instance.data.bombPoint;                                                                                             //爆弾ブロックの所持数を取得
+                itemCount = SaveData.instance.data.bombPoint;                                                                                             //爆弾ブロックの所持数を取得
                 itemObj = readyWindow.transform.FindChild("Panel/DraggablePanel/BombBlock").transform.GetComponent<BuyDiamondButton>();				//該当ステージの爆弾ブロックオブジェクトを取得
                 break;
             case BlockManager.Type.CrossRelease:								//クロスブロック
@@ -880,7 +878,7 @@ public class StageSelectManager : MonoBehaviour {
                 {
                     return;//現処理抜けて帰る
                 }
-                itemMRY = SaveData.instance.data.crossPoint;                                                                                            //クロスブロックの所持数を取得
+                itemCount = SaveData.instance.data.crossPoint;                                                                                            //クロスブロックの所持数を取得
                 itemObj = readyWindow.transform.FindChild("Panel/DraggablePanel/CrossBlock").transform.GetComponent<BuyDiamondButton>();				//該当ステージのクロスブロックオブジェクトを取得
                 break;
         }
@@ -888,7 +886,7 @@ public class StageSelectManager : MonoBehaviour {
         checkSprite = itemObj.transform.FindChild("Check").gameObject;                                                                      //アイテムオブジェクトのチェック画像のオブジェクト取得
 
         //アイテムの個数が0より大きかったら
-        if (itemMRY > 0)
+        if (itemCount > 0)
         {
             //チェックが表示されていない状態だったら
             if (!checkSprite.activeSelf)
@@ -1035,11 +1033,9 @@ public class StageSelectManager : MonoBehaviour {
         int stageNum = WorldManager.GetStageNumber();//ステージナンバー保存
         string text = string.Empty;
         string itemName = string.Empty;
-        // The cases match the UNLOCK_* constants and difficultUnlockStage, so changing one of them
-        // requires changing the other.
         switch (stageNum)
         {
-            case 20://レインボーブロック解除時
+            case UNLOCK_RAINBOW_BLOCK://レインボーブロック解除時
                 if (Global.country == "JP")
                 {
                     itemName = "レインボーブロック";
@@ -1055,7 +1051,7 @@ public class StageSelectManager : MonoBehaviour {
                 SaveData.instance.data.rainbowPoint += 1;                                   //セーブデータのレインボーブロック所持数+1
                 OpenUnlockWindow("block_19_1", itemName, text);        //ウィンドウ開く条件判定
                 break;
-            case 25://スローブロック解除時
+            case UNLOCK_SLOW_BLOCK://スローブロック解除時
                 if (Global.country == "JP")
                 {
                     itemName = "スローブロック";
@@ -1069,7 +1065,7 @@ public class StageSelectManager : MonoBehaviour {
                 SaveData.instance.data.slowPoint += 1;                                      //セーブデータのスローブロック所持数+1
                 OpenUnlockWindow("block_21_1", itemName, text);                  //ウィンドウ開く条件判定
                 break;
-            case 5://爆弾ブロック解除時
+            case UNLOCK_BOMB_BLOCK://爆弾ブロック解除時
                 if (Global.country == "JP")
                 {
                     itemName = "爆弾ブロック";
@@ -1084,7 +1080,7 @@ public class StageSelectManager : MonoBehaviour {
                 SaveData.instance.data.bombPoint += 1;                                      //セーブデータの爆弾ブロック所持数+1
                 OpenUnlockWindow("block_16_1", itemName, text);                  //ウィンドウ開く条件判定
                 break;
-            case 10://クロスブロック解除時
+            case UNLOCK_CROSS_BLOCK://クロスブロック解除時
                 if (Global.country == "JP")
                 {
                     itemName = "クロスブロック";
@@ -1098,7 +1094,7 @@ public class StageSelectManager : MonoBehaviour {
                 SaveData.instance.data.crossPoint += 1;                                     //セーブデータのクロスブロック所持数+1
                 OpenUnlockWindow("block_14_1", itemName, text);                //ウィンドウ開く条件判定
                 break;
-            case 50:
+            case difficultUnlockStage:
                 if (Global.country == "JP")
                 {
                     itemName = "スペシャルステージ開放！";
@@ -1160,20 +1156,20 @@ public class StageSelectManager : MonoBehaviour {
             // playLockTimerflg stops the timer from being armed again within one countdown. The
             // flag is reset when the timer reaches zero.
             if(SaveData.instance.data.playLockTimer < 0 && !playLockTimerflg){
-                SaveData.instance.data.playLockTimer = 86400;
+                SaveData.instance.data.playLockTimer = SaveData.playLockTime;
                 playLockTimerflg = true;
             }
 
             // The lock countdown is formatted as hours, minutes and seconds. For example, 86400
-            // gives "00:00:00" because the hours wrap modulo 60, while 3661 gives "01:01:01".
+            // gives "24:00:00" and 3661 gives "01:01:01"; the hours wrap modulo 60.
             string time = ((int)(SaveData.instance.data.playLockTimer / 60 / 60) % 60).ToString("00") + ":" + ((int)(SaveData.instance.data.playLockTimer / 60) % 60).ToString("00") + ":" + ((int)SaveData.instance.data.playLockTimer % 60).ToString("00");
             if (Global.country == "JP")
             {
-                playLockWindow.text = "[FF0000]ステージをアンロック！[FFFFFF]" + "\n" + "\n" + "[FFFF00]時間でアンロック[FFFFFF]" + "\n" + time + "\n" + "\n" + "[FFFF00]スターでアンロック[FFFFFF]"+ "\n" + WorldManager.getStageStarsNum() + "/" + (int)(SaveData.instance.data.playLockStage * 2.6999998f) + "\n" + "\n" + "[FFFF00]たまごでアンロック[FFFFFF]";
+                playLockWindow.text = "[FF0000]ステージをアンロック！[FFFFFF]" + "\n" + "\n" + "[FFFF00]時間でアンロック[FFFFFF]" + "\n" + time + "\n" + "\n" + "[FFFF00]スターでアンロック[FFFFFF]"+ "\n" + WorldManager.getStageStarsNum() + "/" + (int)(SaveData.instance.data.playLockStage * SaveData.playLockStageUnlockStar) + "\n" + "\n" + "[FFFF00]たまごでアンロック[FFFFFF]";
             }
             else
             {
-                playLockWindow.text = "[FF0000]Stage unlock！[FFFFFF]" + "\n" + "\n" + "[FFFF00]Unlock time[FFFFFF]" + "\n" + time + "\n" + "\n" + "[FFFF00]Unlock stars[FFFFFF]"+ "\n" + WorldManager.getStageStarsNum() + "/" + (int)(SaveData.instance.data.playLockStage * 2.6999998f) + "\n" + "\n" + "[FFFF00]UnlockEgg[FFFFFF]";
+                playLockWindow.text = "[FF0000]Stage unlock！[FFFFFF]" + "\n" + "\n" + "[FFFF00]Unlock time[FFFFFF]" + "\n" + time + "\n" + "\n" + "[FFFF00]Unlock stars[FFFFFF]"+ "\n" + WorldManager.getStageStarsNum() + "/" + (int)(SaveData.instance.data.playLockStage * SaveData.playLockStageUnlockStar) + "\n" + "\n" + "[FFFF00]UnlockEgg[FFFFFF]";
             }
 
             // When the timer reaches zero, the lock and its window are cleared and nothing else is

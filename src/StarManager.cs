@@ -24,7 +24,7 @@ public class StarManager : MonoBehaviour
 	private float wakuTimer = 0f;
 	private int starCount = 0;
 	private List<StarBase> starList = new List<StarBase>();
-	private List<UISprite> starLFrameist = new List<UISprite>();
+	private List<UISprite> starFrameList = new List<UISprite>();
 	private List<StarBase> newStarList = new List<StarBase>();
 
 	/// <summary>
@@ -74,12 +74,12 @@ public class StarManager : MonoBehaviour
 			newStarList[i].transform.localPosition = pos;
 			newStarList[i].name = "NewStar_" + ( i + 1 );
 			
-			starLFrameist.Add( Instantiate( starFrameBase ) as UISprite );
-			starLFrameist[i].transform.parent = starFrameBase.transform.parent;
-			starLFrameist[i].transform.localScale = starFrameBase.transform.localScale;
-			starLFrameist[i].transform.localRotation = starFrameBase.transform.localRotation;
-			starLFrameist[i].transform.localPosition = pos;
-			starLFrameist[i].name = "StarFrame_" + ( i + 1 );
+			starFrameList.Add( Instantiate( starFrameBase ) as UISprite );
+			starFrameList[i].transform.parent = starFrameBase.transform.parent;
+			starFrameList[i].transform.localScale = starFrameBase.transform.localScale;
+			starFrameList[i].transform.localRotation = starFrameBase.transform.localRotation;
+			starFrameList[i].transform.localPosition = pos;
+			starFrameList[i].name = "StarFrame_" + ( i + 1 );
 			
 
 		}
