@@ -638,9 +638,9 @@ public class StageSelectManager : MonoBehaviour {
             {
                 stars += SaveData.instance.data.stageStars[i];
             }
-            // Star threshold for lifting the play lock is playLockStage * playLockStageUnlockStar, truncated to
-            // int. For example, a lock at 35 needs (int)94.49 = 94 stars and a lock at 50 needs
-            // (int)134.99 = 134. The lock window text shows the same threshold.
+            // Star threshold for lifting the play lock is playLockStage * playLockStageUnlockStar,
+            // truncated to int. For example, a lock at 35 needs (int)94.49 = 94 stars and a lock at
+            // 50 needs (int)134.99 = 134. The lock window text shows the same threshold.
             if (stars >= (int)(SaveData.instance.data.playLockStage * SaveData.playLockStageUnlockStar))
             {
                 playLockFlag = false;
